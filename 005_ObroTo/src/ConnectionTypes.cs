@@ -1,0 +1,7 @@
+namespace ObroTo
+{
+	/// <summary>
+	/// Unknown is last, so the default value is TcpIp.
+	/// </summary>
+	public enum ConnectionTypes { TcpIp, Serial, Unknown};
+}

@@ -1,0 +1,7 @@
+namespace ObroTo.Units
+{
+	/// <summary>
+	/// Summary description for AngleUnits.
+	/// </summary>
+	public enum AngleUnits { Degrees, Radians};
+}

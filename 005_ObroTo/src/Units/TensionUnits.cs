@@ -1,0 +1,7 @@
+namespace ObroTo.Units
+{
+	/// <summary>
+	/// Summary description for TensionUnits.
+	/// </summary>
+	public enum TensionUnits{dBmV, dBuV};
+}

@@ -1,0 +1,5 @@
+using System.Xml;
+
+namespace ObroTo.Xml
+{
+}

@@ -1,0 +1,12 @@
+namespace SystemEditor.FileService
+{
+    /// <summary>
+    /// Status passed to ReportStatus(OperStatus) when an operation starts its phase.
+    /// </summary>
+    public enum OperStatus
+    {
+        PrepareToMove,
+        PrepareToCopy,
+        DeleteingFiles
+    }
+}
