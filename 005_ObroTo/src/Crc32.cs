@@ -173,7 +173,7 @@ namespace ObroTo
 						{
 							// Each read asks for at most the remaining length, so bytes past
 							// offset + length are never included.
-							Read = Math.Min(buff.Length, currentLength);
+							Read = System.Math.Min(buff.Length, currentLength);
 							Read = stream.Read(buff, 0, (int)Read);
 							if (Read > 0)
 							{

@@ -251,7 +251,7 @@ namespace ObroTo.Asynchronous
 						if( ( iD = (mPendingRequests.Count / miPendingRequestBeforeNewProcessor) ) > 0
 							|| ( iD = (mRequestProcessorList.Count+1) ) == 1 )
 						{
-							int iCnt = Math.Min( iM, iD );
+							int iCnt = System.Math.Min( iM, iD );
 							for( int i = 0; i < iCnt; i++ )
 							{
 								AsyncRequestProcessor proc = null;

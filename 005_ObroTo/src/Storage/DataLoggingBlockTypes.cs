@@ -1,5 +1,4 @@
 using ObroTo.Storage;
-using ObroTo.Storage.Validation;
 using ObroTo.ProgressAndStatus;
 
 namespace ObroTo.Storage

@@ -603,7 +603,7 @@ namespace ObroTo.Xml
 			{
 				// The stored delay is scaled by 1000 on the way out: a stored 5 is returned as
 				// 5000.
-				return Channel.RetryDelay * 1000;
+				return (uint) (Channel.RetryDelay * 1000);
 			}
 		} 
 		#endregion

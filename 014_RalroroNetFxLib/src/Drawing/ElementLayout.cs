@@ -7,6 +7,8 @@ namespace Ralroro.NetFxLib.Drawing
 	{
 		Absolute = 0x00,
 		Horizontal = 0x01,
-		Vertical = 0x02
+		Vertical = 0x02,
+		Free = Absolute,
+		Queue = Vertical
 	}
 }

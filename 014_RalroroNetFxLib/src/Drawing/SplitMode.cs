@@ -7,5 +7,6 @@ namespace Ralroro.NetFxLib.Drawing
 	{
 		Vertically = 0x00,
 		Horizontaly = 0x01,
+		AtMargin = Vertically,
 	}
 }

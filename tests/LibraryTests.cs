@@ -1,0 +1,58 @@
+using System.Drawing;
+using System.Xml;
+using ObroTo.Xml;
+using Ralroro.NetFxLib.Drawing;
+using Xunit;
+
+namespace SystemEditor.Tests
+{
+	// 014's table layout, which 019's printing splits across pages, and 005's XML helpers, which
+	// the trace and settings loading rest on.
+	public class LibraryTests
+	{
+		private static TableElement Table(Graphics g, int rows)
+		{
+			TableElement table = new TableElement();
+			table.AddColumn(new TableTextColumn("Channel", 80, g));
+			for (int i = 0; i < rows; i++)
+			{
+				TableRow row = new TableRow();
+				row.AddCell(new TableTextCell(g, "Row " + i));
+				table.AddRow(row);
+			}
+			return table;
+		}
+
+		[Fact]
+		public void TableSplitKeepsTheRowsThatFitAndMovesTheRestBelow()
+		{
+			using (Bitmap bmp = new Bitmap(10, 10))
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				TableElement table = Table(g, 5);
+				float rowHeight = table.Rows[0].Height;
+				float distance = table.Header.Height + rowHeight * 2.5f;
+
+				SplitResult r = table.Split(distance, SplitMode.AtMargin);
+
+				Assert.Equal(2, ((TableElement)r.Item1).Rows.Count);
+				Assert.Equal(3, ((TableElement)r.Item2).Rows.Count);
+			}
+		}
+
+		[Fact]
+		public void XmlPropertiesRoundTripAndFallBackToTheDefault()
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlNode root = doc.AppendChild(doc.CreateElement("Settings"));
+
+			ElneZo.SetNodePropertyString(root, "Theme", "Dark");
+			ElneZo.SetNodePropertyInt(root, "Count", 42);
+
+			Assert.Equal("Dark", ElneZo.GetNodePropertyString(root, "Theme", "Light"));
+			Assert.Equal(42, ElneZo.GetNodePropertyInt(root, "Count", 0));
+			Assert.Equal("Light", ElneZo.GetNodePropertyString(root, "Missing", "Light"));
+			Assert.Equal(7, ElneZo.GetNodePropertyInt(root, "Theme", 7));
+		}
+	}
+}
