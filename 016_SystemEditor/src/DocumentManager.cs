@@ -8,6 +8,8 @@ using SystemEditor.Properties;
 
 namespace SystemEditor
 {
+    public delegate void DocumentEventHandler(IDocument doc);
+
     public class DocumentManager
     {
         /// <summary>
@@ -139,7 +141,7 @@ namespace SystemEditor
                 // removed, the dialog is shown instead of failing.
                 if ((factory != null) && (path != null))
                 {
-                    LoadDocumentHelper(factory, path, OpenDocFlags.New);
+                    LoadDocumentHelper(factory, path, OpenDocFlags.Template);
                 }
                 else
                 {
@@ -163,7 +165,7 @@ namespace SystemEditor
                 {
                     path = templateInfo.Path;
                 }
-                LoadDocumentHelper(documentService, path, OpenDocFlags.New);
+                LoadDocumentHelper(documentService, path, OpenDocFlags.Template);
             }
         }
 
@@ -230,7 +232,7 @@ namespace SystemEditor
                     }
                     factory = dlg.DocumentService;
                 }
-                LoadDocumentHelper(factory, file, OpenDocFlags.Open);
+                LoadDocumentHelper(factory, file, OpenDocFlags.Normal);
 
                 // The file is added to the recent list even when LoadDocumentHelper reported a
                 // load failure, because that method handles errors itself and does not signal
@@ -278,7 +280,7 @@ namespace SystemEditor
                 if (doc.Load(path, flags))
                 {
                     // Assign a number for every new document
-                    if (flags == OpenDocFlags.New)
+                    if (flags == OpenDocFlags.Template)
                     {
                         // The counter only increases, so untitled numbers are not reused after
                         // documents close; for example, the third new document becomes "Untitled

@@ -16,6 +16,18 @@ using System.Collections.Generic;
 
 namespace SystemEditor
 {
+    /// <summary>
+    /// WM_COPYDATA payload; lpData is the path of the file to open.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct COPYDATASTRUCT
+    {
+        public IntPtr dwData;
+        public int cbData;
+        [MarshalAs(UnmanagedType.LPStr)]
+        public string lpData;
+    }
+
     public class MainForm : FrameWindow
     {
         #region private members
@@ -1021,7 +1033,7 @@ namespace SystemEditor
         {
             RemoveCustomMenuItems(fileMenu);
             AddDocumentMeuuItems(fileMenu);
-            AddCustomMenuItems(fileMenu, MenuItemType.File);
+            AddCustomMenuItems(fileMenu, MenuItemType.FileSubMenuItem);
 
             if (ActiveDocument != null)
             {
@@ -1310,7 +1322,7 @@ namespace SystemEditor
         private void OnToolMenuOpening(object sender, EventArgs e)
         {
             RemoveCustomMenuItems(toolsMenu);
-            AddCustomMenuItems(toolsMenu, MenuItemType.Tools);
+            AddCustomMenuItems(toolsMenu, MenuItemType.ToolSubMenuItem);
         }
         #endregion
 
@@ -1582,25 +1594,25 @@ namespace SystemEditor
         private void OnImportMenuOpening( object sender, EventArgs e )
         {
             RemoveCustomMenuItems(importSubMenuItem);
-            AddCustomMenuItems(importSubMenuItem, MenuItemType.Import, true);
+            AddCustomMenuItems(importSubMenuItem, MenuItemType.ImportSubMenuItem, true);
         }
 
         private void OnExportMenuOpening(object sender, EventArgs e)
         {
             RemoveCustomMenuItems(exportSubMenuItem);
-            AddCustomMenuItems(exportSubMenuItem, MenuItemType.Export, true);
+            AddCustomMenuItems(exportSubMenuItem, MenuItemType.ExportSubMenuItem, true);
         }
 
         private void OnImportToolButtonOpening(object sender, EventArgs e)
         {
             RemoveCustomMenuItems(ImportToolButton);
-            AddCustomMenuItems(ImportToolButton, MenuItemType.Import, true);
+            AddCustomMenuItems(ImportToolButton, MenuItemType.ImportSubMenuItem, true);
         }
 
         private void OnExportToolButtonOpening(object sender, EventArgs e)
         {
             RemoveCustomMenuItems(ExportToolButton);
-            AddCustomMenuItems(ExportToolButton, MenuItemType.Export, true);
+            AddCustomMenuItems(ExportToolButton, MenuItemType.ExportSubMenuItem, true);
         }
 
     }

@@ -12,6 +12,8 @@ namespace SystemEditor
     /// Event argument that contains detail about a changed
     /// option.
     ///</summary>
+    public delegate void OptionChangedEventHandler(object sender, OptionChangedEventArg e);
+
     public class OptionChangedEventArg : EventArgs
     {
         ///<summary>

@@ -51,7 +51,7 @@ namespace SystemEditor.FileService {
             }
 
             MenuItemType IMenuItem.Type {
-                get { return MenuItemType.ImportExport; }
+                get { return MenuItemType.ContexMenuItem; }
             }
 
             /// <summary>
@@ -84,26 +84,15 @@ namespace SystemEditor.FileService {
         public void InitDriveList() {
             IntPtr handle = SystemImages.SmallImageList.Handle;
             DriveListView.AttachImageList(handle);
-            int i;
-            const int OffsetOfA = (int)'A';
-
-            // Starts at index 2, so the scan covers C: to Z:. For example, 65 + 2 = 67 gives "C:".
-            for (i = 2; i < 26; i++) {
-                string cDisk = ((char)(OffsetOfA + i)).ToString() + ":";
-
-                // Drives that are not ready throw when their size or label is read. Any exception
-                // skips that letter, so it gets neither a row nor a RemoveDrives entry.
+            foreach (string cDisk in RemovableDrives()) {
                 try {
-                    DriveInfo driv = new DriveInfo(cDisk);
-                    if (driv.DriveType != DriveType.Removable) {
-                        continue;
-                    }
+                    DriveInfo driv = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(cDisk)));
                     string sTotle = LocalFileSystem.FormatFileSize(driv.TotalSize, false);
                     string sFree = LocalFileSystem.FormatFileSize(driv.TotalFreeSpace, false);
 
                     int image = SystemImages.GetImageIndex(driv.RootDirectory.FullName, false);
 
-                    string name = driv.VolumeLabel.Length > 0 ? driv.VolumeLabel : "Removable";
+                    string name = cDisk.Length > 2 ? Path.GetFileName(cDisk) : (driv.VolumeLabel.Length > 0 ? driv.VolumeLabel : "Removable");
                     string szDiskName = String.Format("{0} ({1})", name, cDisk);
 
                     ListViewItem item = DriveListView.Items.Add(szDiskName, image);
@@ -121,6 +110,30 @@ namespace SystemEditor.FileService {
             if (DriveListView.Items.Count > 0) {
                 DriveListView.Items[0].Selected = true;
             }
+        }
+
+        /// <summary>
+        /// The removable drives C: to Z:. Where the environment value SYSTEMEDITOR_REMOVABLE_DRIVES
+        /// is set, the folders it lists (separated by the path separator) stand in for them.
+        /// </summary>
+        public static List<string> RemovableDrives() {
+            List<string> drives = new List<string>();
+            string standIns = Environment.GetEnvironmentVariable("SYSTEMEDITOR_REMOVABLE_DRIVES");
+            if (standIns != null) {
+                foreach (string dir in standIns.Split(Path.PathSeparator)) {
+                    if (Directory.Exists(dir)) drives.Add(dir);
+                }
+                return drives;
+            }
+            for (int i = 2; i < 26; i++) {
+                string cDisk = ((char)('A' + i)).ToString() + ":";
+                try {
+                    if (new DriveInfo(cDisk).DriveType == DriveType.Removable) drives.Add(cDisk);
+                }
+                catch (Exception) {
+                }
+            }
+            return drives;
         }
 
         void OnExport(object sender, EventArgs e) {

@@ -808,7 +808,7 @@ namespace SystemEditor.FileService
                     return new NotifyInfo(content, Properties.Resources.MessageCaption, MsgBoxButtons.YesNoCancel, MsgBoxIcon.Question);
                 case FileMsgs.OverwriteExisting:
                     content = string.Format(Properties.Resources.OverwriteExisting, args);
-                    return new NotifyInfo(content, Properties.Resources.MessageCaption, MsgBoxButtons.YesYesToAllNo, MsgBoxIcon.Question);
+                    return new NotifyInfo(content, Properties.Resources.MessageCaption, MsgBoxButtons.YesAllNo, MsgBoxIcon.Question);
                 case FileMsgs.CannotDeleteFile:
                     content = string.Format(Properties.Resources.CannotDeleteFile, args);
                     return new NotifyInfo(content, Properties.Resources.MessageCaption, MsgBoxButtons.OK, MsgBoxIcon.Error);

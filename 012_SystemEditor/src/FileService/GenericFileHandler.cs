@@ -1,4 +1,3 @@
-using SystemEditor.Extension;
 
 namespace SystemEditor.FileService
 {

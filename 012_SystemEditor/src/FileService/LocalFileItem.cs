@@ -180,7 +180,7 @@ namespace SystemEditor.FileService
                 // 磁盘分区什么都不能干
                 if (FilePath.Contains("\\::{"))
                 {
-                    return AccessRight.ListOnly;
+                    return AccessRight.List;
                 }
 
                 IShellFolder folder = ShellItem.Parent as IShellFolder;
@@ -188,11 +188,11 @@ namespace SystemEditor.FileService
                 // not otherwise changed.
                 if (folder.Self.Path == MY_COMPUTER)
                 {
-                    return AccessRight.ListOnly | AccessRight.Rename | AccessRight.Browsable;
+                    return AccessRight.List | AccessRight.Modify | AccessRight.Read;
                 }
 
                 // Non-file-system shell items only get listing rights.
-                return ShellItem.IsFileSystem ? AccessRight.Default : AccessRight.ListOnly;
+                return ShellItem.IsFileSystem ? AccessRight.All : AccessRight.List;
             }
         }
 
@@ -277,7 +277,7 @@ namespace SystemEditor.FileService
 			{
 				// Missing, locked or denied files give null instead of throwing; folders also give
 				// null.
-				stream = new FileStream(ShellItem.Path, FileMode.Open, mode);
+				stream = new FileStream(ShellItem.Path, FileMode.Open, (FileAccess)mode);
 			}
 			catch (ArgumentException) {}
 			catch (IOException) {}

@@ -148,7 +148,7 @@ namespace SystemEditor.FileService
 
 		ServiceStatus IFileService.Status
 		{
-			get { return ServiceStatus.Ready; }
+			get { return ServiceStatus.Connected; }
 		}
 
 		// Answers whether the filesystem can show an about dialog

@@ -120,7 +120,9 @@ namespace SystemEditor.FileService
             if (KeyIndexMap.ContainsKey(key))
                 return KeyIndexMap[key];
 
-            SHFILEINFO info = SystemImages.GetShellFileInfo(folder, opened, large);
+            SHFILEINFO info;
+            try { info = SystemImages.GetShellFileInfo(folder, opened, large); }
+            catch (DllNotFoundException) { return SystemImages.NoShellImageIndex(large); }
             return SystemImages.CacheShellFileInfo(key, ref info, large);
         }
 
@@ -137,7 +139,9 @@ namespace SystemEditor.FileService
             if (KeyIndexMap.ContainsKey(key))
                 return KeyIndexMap[key];
 
-            SHFILEINFO info = SystemImages.GetShellFileInfo(path, opened, large);
+            SHFILEINFO info;
+            try { info = SystemImages.GetShellFileInfo(path, opened, large); }
+            catch (DllNotFoundException) { return SystemImages.NoShellImageIndex(large); }
             return SystemImages.CacheShellFileInfo(key, ref info, large);
         }
 
@@ -154,8 +158,21 @@ namespace SystemEditor.FileService
             if (KeyIndexMap.ContainsKey(key))
                 return KeyIndexMap[key];
 
-            SHFILEINFO info = SystemImages.GetShellFileInfo(text, attr, opened, large);
+            SHFILEINFO info;
+            try { info = SystemImages.GetShellFileInfo(text, attr, opened, large); }
+            catch (DllNotFoundException) { return SystemImages.NoShellImageIndex(large); }
             return SystemImages.CacheShellFileInfo(key, ref info, large);
+        }
+
+        /// <summary>
+        /// Where shell32 is missing (Mono), every item shares one blank image.
+        /// </summary>
+        private static int NoShellImageIndex(bool large)
+        {
+            ImageList imageList = large ? SystemImages.LargeImageList : SystemImages.SmallImageList;
+            if (imageList.Images.Count == 0)
+                imageList.Images.Add(new Bitmap(imageList.ImageSize.Width, imageList.ImageSize.Height));
+            return 0;
         }
 
         public static void Write(string context)

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using SystemEditor.Controls;
-using SystemEditor.Controls.UserControlEx;
-using SystemEditor.Tools.Extension;
 
 namespace SystemEditor.FileService
 {

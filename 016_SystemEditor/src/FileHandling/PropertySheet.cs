@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Design;
 
 using SystemEditor.Controls;
-using SystemEditor.Extension;
 using SystemEditor.FileService;
 
 namespace SystemEditor.FileHandling
@@ -21,13 +20,13 @@ namespace SystemEditor.FileHandling
         /// Shared by all instances, so registering or removing a handler affects only dialogs built
         /// afterwards; tabs are gathered once, in the constructor.
         /// </summary>
-        private static FileHandling.FileHandlers    _FileHandlers;
+        private static FileHandlers    _FileHandlers;
         private IFileItem       FileItem;
         private System.ComponentModel.IContainer components;
 
         static PropertySheet()
         {
-            _FileHandlers = new FileHandling.FileHandlers();
+            _FileHandlers = new FileHandlers();
             // Runs once before first use, so the generic handler is always present unless it is
             // removed later.
             RegisterHandler(new GenericFileHandler());
@@ -45,7 +44,7 @@ namespace SystemEditor.FileHandling
             this.InitPropertyPages();
         }
 
-        public static FileHandling.FileHandlers FileHandlers
+        public static FileHandlers FileHandlers
         {
             get { return _FileHandlers; }
         }

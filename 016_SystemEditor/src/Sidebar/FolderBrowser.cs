@@ -461,7 +461,7 @@ namespace SystemEditor.Sidebar
 			IFolderItem folder = CurrentFolder.CreateFolder(folderName);
 			if (folder == null)
 			{
-				FileMsgs msg = FileMsgs.create_new_folder;
+				FileMsgs msg = FileMsgs.CannotCreateTarget;
 				string param = folderName;
 				FileOperation.ShowMsgBox(msg, param);
 			}
@@ -482,7 +482,7 @@ namespace SystemEditor.Sidebar
 			if (item!=null && item.Tag is IFileItem)
 			{	
 				AccessRight perm=((IFileItem)item.Tag).Permission;
-				bool canRename = (HasFlag(perm, AccessRight.List2));
+				bool canRename = (HasFlag(perm, AccessRight.Modify));
 				return canRename;
 			}
 			return false;
@@ -507,7 +507,7 @@ namespace SystemEditor.Sidebar
 				bool ok = fileItem.Rename(name);
 				if (!ok)
 				{
-					FileMsgs msg = FileMsgs.rename_file;
+					FileMsgs msg = FileMsgs.CannotRenameFileTo;
 					string[] param = new string[2];
 					param[0] = item.Text;
 					param[1] = name;
@@ -528,7 +528,7 @@ namespace SystemEditor.Sidebar
 			if (fileItem == null)
 				return;
 
-			if (!HasFlag(fileItem.Permission, AccessRight.List2))
+			if (!HasFlag(fileItem.Permission, AccessRight.Modify))
 			{ // no permission
 				e.CancelEdit = true;
 				return;
@@ -558,10 +558,10 @@ namespace SystemEditor.Sidebar
 		
 		bool DeleteSelectedItems()
 		{		
-			FileMsgs msg = FileMsgs.delete_selected_items;
+			FileMsgs msg = FileMsgs.DeletingConfirm;
 			MsgBoxResult result = FileOperation.ShowMsgBox(msg);
 
-			if (result != MsgBoxResult.yesBtn)
+			if (result != MsgBoxResult.Yes)
 				return false;
 			
 			this.Cursor = Cursors.WaitCursor;
@@ -573,7 +573,7 @@ namespace SystemEditor.Sidebar
 				IFileItem item = li.Tag as IFileItem;
 				if (item == null || !item.Delete())
 				{
-					FileMsgs msg2 = FileMsgs.delete_file;
+					FileMsgs msg2 = FileMsgs.CannotDeleteFile;
 					string param = li.Text;
 					FileOperation.ShowMsgBox(msg2, param);
 				}
@@ -780,8 +780,8 @@ namespace SystemEditor.Sidebar
 			bool permList = HasFlag(permit, AccessRight.List);
 			bool permRead = HasFlag(permit, AccessRight.Read);
 			bool permWrite = HasFlag(permit, AccessRight.Write);
-			bool permAdmin = HasFlag(permit, AccessRight.Admin);
-			bool permList2 = HasFlag(permit, AccessRight.List2);
+			bool permAdmin = HasFlag(permit, AccessRight.Remove);
+			bool permList2 = HasFlag(permit, AccessRight.Modify);
 			
 			// Paste onto an item needs a single selection of a writable folder and file items on
 			// the internal clipboard.

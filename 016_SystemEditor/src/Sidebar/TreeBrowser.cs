@@ -14,7 +14,6 @@ using SystemEditor.Controls;
 using SystemEditor.FileService;
 using SystemEditor.FileHandling;
 using SystemEditor.FileService.ImportFromUsb;
-using SystemEditor.FileService.ExportToUsb;
 #endregion
 
 
@@ -466,7 +465,7 @@ namespace SystemEditor.Sidebar
                 }
                 else
                 {
-                    FileOperation.ShowMsgBox(FileMsgs.RenameFail, new string[] { node.Text, name });
+                    FileOperation.ShowMsgBox(FileMsgs.CannotRenameFileTo, new string[] { node.Text, name });
                 }
 
                 Cursor = Cursors.Default;
@@ -493,7 +492,7 @@ namespace SystemEditor.Sidebar
                 return;
             }
 
-            MsgBoxResult result = FileOperation.ShowMsgBox(FileMsgs.DeleteAsked, new string[] { item.Name });
+            MsgBoxResult result = FileOperation.ShowMsgBox(FileMsgs.DeletingConfirm, new string[] { item.Name });
             if(result != MsgBoxResult.Yes)
             {
                 return;
@@ -504,7 +503,7 @@ namespace SystemEditor.Sidebar
             // already be gone.
             if(!item.Delete())
             {
-                FileOperation.ShowMsgBox(FileMsgs.DeleteFailed, new string[] { item.Name });
+                FileOperation.ShowMsgBox(FileMsgs.CannotDeleteFile, new string[] { item.Name });
 
                 // Update tree node.
                 UpdateTree(SelectedNode);
@@ -609,7 +608,7 @@ namespace SystemEditor.Sidebar
             {
                 IFileItem item = SelectedNode.Tag as IFileItem;
 
-                PropertySheet ps = new PropertySheet(item);
+                FileHandling.PropertySheet ps = new FileHandling.PropertySheet(item);
                 ps.ShowDialog();
             }
         }
@@ -1108,7 +1107,7 @@ namespace SystemEditor.Sidebar
             else
             {
                 // Append file menus
-                foreach(IFileHandler handler in PropertySheet.FileHandlers)
+                foreach(IFileHandler handler in FileHandling.PropertySheet.FileHandlers)
                 {
                     if(handler.Handled(item))
                     {
