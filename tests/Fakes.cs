@@ -8,6 +8,17 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
+	// Settings and the host as Program.Main sets them up before the main window.
+	public static class TestHost
+	{
+		public static void Start()
+		{
+			if (Program.Instance != null) return;
+			Settings.Init();
+			Program.Instance = new Framework();
+		}
+	}
+
 	// A document type and a menu entry as a plug-in would register them.
 	public class FakeFactory : IDocumentFactory
 	{

@@ -14,9 +14,7 @@ namespace SystemEditor.Tests
 	{
 		static ShellTests()
 		{
-			Settings.Init();
-			if (Program.Instance == null)
-				Program.Instance = new Framework();
+			TestHost.Start();
 		}
 
 		static T Call<T>(Type type, object target, string method, params object[] args)

@@ -4,7 +4,7 @@ namespace SystemEditor.Controls
 {
     /// <summary>
     /// Base form of the program's dialogs: fixed border, no taskbar button, and a close box
-    /// that can be switched off; without it the user cannot close the dialog from its frame.
+    /// that can be switched off before the dialog is shown.
     /// </summary>
     public class Dialog : Form
     {
@@ -22,7 +22,7 @@ namespace SystemEditor.Controls
         public bool CloseBox
         {
             get { return closeBox; }
-            set { closeBox = value; if (IsHandleCreated) RecreateHandle(); }
+            set { closeBox = value; }
         }
 
         protected override CreateParams CreateParams
@@ -33,13 +33,6 @@ namespace SystemEditor.Controls
                 if (!closeBox) cp.ClassStyle |= CS_NOCLOSE;
                 return cp;
             }
-        }
-
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            if (!closeBox && e.CloseReason == CloseReason.UserClosing && DialogResult == DialogResult.None)
-                e.Cancel = true;
-            base.OnFormClosing(e);
         }
     }
 }

@@ -85,8 +85,7 @@ namespace SystemEditor.Controls
                 b.Location = new System.Drawing.Point(x, y);
                 x -= 6;
             }
-            if (Sheet.Bottom > y - 6 || Sheet.Right > ClientSize.Width)
-                Sheet.Size = new System.Drawing.Size(ClientSize.Width - Sheet.Left - Padding.Right, y - 6 - Sheet.Top);
+            Sheet.Size = new System.Drawing.Size(ClientSize.Width - 2 * Sheet.Left, y - 6 - Sheet.Top);
             base.OnLayout(e);
         }
     }

@@ -97,7 +97,9 @@ namespace SystemEditor.FileService.ImportFromUsb {
             if (ImportToSubFolder && SubDirectory.Length > 0) dest = Path.Combine(dest, SubDirectory);
             Directory.CreateDirectory(dest);
 
-            FileOperation operation = new FileOperation(new OperationHandler(FileOperation.CopyFiles));
+            // The editor's file views refresh once the copy is done.
+            FileOperation operation = new FileOperation(new OperationHandler(FileOperation.CopyFiles),
+                delegate { FileServiceExtension.Framework.OnFileChanged(); });
             operation.Show(Operations.Copy, SelectedItems, LocalFileSystem.GetFolder(dest));
             Close();
         }
