@@ -6,8 +6,8 @@ using SystemEditor.Controls;
 namespace SystemEditor
 {
     /// <summary>
-    /// File > New: one entry for a blank document of each factory that can create one, then one
-    /// for each of its templates.
+    /// File > New: the templates of each factory that can create documents (a factory without
+    /// templates gets one entry for a blank document).
     /// </summary>
     public class NewDocDialog : Dialog
     {
@@ -39,10 +39,13 @@ namespace SystemEditor
             foreach (IDocumentFactory factory in DocumentManager.Factories)
             {
                 if (!factory.CanCreate) continue;
-                Entry blank = new Entry();
-                blank.Factory = factory;
-                List.Items.Add(blank);
-                if (factory.Templates == null) continue;
+                if (factory.Templates == null || factory.Templates.Length == 0)
+                {
+                    Entry blank = new Entry();
+                    blank.Factory = factory;
+                    List.Items.Add(blank);
+                    continue;
+                }
                 foreach (TemplateInfo info in factory.Templates)
                 {
                     Entry entry = new Entry();

@@ -1,5 +1,4 @@
 using System;
-using Constant;
 
 namespace SystemEditor.SystemFile
 {

@@ -49,8 +49,8 @@ namespace SystemEditor.SystemFile
 
         MenuItemType IMenuItem.Type
         {
-            // The type combines button, radio and window flags in one value.
-            get { return MenuItemType.Button | MenuItemType.Radio | MenuItemType.Window; }
+            // An entry of the Export menu.
+            get { return MenuItemType.ExportSubMenuItem; }
         }
 
         void IMenuItem.OnInvoke(object sender, EventArgs e)

@@ -1,4 +1,3 @@
-using SystemEditor.Core;
 using SystemEditor.SystemFile.Views;
 
 namespace SystemEditor.SystemFile

@@ -1,4 +1,3 @@
-using Printing;
 using SystemEditor.SystemFile.Views;
 
 namespace SystemEditor.SystemFile.Printing

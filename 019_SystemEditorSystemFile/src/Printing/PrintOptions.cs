@@ -346,7 +346,7 @@ namespace SystemEditor.SystemFile.Printing
             if (ChannelFilter == 1)
             {
                 SelectedChannels = new ChannelList();
-                foreach (Configuration.Channel channel in _Document.Channels)
+                foreach (Channel channel in _Document.Channels)
                 {
                     if (channel.IsAnalog)
                         SelectedChannels.Add(channel);
@@ -356,7 +356,7 @@ namespace SystemEditor.SystemFile.Printing
             else if (ChannelFilter == 2)
             {
                 SelectedChannels = new ChannelList();
-                foreach (Configuration.Channel channel in _Document.Channels)
+                foreach (Channel channel in _Document.Channels)
                 {
                     if (channel.IsDigital)
                         SelectedChannels.Add(channel);
@@ -366,7 +366,7 @@ namespace SystemEditor.SystemFile.Printing
             else if (ChannelFilter == 3)
             {
                 SelectedChannels = new ChannelList();
-                foreach (Configuration.Channel channel in _Document.Channels)
+                foreach (Channel channel in _Document.Channels)
                 {
                     if (channel.FullScan)
                         SelectedChannels.Add(channel);
@@ -377,7 +377,7 @@ namespace SystemEditor.SystemFile.Printing
             else if (ChannelFilter == 4)
             {
                 SelectedChannels = new ChannelList();
-                foreach (Configuration.Channel channel in _Document.Channels)
+                foreach (Channel channel in _Document.Channels)
                 {
                     if (channel.MiniScan)
                         SelectedChannels.Add(channel);
@@ -387,7 +387,7 @@ namespace SystemEditor.SystemFile.Printing
             else if (ChannelFilter == 5)
             {
                 SelectedChannels = new ChannelList();
-                foreach (Configuration.Channel channel in _Document.Channels)
+                foreach (Channel channel in _Document.Channels)
                 {
                     if (channel.Active)
                         SelectedChannels.Add(channel);

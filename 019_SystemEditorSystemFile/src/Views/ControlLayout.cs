@@ -1,4 +1,3 @@
-using Extension;
 using SystemEditor.Controls;
 using System;
 

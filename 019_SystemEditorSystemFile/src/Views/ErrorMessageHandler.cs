@@ -1,4 +1,3 @@
-using SystemEditor.Core;
 
 namespace SystemEditor.SystemFile.Views
 {

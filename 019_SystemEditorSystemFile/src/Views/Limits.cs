@@ -1,9 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SystemEditor.FileService.Extension;
-using SystemEditor.FileService.Extension.Type;
-using SystemEditor.SystemFile.Objects;
 using SystemEditor.SystemFile.Properties;
 
 namespace SystemEditor.SystemFile.Views

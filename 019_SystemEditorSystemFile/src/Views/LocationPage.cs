@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Extension;
 using SystemEditor.Controls;
-using SystemEditor.SystemFile.Data;
 using Resources = SystemEditor.SystemFile.Properties.Resources;
 
 namespace SystemEditor.SystemFile.Views
@@ -117,7 +115,7 @@ namespace SystemEditor.SystemFile.Views
             // Channel tests win: if the clipboard holds them, system tests are never looked at in
             // the same paste.
             ChannelTests clonedTests = FileService.InternalClipboard.GetData(typeof(ChannelTests)) as ChannelTests;
-            Form mainForm = Framework.GetMainWnd();
+            Form mainForm = Extension.Framework.GetMainWnd();
 
             if (clonedTests != null)
             {

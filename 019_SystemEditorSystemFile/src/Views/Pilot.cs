@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using SystemEditor.SystemFile.Data;
 using SystemEditor.SystemFile.GUI_Views.Pages.Components;
 using Resources = SystemEditor.SystemFile.Properties.Resources;
 

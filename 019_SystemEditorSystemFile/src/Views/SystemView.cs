@@ -116,7 +116,7 @@ namespace SystemEditor.SystemFile.Views
         /// </summary>
         public void Navigate(NavigateDirection direction)
         {
-            if(direction==NavigateDirection.Backword && _History.CanBackword)
+            if(direction==NavigateDirection.Back && _History.CanBackword)
             {
                 SectionNode node = _History.Backward() as SectionNode;
                 _RecordHistory = false;
@@ -332,7 +332,7 @@ namespace SystemEditor.SystemFile.Views
             // 
             // ImageList
             // 
-            ImageList.ImageStream = (ImageListStreamer)resources.GetObject("ImageList.ImageStream");
+            ImageList.Images.AddStrip((Image)resources.GetObject("ImageList.Images"));
             ImageList.TransparentColor = Color.Transparent;
             ImageList.Images.SetKeyName(0, "report.png");
             ImageList.Images.SetKeyName(1, "ClosedFolder.png");

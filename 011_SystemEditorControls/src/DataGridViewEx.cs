@@ -1,0 +1,120 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SystemEditor.Controls
+{
+    /// <summary>
+    /// The grid the editor's tables use. As on .NET, storing a cell's own value again from a
+    /// CellValueChanged handler raises no new event (Mono raises one, and handlers that write
+    /// the value back would never return).
+    /// </summary>
+    public class DataGridViewEx : DataGridView
+    {
+        DataGridViewCell _Raising;
+        object _RaisingValue;
+
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                base.OnCellValueChanged(e);
+                return;
+            }
+            DataGridViewCell cell = this[e.ColumnIndex, e.RowIndex];
+            if (cell == _Raising && Equals(cell.Value, _RaisingValue))
+                return;
+            DataGridViewCell outer = _Raising;
+            object outerValue = _RaisingValue;
+            _Raising = cell;
+            _RaisingValue = cell.Value;
+            try
+            {
+                base.OnCellValueChanged(e);
+            }
+            finally
+            {
+                _Raising = outer;
+                _RaisingValue = outerValue;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Check box column whose cells may also be empty (null value, drawn blank).
+    /// </summary>
+    public class DataGridViewHeadColumn : DataGridViewCheckBoxColumn
+    {
+        public DataGridViewHeadColumn()
+        {
+            CellTemplate = new DataGridViewHeadCell();
+        }
+    }
+
+    public class DataGridViewHeadCell : DataGridViewCheckBoxCell
+    {
+        protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
+            DataGridViewElementStates elementState, object value, object formattedValue, string errorText,
+            DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+        {
+            if (value == null)
+                paintParts &= ~DataGridViewPaintParts.ContentForeground;
+            base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState, value, formattedValue, errorText,
+                cellStyle, advancedBorderStyle, paintParts);
+        }
+    }
+
+    /// <summary>
+    /// Check box column whose cells hold the strings "True" and "False".
+    /// </summary>
+    public class DataGridViewSelectColumn : DataGridViewCheckBoxColumn
+    {
+        public DataGridViewSelectColumn()
+        {
+            CellTemplate = new DataGridViewSelectCell();
+        }
+    }
+
+    public class DataGridViewSelectCell : DataGridViewCheckBoxCell
+    {
+        public DataGridViewSelectCell()
+        {
+            TrueValue = bool.TrueString;
+            FalseValue = bool.FalseString;
+            ValueType = typeof(string);
+        }
+    }
+
+    /// <summary>
+    /// Text column for IPv4 addresses in dotted form.
+    /// </summary>
+    public class DataGridViewIpAddressColumn : DataGridViewTextBoxColumn
+    {
+        public DataGridViewIpAddressColumn()
+        {
+            CellTemplate = new DataGridViewIpAddressCell();
+        }
+    }
+
+    public class DataGridViewIpAddressCell : DataGridViewTextBoxCell
+    {
+    }
+
+    /// <summary>
+    /// Text column for whole numbers.
+    /// </summary>
+    public class DataGridViewNumberColumn : DataGridViewTextBoxColumn
+    {
+        public DataGridViewNumberColumn()
+        {
+            CellTemplate = new DataGridViewNumberCell();
+        }
+    }
+
+    public class DataGridViewNumberCell : DataGridViewTextBoxCell
+    {
+    }
+
+    public class DataGridViewStringColumn : DataGridViewTextBoxColumn
+    {
+    }
+}
