@@ -6,12 +6,33 @@ namespace SystemEditor.Controls
     /// <summary>
     /// The grid the editor's tables use. As on .NET, storing a cell's own value again from a
     /// CellValueChanged handler raises no new event (Mono raises one, and handlers that write
-    /// the value back would never return).
+    /// the value back would never return), and RowsRemoved is raised only when rows of data go:
+    /// Mono also raises it for the new-row placeholder while columns are added and on show.
     /// </summary>
     public class DataGridViewEx : DataGridView
     {
         DataGridViewCell _Raising;
         object _RaisingValue;
+        int _DataRows;
+
+        int DataRows
+        {
+            get { return Rows.Count - (AllowUserToAddRows && NewRowIndex >= 0 ? 1 : 0); }
+        }
+
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            _DataRows = DataRows;
+            base.OnRowsAdded(e);
+        }
+
+        protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
+        {
+            if (DataRows == _DataRows)
+                return;
+            _DataRows = DataRows;
+            base.OnRowsRemoved(e);
+        }
 
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
         {
