@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -6,14 +7,38 @@ namespace SystemEditor.Controls
     /// <summary>
     /// The grid the editor's tables use. As on .NET, storing a cell's own value again from a
     /// CellValueChanged handler raises no new event (Mono raises one, and handlers that write
-    /// the value back would never return), and RowsRemoved is raised only when rows of data go:
-    /// Mono also raises it for the new-row placeholder while columns are added and on show.
+    /// the value back would never return), RowsRemoved is raised only when rows of data go
+    /// (Mono also raises it for the new-row placeholder while columns are added and on show), and
+    /// a change of selection raises RowStateChanged with the Selected state once SelectedRows is
+    /// up to date (Mono passes the row's whole state, before updating SelectedRows).
     /// </summary>
     public class DataGridViewEx : DataGridView
     {
         DataGridViewCell _Raising;
         object _RaisingValue;
         int _DataRows;
+        HashSet<DataGridViewRow> _SelectedRows = new HashSet<DataGridViewRow>();
+
+        protected override void OnRowStateChanged(int rowIndex, DataGridViewRowStateChangedEventArgs e)
+        {
+            if (e.StateChanged != DataGridViewElementStates.Selected && e.Row.Selected != _SelectedRows.Contains(e.Row))
+            {
+                if (e.Row.Selected) _SelectedRows.Add(e.Row);
+                else _SelectedRows.Remove(e.Row);
+                // Mono updates SelectedRows only after this event, so handlers get it once the
+                // selection is complete.
+                DataGridViewRowStateChangedEventArgs selection = new DataGridViewRowStateChangedEventArgs(e.Row, DataGridViewElementStates.Selected);
+                if (IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(delegate { base.OnRowStateChanged(rowIndex, selection); }));
+                return;
+            }
+            if (e.StateChanged == DataGridViewElementStates.Selected)
+            {
+                if (e.Row.Selected) _SelectedRows.Add(e.Row);
+                else _SelectedRows.Remove(e.Row);
+            }
+            base.OnRowStateChanged(rowIndex, e);
+        }
 
         int DataRows
         {

@@ -23,6 +23,12 @@ namespace SystemEditor
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // As the .NET Framework does by default, an error in a command is reported and the
+            // editor goes on (Mono would end the program).
+            Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                MessageBox.Show(e.Exception.Message, AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            };
 
             Settings.Init();
             Instance = new Framework();

@@ -139,8 +139,8 @@ namespace SystemEditor.SystemFile.Views
 	//========================================
 	#region FloatWidget
 	/// <summary>
-	/// A decimal number. As in IntegerWidget, the stored value is the shown value times Rate,
-	/// and Precision is the shown step.
+	/// A decimal number. As in IntegerWidget, the stored value is the shown value times Rate
+	/// (rounded when stored as a whole number), and Precision is the shown step.
 	/// </summary>
 	public class FloatWidget : Widget
 	{
@@ -182,7 +182,11 @@ namespace SystemEditor.SystemFile.Views
 				double d;
 				if (!double.TryParse(TextCtrl.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
 					return string.Empty;
-				return (d * Rate).ToString(CultureInfo.InvariantCulture);
+				d *= Rate;
+				// Whole-number storage gets a whole number.
+				if (Field.Constraint.Storage != FieldType.FLOAT && Field.Constraint.Storage != FieldType.TEXT)
+					d = Math.Round(d);
+				return d.ToString(CultureInfo.InvariantCulture);
 			}
 			set
 			{
