@@ -16,7 +16,6 @@ namespace SystemEditor.Controls
     {
         DataGridViewCell _Raising;
         object _RaisingValue;
-        int _DataRows;
         HashSet<DataGridViewRow> _SelectedRows = new HashSet<DataGridViewRow>();
 
         protected override void OnRowStateChanged(int rowIndex, DataGridViewRowStateChangedEventArgs e)
@@ -40,22 +39,14 @@ namespace SystemEditor.Controls
             base.OnRowStateChanged(rowIndex, e);
         }
 
-        int DataRows
-        {
-            get { return Rows.Count - (AllowUserToAddRows && NewRowIndex >= 0 ? 1 : 0); }
-        }
-
-        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
-        {
-            _DataRows = DataRows;
-            base.OnRowsAdded(e);
-        }
-
+        /// <summary>
+        /// The new-row placeholder is always the last row, so its removal leaves no row after
+        /// it; removing a row of data leaves the placeholder behind.
+        /// </summary>
         protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
         {
-            if (DataRows == _DataRows)
+            if (AllowUserToAddRows && e.RowCount == 1 && e.RowIndex == Rows.Count)
                 return;
-            _DataRows = DataRows;
             base.OnRowsRemoved(e);
         }
 

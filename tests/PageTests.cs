@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SystemEditor;
+using SystemEditor.SystemFile;
+using SystemEditor.SystemFile.Views;
+using Xunit;
+
+namespace SystemEditor.Tests
+{
+	// The pages of the system-file window (019 Views) on a document built from the shipped
+	// configuration, opened as the window opens them: by selecting their section in the tree.
+	public class PageTests
+	{
+		static SystemConfiguration Configuration;
+
+		static PageTests()
+		{
+			TestHost.Start();
+			if (!DocumentManager.Factories.OfType<SystemConfiguration>().Any())
+				new Extension().Init(Program.Instance);
+			Configuration = DocumentManager.Factories.OfType<SystemConfiguration>().First();
+		}
+
+		static SystemDocument Load(string path)
+		{
+			SystemDocument doc = (SystemDocument)Configuration.CreateDocument();
+			doc.Load(path, path.Length == 0 ? OpenDocFlags.Template : OpenDocFlags.Normal);
+			doc.View.Update();
+			doc.View.Show();
+			return doc;
+		}
+
+		static SystemView View(SystemDocument doc)
+		{
+			return (SystemView)doc.View;
+		}
+
+		static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		static void Call(object target, string name)
+		{
+			target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
+		}
+
+		// Selects the tree node of a section, as a click on it does, and returns its page.
+		static SectionPage Open(SystemDocument doc, string id, int nth = 0)
+		{
+			TreeView tree = Field<TreeView>(View(doc), "SectionTree");
+			TreeNode node = All(tree.Nodes).Where(n => ((SectionNode)n.Tag).Section.Id == id).ElementAt(nth);
+			tree.SelectedNode = node;
+			Assert.Equal(id, View(doc).ActivePage.SectionInfo.Id);
+			return View(doc).ActivePage;
+		}
+
+		static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				yield return n;
+				foreach (TreeNode c in All(n.Nodes)) yield return c;
+			}
+		}
+
+		static string Temp()
+		{
+			return Path.Combine(Path.GetTempPath(), "page-" + Guid.NewGuid() + ".bin");
+		}
+
+		[Fact]
+		public void TheSectionTreeGoesBackAndForwardThroughTheVisitedPages()
+		{
+			SystemDocument doc = Load(string.Empty);
+			Assert.Equal("DFCH", View(doc).ActivePage.SectionInfo.Id);
+			Open(doc, "PILT");
+			Open(doc, "GNRL");
+
+			View(doc).Navigate(NavigateDirection.Back);
+			Assert.Equal("PILT", View(doc).ActivePage.SectionInfo.Id);
+			View(doc).Navigate(NavigateDirection.Back);
+			Assert.Equal("DFCH", View(doc).ActivePage.SectionInfo.Id);
+			View(doc).Navigate(NavigateDirection.Forward);
+			Assert.Equal("PILT", View(doc).ActivePage.SectionInfo.Id);
+			View(doc).Navigate(NavigateDirection.Up);
+			Assert.Equal("CHPL", View(doc).ActivePage.SectionInfo.Id);
+			doc.View.Close();
+		}
+
+		[Fact]
+		public void TheChannelTableRefusesValuesOutsideTheirConstraints()
+		{
+			SystemDocument doc = Load(string.Empty);
+			ChannelTable table = Field<ChannelTable>(View(doc).ActivePage, "ChannelTable");
+			string msg;
+
+			Assert.True(table.CheckValue(0, "12", out msg));
+			Assert.False(table.CheckValue(0, "123456", out msg));
+			Assert.Equal("The text is beyond the maximum length 5.", msg);
+			Assert.True(table.CheckValue(3, "55.25", out msg));
+			Assert.False(table.CheckValue(3, "1200", out msg));
+			Assert.False(table.CheckValue(3, "abc", out msg));
+			doc.View.Close();
+		}
+
+		[Fact]
+		public void ACopiedLocationIsPastedWithItsTestsAndKeptThroughASave()
+		{
+			SystemDocument doc = Load(string.Empty);
+			doc.Locations[1].SystemTests["112"].Enable = 1;
+			SectionPage page = Open(doc, "SMRT");
+			ListView list = Field<ListView>(page, "ListView");
+			list.Items[1].Selected = true;
+			Call(page, "OnCopyItems");
+			Call(page, "OnPasteItems");
+
+			Assert.Equal(4, doc.Locations.Count);
+			Assert.Equal("Copy of Node", list.Items[3].Text);
+			string path = Temp();
+			try
+			{
+				Assert.True(doc.Save(path));
+				SystemDocument again = Load(path);
+				Assert.Equal(4, again._LocationIds.Count);
+				LocationSetup copy = again.Locations[again._LocationIds[3]];
+				Assert.Equal("Copy of Node", copy.HeaderInfo.Name);
+				Assert.Equal(1, copy.SystemTests["112"].Enable);
+				Assert.Equal(doc.Locations[1].ChannelTests.Count, copy.ChannelTests.Count);
+				again.View.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+			doc.View.Close();
+		}
+
+		[Fact]
+		public void TheRealViewTableKeepsItsRowsThroughASave()
+		{
+			SystemDocument doc = Load(string.Empty);
+			doc.Setups.Add("5122", new RealView(doc) { SetupType = 5122, DataType = 5, Value = "8", Index = 1 });
+			doc.Setups.Add("5123", new RealView(doc) { SetupType = 5123, DataType = 4, Value = "2", Index = 1 });
+			doc.Setups.Add("5124", new RealView(doc) { SetupType = 5124, DataType = 8, Value = "on", Index = 1 });
+			Open(doc, "RLVW");
+			string path = Temp();
+			try
+			{
+				Assert.True(doc.Save(path));
+				SystemDocument again = Load(path);
+				Assert.Equal(2, again.Setups.ItemCount("5122"));
+				Assert.Equal("8", again.Setups["5122", 1].Value);
+				Assert.Equal("on", again.Setups["5124", 1].Value);
+				again.View.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+			doc.View.Close();
+		}
+	}
+}
