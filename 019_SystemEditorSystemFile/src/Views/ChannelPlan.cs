@@ -81,7 +81,8 @@ namespace SystemEditor.SystemFile.Views
                 ToolStrip.Items.Insert(j, items[i]);
             }
             ToolStrip.Items.Add(new ToolStripSeparator());
-            ToolStrip.Items.Add(ExportCSVButton);
+            // Insert rather than Add: under Mono, Add leaves the button with the hidden strip.
+            ToolStrip.Items.Insert(ToolStrip.Items.Count, ExportCSVButton);
             toolbar.Visible = false;
         }
 
