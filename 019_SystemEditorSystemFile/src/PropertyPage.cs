@@ -33,7 +33,6 @@ namespace SystemEditor.SystemFile
                 value.Text = rows[i, 1];
                 value.ReadOnly = true;
                 value.SetBounds(136, 14 + i * 28, 200, 20);
-                value.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                 Controls.Add(caption);
                 Controls.Add(value);
             }
