@@ -87,6 +87,8 @@ namespace SystemEditor.Tests
 			{
 				Assert.True(doc.Save(path));
 				Assert.True(beforeSave);
+				byte[] bytes = File.ReadAllBytes(path);
+				Assert.Equal(new byte[] { 0xFF, 0xFF, 0, 0, 0, 0, 0, 0 }, bytes.Skip(bytes.Length - 8));
 				Assert.Equal(path, doc.Filename);
 				Assert.False(doc.Modified);
 

@@ -10,7 +10,8 @@ namespace SystemEditor.SystemFile
     /// A system file: the records of one .bin file, built blank from the configuration or read
     /// from disk, and written back in the same order: file header, system header, channel plan
     /// header, channels (header then the block of its type), pilot channels, DOCSIS slots, device
-    /// setups, then each location followed by its system tests and its channel tests.
+    /// setups, then each location followed by its system tests and its channel tests, and the end
+    /// marker.
     /// </summary>
     public class SystemDocument : IDocument
     {
@@ -334,6 +335,11 @@ namespace SystemEditor.SystemFile
                 foreach (ChannelTestBlock test in location.ChannelTests.Values)
                     test.Write(w);
             }
+            // The file ends with the non-data block (type FFFF, size 0) and four zero bytes: the
+            // eight bytes Export to USB checks.
+            w.Write((ushort)0xFFFF);
+            w.Write((ushort)0);
+            w.Write((uint)0);
         }
         #endregion
     }
