@@ -77,7 +77,8 @@ namespace SystemEditor.FileService
             {
                 if (path == null) return null;
                 if (path.StartsWith("::")) return new ShellFolder(null);
-                string parent = System.IO.Path.GetDirectoryName(path.TrimEnd('/', '\\'));
+                string trimmed = path.TrimEnd('/', '\\');
+                string parent = trimmed.Length == 0 ? null : System.IO.Path.GetDirectoryName(trimmed);
                 return new ShellFolder(string.IsNullOrEmpty(parent) ? ShellDispatchClass.Computer : parent);
             }
         }

@@ -85,6 +85,8 @@ namespace SystemEditor.FileService {
             IntPtr handle = SystemImages.SmallImageList.Handle;
             DriveListView.AttachImageList(handle);
             foreach (string cDisk in RemovableDrives()) {
+                // Drives that are not ready throw when their size or label is read. Any exception
+                // skips that drive, so it gets neither a row nor a RemoveDrives entry.
                 try {
                     DriveInfo driv = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(cDisk)));
                     string sTotle = LocalFileSystem.FormatFileSize(driv.TotalSize, false);

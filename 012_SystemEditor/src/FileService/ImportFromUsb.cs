@@ -23,11 +23,12 @@ namespace SystemEditor.FileService.ImportFromUsb {
     public class ExtendMenu : IMenuItem {
 
         string _DestPath;
-        ImportTypes _ImportType;
 
+        /// <summary>
+        /// importType names the workspace folder that destPath already points to.
+        /// </summary>
         public ExtendMenu(string destPath, ImportTypes importType) {
             _DestPath = destPath;
-            _ImportType = importType;
         }
 
         string IMenuItem.Command {
