@@ -127,6 +127,31 @@ namespace SystemEditor.Tests
 			return bytes;
 		}
 
+		// As DocumentManager opens a file: tracking starts once the view is shown, filling the view
+		// (the channel blocks a file leaves out) marks nothing, and an edit does.
+		[Fact]
+		public void AnOpenedFileIsModifiedOnlyOnceItIsEdited()
+		{
+			string path = TempFile();
+			NewDocument().Save(path);
+			try
+			{
+				SystemDocument doc = Open(path);
+				doc.View.Text = Path.GetFileName(path);
+				doc.View.Show();
+				doc.TrackChanges = true;
+				System.Windows.Forms.Application.DoEvents();
+				Assert.False(doc.Modified);
+				doc.Channels[0].Name = "Edited";
+				Assert.Equal(Path.GetFileName(path) + "*", doc.View.Text);
+				doc.View.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
 		[Fact]
 		public void ATemplateSavedFromADocumentIsOfferedAndOpensUntitled()
 		{

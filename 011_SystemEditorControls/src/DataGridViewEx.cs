@@ -17,6 +17,7 @@ namespace SystemEditor.Controls
         DataGridViewCell _Raising;
         object _RaisingValue;
         HashSet<DataGridViewRow> _SelectedRows = new HashSet<DataGridViewRow>();
+        DataGridViewRowStateChangedEventArgs _PendingSelection;
 
         protected override void OnRowStateChanged(int rowIndex, DataGridViewRowStateChangedEventArgs e)
         {
@@ -24,11 +25,9 @@ namespace SystemEditor.Controls
             {
                 if (e.Row.Selected) _SelectedRows.Add(e.Row);
                 else _SelectedRows.Remove(e.Row);
-                // Mono updates SelectedRows only after this event, so handlers get it once the
-                // selection is complete.
-                DataGridViewRowStateChangedEventArgs selection = new DataGridViewRowStateChangedEventArgs(e.Row, DataGridViewElementStates.Selected);
-                if (IsHandleCreated)
-                    BeginInvoke(new MethodInvoker(delegate { base.OnRowStateChanged(rowIndex, selection); }));
+                // Mono updates SelectedRows only after this event, so SetSelectedRowCore raises it
+                // once the row's selection is complete.
+                _PendingSelection = new DataGridViewRowStateChangedEventArgs(e.Row, DataGridViewElementStates.Selected);
                 return;
             }
             if (e.StateChanged == DataGridViewElementStates.Selected)
@@ -37,6 +36,15 @@ namespace SystemEditor.Controls
                 else _SelectedRows.Remove(e.Row);
             }
             base.OnRowStateChanged(rowIndex, e);
+        }
+
+        protected override void SetSelectedRowCore(int rowIndex, bool selected)
+        {
+            base.SetSelectedRowCore(rowIndex, selected);
+            DataGridViewRowStateChangedEventArgs selection = _PendingSelection;
+            _PendingSelection = null;
+            if (selection != null)
+                base.OnRowStateChanged(selection.Row.Index, selection);
         }
 
         /// <summary>

@@ -93,16 +93,17 @@ namespace SystemEditor.SystemFile
         }
 
         /// <summary>
-        /// Once changes are tracked, the window title carries a "*" while the document is modified.
+        /// Changes count only once they are tracked, so filling the view on show marks nothing;
+        /// the window title then carries a "*" while the document is modified.
         /// </summary>
         public bool Modified
         {
             get { return _Modified; }
             set
             {
-                if (_Modified == value) return;
+                if (_Modified == value || !_TrackChanges) return;
                 _Modified = value;
-                if (_TrackChanges && _View != null)
+                if (_View != null)
                     _View.Text = _View.Text.TrimEnd('*') + (value ? "*" : string.Empty);
             }
         }
