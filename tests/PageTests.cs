@@ -107,6 +107,25 @@ namespace SystemEditor.Tests
 			doc.View.Close();
 		}
 
+		// The edit dialog with several channels leaves the number empty; OK gives each channel the
+		// dialog's values and lets it keep its own number and name.
+		[Fact]
+		public void SeveralChannelsAreEditedTogether()
+		{
+			SystemDocument doc = Load(string.Empty);
+			ChannelTable table = Field<ChannelTable>(View(doc).ActivePage, "ChannelTable");
+			var channels = doc.Channels.Take(3).ToList();
+			string[] names = channels.Select(c => c.Number + c.Name).ToArray();
+
+			EditChannelDialog dialog = new EditChannelDialog(table, Field<Section>(table, "_SectionInfo"), channels);
+			Field<CheckBox>(dialog, "checkBoxMiniScan").Checked = true;
+			Call(dialog, "okButton_Click");
+			Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			Assert.All(channels, c => Assert.True(c.MiniScan));
+			Assert.Equal(names, channels.Select(c => c.Number + c.Name));
+			doc.View.Close();
+		}
+
 		[Fact]
 		public void ACopiedLocationIsPastedWithItsTestsAndKeptThroughASave()
 		{
