@@ -126,6 +126,24 @@ namespace SystemEditor.Tests
 			doc.View.Close();
 		}
 
+		// A location's channel selection shows what the document holds (as the bool values Mono
+		// paints), and a checkbox change is written back to the channel test.
+		[Fact]
+		public void ALocationsChannelSelectionShowsAndStoresTheTests()
+		{
+			SystemDocument doc = Load(string.Empty);
+			ChannelTestBlock test = doc.Locations[doc._LocationIds[0]].ChannelTests.Values.First(t => doc.Channels.GetChannel(t.Channel).IsAnalog);
+			test.Enable = 1;
+			DataGridView grid = Field<DataGridView>(Open(doc, "CHSL"), "AnalogGrid");
+			DataGridViewCell cell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Tag == test.Channel)
+				.Cells.Cast<DataGridViewCell>().Single(c => (string)c.OwningColumn.Tag == test.TestType.ToString());
+
+			Assert.Equal(true, cell.Value);
+			cell.Value = bool.FalseString;
+			Assert.Equal(0, test.Enable);
+			doc.View.Close();
+		}
+
 		[Fact]
 		public void ACopiedLocationIsPastedWithItsTestsAndKeptThroughASave()
 		{

@@ -109,7 +109,8 @@ namespace SystemEditor.Controls
     }
 
     /// <summary>
-    /// Check box column whose cells hold the strings "True" and "False".
+    /// Check box column whose cells take the strings "True" and "False". They are kept as the
+    /// bools of the same text: Mono paints and toggles only bool values.
     /// </summary>
     public class DataGridViewSelectColumn : DataGridViewCheckBoxColumn
     {
@@ -126,6 +127,12 @@ namespace SystemEditor.Controls
             TrueValue = bool.TrueString;
             FalseValue = bool.FalseString;
             ValueType = typeof(string);
+        }
+
+        protected override bool SetValue(int rowIndex, object value)
+        {
+            string text = value as string;
+            return base.SetValue(rowIndex, text == null ? value : text == bool.TrueString);
         }
     }
 

@@ -11,6 +11,7 @@ namespace SystemEditor.SystemFile.Views
     public class ChannelSelectGrid : DataGridView
     {
         private bool _MultiEdit = false;
+        private DataGridViewSelectedRowCollection _KeptRows;
 
         public bool MultiEdit
         {
@@ -39,9 +40,34 @@ namespace SystemEditor.SystemFile.Views
             // extend or toggle the selection.
             if (b && MultiEdit && (ModifierKeys & Keys.Control) != Keys.Control && (ModifierKeys & Keys.Shift) != Keys.Shift)
             {
-                foreach (DataGridViewRow row in rows)
-                    row.Selected = true;
+                _KeptRows = rows;
             }
+        }
+
+        /// <summary>
+        /// The kept rows are selected again once the whole mouse-down is handled: Mono raises
+        /// CellMouseDown before it changes the selection.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (_KeptRows != null)
+            {
+                foreach (DataGridViewRow row in _KeptRows)
+                    row.Selected = true;
+                _KeptRows = null;
+            }
+        }
+
+        /// <summary>
+        /// Mono toggles a checkbox on the click without reporting the cell dirty; the toggle is
+        /// committed here, as the grids' dirty-state handler does on .NET, so the mouse-up reads it.
+        /// </summary>
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
+        {
+            base.OnCellContentClick(e);
+            if (CurrentCell is DataGridViewCheckBoxCell && IsCurrentCellInEditMode)
+                CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
 
         protected override void OnCellMouseUp(DataGridViewCellMouseEventArgs e)
