@@ -144,6 +144,31 @@ namespace SystemEditor.Tests
 			doc.View.Close();
 		}
 
+		// A limit typed into a location's system tests page is stored in its system test once the
+		// box is left.
+		[Fact]
+		public void ALimitIsStoredInTheLocationsSystemTest()
+		{
+			SystemDocument doc = Load(string.Empty);
+			SectionPage page = Open(doc, "LMTS");
+			object setup = All(page).Select(c => c.Tag).First(t => t != null && t.GetType().Name == "ComplexSetup" && (string)t.GetType().GetField("Id").GetValue(t) == "101");
+			Widget max = (Widget)setup.GetType().GetProperty("MaxWidget").GetValue(setup);
+			max.Control.Text = "25";
+			max.GetType().GetMethod("OnTextChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(max, new object[] { max.Control, EventArgs.Empty });
+
+			Assert.Equal(25f, doc.Locations[doc._LocationIds[0]].SystemTests["101"].MaxValue);
+			doc.View.Close();
+		}
+
+		static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				yield return c;
+				foreach (Control d in All(c)) yield return d;
+			}
+		}
+
 		[Fact]
 		public void ACopiedLocationIsPastedWithItsTestsAndKeptThroughASave()
 		{
