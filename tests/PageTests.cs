@@ -127,7 +127,7 @@ namespace SystemEditor.Tests
 		}
 
 		// A location's channel selection shows what the document holds (as the bool values Mono
-		// paints), and a checkbox change is written back to the channel test.
+		// paints), and a checkbox change, alone or on all selected rows, is written back.
 		[Fact]
 		public void ALocationsChannelSelectionShowsAndStoresTheTests()
 		{
@@ -141,6 +141,17 @@ namespace SystemEditor.Tests
 			Assert.Equal(true, cell.Value);
 			cell.Value = bool.FalseString;
 			Assert.Equal(0, test.Enable);
+
+			// With MultiEdit on, a click on a checkbox of the selected rows sets them all.
+			((ChannelSelectGrid)grid).MultiEdit = true;
+			foreach (DataGridViewRow row in grid.Rows) row.Selected = true;
+			System.Drawing.Rectangle bounds = grid.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false);
+			System.Drawing.Point at = bounds.Location + (System.Drawing.Size)cell.ContentBounds.Location + new System.Drawing.Size(2, 2);
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
+			foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+				typeof(DataGridView).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { click });
+			Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(true, r.Cells[cell.ColumnIndex].Value));
+			Assert.Equal(1, test.Enable);
 			doc.View.Close();
 		}
 
