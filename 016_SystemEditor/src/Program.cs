@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace SystemEditor
@@ -18,9 +22,23 @@ namespace SystemEditor
 
         internal static readonly List<IExtension> Extensions = new List<IExtension>();
 
+        [DllImport("user32.dll")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
+
+        [DllImport("user32.dll")]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
+
         [STAThread]
         static void Main()
         {
+            // One editor at a time: a second start hands its file to the running editor (see
+            // MainForm.WndProc) and ends. Under Mono a named mutex is not shared between
+            // processes, so every start goes on as its own editor there.
+            bool firstStart;
+            Mutex running = new Mutex(true, "SystemEditor.Running", out firstStart);
+            if (!firstStart && HandOnToRunningEditor(Environment.GetCommandLineArgs()))
+                return;
+
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // As the .NET Framework does by default, an error in a command is reported and the
@@ -40,6 +58,31 @@ namespace SystemEditor
             foreach (IExtension extension in Extensions)
                 extension.Term();
             Settings.Flush();
+            GC.KeepAlive(running);
+        }
+
+        /// <summary>
+        /// Sends the file named on the command line (if any) to the main window of the editor
+        /// already running, by WM_COPYDATA, and brings that window forward.
+        /// </summary>
+        private static bool HandOnToRunningEditor(string[] args)
+        {
+            Process current = Process.GetCurrentProcess();
+            foreach (Process process in Process.GetProcessesByName(current.ProcessName))
+            {
+                if (process.Id == current.Id || process.MainWindowHandle == IntPtr.Zero)
+                    continue;
+                if (args.Length > 1)
+                {
+                    COPYDATASTRUCT data = new COPYDATASTRUCT();
+                    data.lpData = Path.GetFullPath(args[1]);
+                    data.cbData = Encoding.Default.GetByteCount(data.lpData) + 1;
+                    SendMessage(process.MainWindowHandle, 0x004A, IntPtr.Zero, ref data);
+                }
+                SetForegroundWindow(process.MainWindowHandle);
+                return true;
+            }
+            return false;
         }
 
         /// <summary>
