@@ -140,5 +140,22 @@ namespace SystemEditor.Tests
 			Assert.Equal(Path.Combine(root, "Test Results"),
 				typeof(SystemEditor.FileService.ImportFromUsb.ExtendMenu).GetField("_DestPath", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(import));
 		}
+
+		[Fact]
+		public void ASubFolderMadeInAnEmptyFolderShowsAfterAFileChange()
+		{
+			Settings.WorkspacePath = root;
+			TreeBrowser tree = new TreeBrowser();
+			TreeView view = (TreeView)typeof(TreeBrowser).GetField("TreeCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tree);
+			TreeNode results = view.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Test Results");
+			Assert.Equal(0, results.Nodes.Count);
+
+			Directory.CreateDirectory(Path.Combine(root, "Test Results", "run1"));
+			Program.Instance.OnFileChanged();
+			if (!results.IsExpanded)
+				results.Expand();
+
+			Assert.Equal(new[] { "run1" }, results.Nodes.Cast<TreeNode>().Select(n => n.Text));
+		}
 	}
 }

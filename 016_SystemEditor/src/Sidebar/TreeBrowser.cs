@@ -371,10 +371,19 @@ namespace SystemEditor.Sidebar
                         n.Tag   = ff;
                         ff.Tag  = n;
                         // Only nodes with children can be expanded, so the recursion stops at
-                        // files and at empty folders.
+                        // files and at empty folders. A folder that was empty and now has
+                        // children is treated as OnItemCreated treats it: listed if expanded,
+                        // else given the placeholder.
                         if(n.FirstNode != null)
                         {
                             UpdateTree(n);
+                        }
+                        else if(ff is IFolderItem && ((IFolderItem)ff).HasChild)
+                        {
+                            if(n.IsExpanded)
+                                UpdateTree(n);
+                            else
+                                n.Nodes.Add("FAKE");
                         }
                         idx ++;
                     }
