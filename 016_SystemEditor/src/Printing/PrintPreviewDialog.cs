@@ -5,6 +5,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 #endregion
@@ -35,6 +36,7 @@ namespace SystemEditor.Printing {
 
 		#region Locale Variables
 		private PrintDocument					_Document;
+		private PrintController					_PrintController;
 		private string							_LastZoomText = String.Empty;
 		private int								TotalPages;
 
@@ -110,10 +112,28 @@ namespace SystemEditor.Printing {
 		#endregion
 
 		#region Private Methods
+		/// <summary>
+		/// The preview's zoom. Mono's PrintPreviewControl zooms automatically without reporting it
+		/// (its Zoom stays as last set); there it is the shown page width over the page's width, once
+		/// the control has painted.
+		/// </summary>
+		private double Zoom {
+			get {
+				BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+				FieldInfo shown = typeof(PrintPreviewControl).GetField("image_size", flags);
+				FieldInfo pages = typeof(PrintPreviewControl).GetField("page_infos", flags);
+				if (!PreviewControl.AutoZoom || shown == null || pages == null || pages.GetValue(PreviewControl) == null) {
+					return PreviewControl.Zoom;
+				}
+				PreviewControl.Update();
+				return ((Size)shown.GetValue(PreviewControl)).Width / (double)((PreviewPageInfo[])pages.GetValue(PreviewControl))[0].Image.Width;
+			}
+		}
+
 		private void UpdateZoomText() {
 			// The "P0" format scales by 100 with no decimals, so a zoom of 0.25 shows as 25
 			// percent in the current culture's style.
-			ZoomSelectBox.Text = String.Format("{0:P0}", PreviewControl.Zoom);
+			ZoomSelectBox.Text = String.Format("{0:P0}", Zoom);
 			// Recording the shown text lets KeyDown and Leave skip reparsing when the user changed
 			// nothing.
 			_LastZoomText = ZoomSelectBox.Text;
@@ -131,12 +151,20 @@ namespace SystemEditor.Printing {
 			// run is counted.
 			Document.BeginPrint += Document_BeginPrint;
 			Document.PrintPage += Document_PrintPage;
+			// Mono's PrintPreviewControl leaves its preview controller on the document; the
+			// document's own is put back for printing and when the preview closes.
+			_PrintController = Document.PrintController;
 			PreviewControl.Document = Document;
 			
 			// Pumping messages lets the control lay out first, so Zoom holds its automatic value
 			// when the text is shown.
 			Application.DoEvents();
 			UpdateZoomText();
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e) {
+			Document.PrintController = _PrintController;
+			base.OnFormClosed(e);
 		}
 		#endregion
 
@@ -226,11 +254,11 @@ namespace SystemEditor.Printing {
 		private void ZoomOutButton_Click(object sender, EventArgs e) {
 			// The check runs before halving, so the button turns off one step past 0.10. For
 			// example, 0.08 becomes 0.04 and then the button is disabled.
-			if (PreviewControl.Zoom < 0.10) {
+			if (Zoom < 0.10) {
 				ZoomOutButton.Enabled = false;
 			}
 
-			PreviewControl.Zoom /= 2;
+			PreviewControl.Zoom = Zoom / 2;
 			ZoomInButton.Enabled = true;
 
 			UpdateZoomText();
@@ -238,11 +266,11 @@ namespace SystemEditor.Printing {
 
 		private void ZoomInButton_Click(object sender, EventArgs e) {
 			// For example, 6 becomes 12 and then the button is disabled.
-			if (PreviewControl.Zoom > 5) {
+			if (Zoom > 5) {
 				ZoomInButton.Enabled = false;
 			}
 
-			PreviewControl.Zoom *= 2;
+			PreviewControl.Zoom = Zoom * 2;
 			ZoomOutButton.Enabled = true;
 
 			UpdateZoomText();
@@ -315,6 +343,7 @@ namespace SystemEditor.Printing {
 		}
 
 		private void PrintButton_Click(object sender, EventArgs e) {
+			Document.PrintController = _PrintController;
 			DocumentManager.PrintDocument(this, Document);
 		}
 		#endregion

@@ -30,8 +30,16 @@ namespace SystemEditor.SystemFile.Printing
 				if (_MeasureGraphics == null)
 				{
 					// Created on first use from the chosen printer so that text is measured with
-					// that printer's resolution.
-					_MeasureGraphics = this.Options.PrinterSettings.CreateMeasurementGraphics();
+					// that printer's resolution. Mono has no printer measurement graphics; its
+					// pages are drawn on bitmaps, so a bitmap's graphics measures the same there.
+					try
+					{
+						_MeasureGraphics = this.Options.PrinterSettings.CreateMeasurementGraphics();
+					}
+					catch (NotImplementedException)
+					{
+						_MeasureGraphics = Graphics.FromImage(new Bitmap(1, 1));
+					}
 				}
 
 				return _MeasureGraphics;
@@ -232,7 +240,7 @@ namespace SystemEditor.SystemFile.Printing
 
 		public void BuildChannelTable()
 		{
-			Graphics g = Options.PrinterSettings.CreateMeasurementGraphics();
+			Graphics g = MeasureGraphics;
 			string num = _Section.ToString() + ".";
 			TextElement title = new TextElement(num + " Channel Plan", g);
 			title.Font = new Font(

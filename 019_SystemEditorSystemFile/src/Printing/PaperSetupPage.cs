@@ -109,7 +109,8 @@ namespace SystemEditor.SystemFile.Printing
 					sidef	= psi;
 			}
 			PaperSource.SelectedItem = sidef;
-			if (PaperSource.SelectedIndex == -1) 
+			// Under Mono a printer whose driver names no input slot lists no paper source.
+			if (PaperSource.SelectedIndex == -1 && PaperSource.Items.Count > 0) 
 				PaperSource.SelectedIndex = 0;
 		}
 				

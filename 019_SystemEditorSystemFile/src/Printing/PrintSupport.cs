@@ -53,10 +53,14 @@ namespace SystemEditor.SystemFile.Printing
 		protected override void OnBeginPrint(PrintEventArgs e)
 		{
 			// A new builder per print run, so changed options and the preview flag take effect
-			// each time.
+			// each time. Mono does not set PrintAction; the print controller tells a preview on
+			// both.
 			DocumentBuilder builder = new DocumentBuilder(Options);
-			builder.IsPreview = (e.PrintAction == PrintAction.PrintToPreview);
+			builder.IsPreview = PrintController.IsPreview;
 			_DocumentPages = builder.BuildDocument(Document);
+			// Mono sets the paper up once, from DefaultPageSettings, before the first page.
+			if (_DocumentPages.Count > 0)
+				DefaultPageSettings = _DocumentPages[0].PageSettings;
 			_CurrentPage = 0;
 			base.OnBeginPrint(e);
 		}

@@ -111,6 +111,16 @@ namespace Ralroro.NetFxLib.Drawing.Printing
 
 		public void Draw(Graphics g)
 		{
+			// Pages are laid out in hundredths of an inch, the printer's Display unit. Mono's
+			// printer graphics draw text in points under that unit, so the same unit is set as
+			// points scaled by 0.72, which both draw alike. Mono hands every page the same
+			// graphics, so the scale is set, not added.
+			if (!IsPreview)
+			{
+				g.PageUnit = GraphicsUnit.Point;
+				g.ResetTransform();
+				g.ScaleTransform(0.72f, 0.72f);
+			}
 			foreach (Element elem in _Header.Elements)
 				elem.Draw(g);
 			foreach (Element elem in _Footer.Elements)
