@@ -4,16 +4,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 
-using SystemEditor.Command;
-using SystemEditor.Messages;
-using SystemEditor.Compiler;
 
 using Label = System.Windows.Forms.Label;
 using MessageBox = System.Windows.Forms.MessageBox;
 using ComboBox = System.Windows.Forms.ComboBox;
 using DataGridView = System.Windows.Forms.DataGridView;
-using TabControl = SystemEditor.Controls.TabControl;
-using TextBox = SystemEditor.Controls.TextBox;
 using DateTimePicker = System.Windows.Forms.DateTimePicker;
 
 namespace SystemEditor.MidaNor
@@ -305,7 +300,7 @@ namespace SystemEditor.MidaNor
         /// </summary>
         public void Navigate(NavigateDirection direction)
         {
-            if (direction == NavigateDirection.Backward && _History.CanBackword)
+            if (direction == NavigateDirection.Back && _History.CanBackword)
             {
                 // when browsing, do not record history
                 TreeNode node = _History.Backward() as TreeNode;

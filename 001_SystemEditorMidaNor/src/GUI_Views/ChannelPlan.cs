@@ -7,7 +7,6 @@ using System.IO;
 
 using SystemEditor.MidaNor.GUI_Views.Diglog;
 using SystemEditor.MidaNor.Serialize;
-using FileService;
 
 using SystemEditor.MidaNor.Properties;
 

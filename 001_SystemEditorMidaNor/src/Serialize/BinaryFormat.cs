@@ -13,6 +13,9 @@ namespace SystemEditor.MidaNor.Serialize
 
     class BlockHelper
     {
+        public const byte TRUE = 1;
+        public const byte FALSE = 0;
+
         public static string ReadString(Reader bR, int length)
         {
             string text = bR.ReadString(length);
