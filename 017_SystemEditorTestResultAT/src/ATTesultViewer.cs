@@ -33,7 +33,7 @@ namespace SystemEditor.TestResult.AT
 			string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			// The viewer is looked for in the ATTraceView folder beside this assembly, not the
 			// working directory.
-			string exeFielPath = Path.Combine(dir, "ATTraceView\\TraceViewer.exe");
+			string exeFielPath = Path.Combine(dir, "ATTraceView", "TraceViewer.exe");
 
 			ProcessStartInfo ps = new ProcessStartInfo();
 			ps.FileName = exeFielPath;

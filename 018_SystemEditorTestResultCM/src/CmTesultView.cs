@@ -14,7 +14,7 @@ namespace SystemEditor.TestResult.CM
             return CmResultHandler.IsHandled(path);
         }
 
-        public static string SubFolder = @"Flashes\cm2000\";
+        public static string SubFolder = Path.Combine("Flashes", "cm2000") + Path.DirectorySeparatorChar;
 
         public static bool IsSupported(string extension)
         {
@@ -86,7 +86,7 @@ namespace SystemEditor.TestResult.CM
 
             // The reporter page must exist under the executable's folder plus SubFolder, or the
             // file is reported as unsupported.
-            if (reporter != null) reporter = string.Format(@"{0}\{1}{2}", baseFolder, CmTesultView.SubFolder, reporter);
+            if (reporter != null) reporter = Path.Combine(baseFolder, CmTesultView.SubFolder + reporter);
             if (reporter == null || !File.Exists(reporter))
             {
                 string message = string.Format(Properties.Resources.ReporterNotSupported, this.dataFilePath);
@@ -131,7 +131,7 @@ namespace SystemEditor.TestResult.CM
         {
             var baseFolder1 = AppDomain.CurrentDomain.BaseDirectory; 
 
-            var baseFolder2 = baseFolder1 + @"Flashes\cm2000\";
+            var baseFolder2 = baseFolder1 + SubFolder;
 
             string reportFile = Path.GetFileName(fileName);
 
