@@ -571,7 +571,7 @@ namespace TraceViewer
             if (retCode == DialogResult.OK)
             {
                 string outputDirectory = fbd.SelectedPath;
-                string outputCSV = outputDirectory + @"\" + Path.GetFileNameWithoutExtension(mTrace.FileName) + ".csv";
+                string outputCSV = Path.Combine(outputDirectory, Path.GetFileNameWithoutExtension(mTrace.FileName) + ".csv");
 
                 mTrace.ExportToCSVFile(outputCSV);
             }

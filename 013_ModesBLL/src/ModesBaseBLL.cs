@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 using QuareLix;
 using QuareLix.WindowlessControls;
 using AvSettings;
-using AvDataDecoding;
 using System.IO;
 using CrystalDecisions.CrystalReports.Engine;
 using System.Windows.Forms;
@@ -713,7 +712,7 @@ namespace ModesBLL
             if(parent is QuareLix.BaseControl)
             {
                 (parent as BaseControl).ChildControls.Add(mContainer);
-                mContainer.Dock = DockStyle.Fill;
+                mContainer.Dock = QuareLix.WindowlessControls.DockStyle.Fill;
             }
             else
             {

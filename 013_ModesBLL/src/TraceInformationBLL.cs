@@ -38,7 +38,7 @@ namespace ModesBLL
         [Order(3),
         Caption("Acquisition time"),
         Description(""),
-        Format(ObroTo.Attributes.FormatAttribute.DefaultFormats.Full)]        
+        Format(ObroTo.Attributes.FormatAttribute.DefaultFormats.FullDateTime)]        
         public DateTime AcquisitionTime { get { return mInfo.Time; } }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace ModesBLL
 
         [Order(7),
         Caption("Ext. temp."),
-        Units(ObroTo.Units.DefaultUnits.TemperatureCelsius),
+        Units(ObroTo.Units.DefaultUnits.Celsius),
         Description("")]
         public int ExternalTemperature { get { return mInfo.ExternalTemperature; } }
 
@@ -83,7 +83,7 @@ namespace ModesBLL
         [Order(12),
         Caption("Calibration date"),
         Description(""),
-        Format(FormatAttribute.DefaultFormats.DateTimeWithUtcExplication)]
+        Format(FormatAttribute.DefaultFormats.FullDateTime)]
         public DateTime CalibrationDate { get { return mInfo.CalibrationDate; } }
 
         #endregion

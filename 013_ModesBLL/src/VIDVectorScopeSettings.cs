@@ -66,7 +66,7 @@ namespace ModesBLL
             Order(1),
             Caption("Frequency"),
             Description(""),
-            Units(ObroTo.Units.DefaultUnits.Hertz)]
+            Units(ObroTo.Units.DefaultUnits.Hz)]
         public double CenterFrequency { get { return Settings.CenterFrequency / 1000000.0; } }
 
         [Category("General"),
@@ -132,7 +132,7 @@ namespace ModesBLL
             CategoryOrder(1),
             Order(7),
             Format("0.00"),
-            Units(ObroTo.Units.DefaultUnits.PhaseDegree),
+            Units(ObroTo.Units.DefaultUnits.Degrees),
             Description("")]
         public double Rotation
         {

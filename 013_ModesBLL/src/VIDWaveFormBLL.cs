@@ -5,10 +5,6 @@ using QuareLix.WindowlessControls;
 using System.ComponentModel;
 using QuareLix.WindowlessControls.Markers;
 using ObroTo.Attributes;
-using ObroTo.CustomTypes.Commands;
-using QuareLix.WindowlessControls.Writers;
-using QuareLix.WindowlessControls.Writers.Factories;
-using QuareLix.WindowlessControls.Writers.Factories.ComponentFactories;
 using System.Drawing;
 using ObroTo;
 using ObroTo.Exceptions;
@@ -148,7 +144,7 @@ namespace ModesBLL
 			{
 				// User averaging shows its length, for example "User(16)". Other types come from
 				// the lookup table by ordinal.
-				if (Settings.AverageType == VIDSettings.AverageTypes.UserAveraging)
+				if (Settings.AverageType == VIDSettings.AverageTypes.UserAverage)
 					return string.Format("User({0})",Settings.AveragingLength);
 
 				return Settings.AvgLookup[(int)Settings.AverageType];
@@ -187,7 +183,7 @@ namespace ModesBLL
 		[DescriptionAttribute("")]
 		[CaptionAttribute("Position")]
 		[FormatAttribute("0")]
-		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.micros)]
+		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.MicroSeconds)]
 		public float ZoomPosition
 		{
 			get
@@ -330,7 +326,7 @@ namespace ModesBLL
 		[OrderAttribute(0)]
 		[CategoryOrderAttribute(0)]
 		[CaptionAttribute("H1 Visible")]
-		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.Visible_Hidden)]
+		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.VisibleHidden)]
 		public bool H1Visible
 		{
 			get
@@ -383,7 +379,7 @@ namespace ModesBLL
 		[OrderAttribute(0)]
 		[CategoryOrderAttribute(1)]
 		[CaptionAttribute("H2 Visible")]
-		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.Visible_Hidden)]
+		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.VisibleHidden)]
 		public bool H2Visible
 		{
 			get
@@ -421,7 +417,7 @@ namespace ModesBLL
 		[OrderAttribute(1)]
 		[CategoryOrderAttribute(5)]
 		[FormatAttribute("0.000")]
-		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.micros)]
+		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.MicroSeconds)]
 		[CaptionAttribute("V. Delta")]
 		public float VMarkerDelta
 		{
@@ -441,7 +437,7 @@ namespace ModesBLL
 		[CaptionAttribute("V1 Position")]		
 		[OrderAttribute(1)]
 		[FormatAttribute("0.000")]
-		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.micros)]
+		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.MicroSeconds)]
 		[CategoryOrderAttribute(2)]
 		public float V1Position
 		{
@@ -477,7 +473,7 @@ namespace ModesBLL
 		[OrderAttribute(0)]
 		[CategoryOrderAttribute(2)]
 		[CaptionAttribute("V1 Visible")]
-		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.Visible_Hidden)]
+		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.VisibleHidden)]
 		public bool V1Visible
 		{
 			get
@@ -495,7 +491,7 @@ namespace ModesBLL
 		[CaptionAttribute("V2 Position")]
 		[OrderAttribute(1)]
 		[FormatAttribute("0.000")]
-		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.micros)]
+		[ObroTo.Attributes.UnitsAttribute(ObroTo.Units.DefaultUnits.MicroSeconds)]
 		[CategoryOrderAttribute(3)]
 		public float V2Position
 		{
@@ -530,7 +526,7 @@ namespace ModesBLL
 		[OrderAttribute(0)]
 		[CategoryOrderAttribute(3)]
 		[CaptionAttribute("V2 Visible")]
-		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.Visible_Hidden)]
+		[BooleanCustomFormatAttribute(BooleanCustomFormatAttribute.DefaultBooleanFormats.VisibleHidden)]
 		public bool V2Visible
 		{
 			get

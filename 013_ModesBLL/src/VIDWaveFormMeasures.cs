@@ -49,7 +49,7 @@ namespace ModesBLL
             CategoryOrder(2),
             Order(0),
             Caption("Active"),
-            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.Active),
+            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.ActiveInactive),
             Description("")]
         public bool ChromaActive { get { return settings.ChromaActive; } }
 
@@ -62,7 +62,7 @@ namespace ModesBLL
             CategoryOrder(1),
             Order(0),
             Caption("Active"),
-            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.Active),
+            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.ActiveInactive),
             Description("")]
         public bool DiffGainPhaseActive { get { return settings.DiffGainPhaseActive; } }
 
@@ -74,7 +74,7 @@ namespace ModesBLL
             CategoryOrder(3),
             Order(0),
             Caption("Active"),
-            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.Active),
+            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.ActiveInactive),
             Description("")]
         public bool DepthOfModulationActive { get { return settings.DepthOfModulationActive; } }
 
@@ -86,7 +86,7 @@ namespace ModesBLL
             CategoryOrder(4),
             Order(0),
             Caption("Active"),
-            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.Active),
+            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.ActiveInactive),
             Description("")]
         public bool ModulationLinearityActive { get { return settings.ModulationLinearityActive; } }
 
@@ -98,7 +98,7 @@ namespace ModesBLL
             CategoryOrder(5),
             Order(0),
             Caption("Active"),
-            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.Active),
+            BooleanCustomFormat(ObroTo.Attributes.BooleanCustomFormatAttribute.DefaultBooleanFormats.ActiveInactive),
             Description("")]
         public bool SignalToNoiseActive { get { return settings.SignalToNoiseActive; } }
 
@@ -126,7 +126,7 @@ namespace ModesBLL
             Order(1),
             Caption("Diff Gain"),
             IntRangeValidation(-20, 20),
-            Units(ObroTo.Units.DefaultUnits.vInPercent),
+            Units(ObroTo.Units.DefaultUnits.Percents),
             Description("")]
         public int DiffGain
         {
@@ -145,7 +145,7 @@ namespace ModesBLL
             Order(2),
             Caption("Diff Phase"),
             IntRangeValidation(-10, 10),
-            Units(ObroTo.Units.DefaultUnits.PhaseDegree),
+            Units(ObroTo.Units.DefaultUnits.Degrees),
             Description("")]
         public int DiffPhase
         {
@@ -165,7 +165,7 @@ namespace ModesBLL
             CategoryOrder(2),
             Order(2),
             Caption("Gain"),
-            Units(ObroTo.Units.DefaultUnits.vInPercent),
+            Units(ObroTo.Units.DefaultUnits.Percents),
             Format("0.0"),
             Description("")]
         public double Gain
@@ -208,7 +208,7 @@ namespace ModesBLL
             CategoryOrder(3),
             Order(1),
             Caption("Value"),
-            Units(ObroTo.Units.DefaultUnits.vInPercent),
+            Units(ObroTo.Units.DefaultUnits.Percents),
             Description("")]
         public int DepthOfModulation
         {

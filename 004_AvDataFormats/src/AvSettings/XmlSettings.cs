@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using ObroTo;
 using ObroTo.Xml;
-using ObroTo.Log;
-using ObroTo.Tools;
 using ObroTo.Storage;
 
 namespace AvSettings

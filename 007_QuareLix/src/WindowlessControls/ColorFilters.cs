@@ -24,6 +24,10 @@ namespace QuareLix.WindowlessControls
 		/// <summary>
 		/// Inverts image colors.
 		/// </summary>
-		Inverted = 4
+		Inverted = 4,
+		/// <summary>
+		/// Black drawing on a transparent background, for printing.
+		/// </summary>
+		BlackAndWhiteTransparent = 5
 	}
 }

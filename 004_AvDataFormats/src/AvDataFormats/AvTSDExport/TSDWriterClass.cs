@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Globalization;
 using System.Windows.Forms;
-using DeviceInfo.DataTypes;
 
 namespace AvDataFormats.AvTSDExport
 {

@@ -2,7 +2,7 @@
 
 using System;
 using System.Drawing;
-using QuareLix.UnitsConversion;
+using UnitsConversion;
 
 #endregion
 

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using AvSettings;
+
+namespace TraceViewer
+{
+	/// <summary>
+	/// Shows the AT test result named by the one argument (the test result plug-in starts it so).
+	/// </summary>
+	public static class Program
+	{
+		public const string Title = "Trace Viewer";
+
+		[STAThread]
+		static int Main(string[] args)
+		{
+			Application.EnableVisualStyles();
+			if (args.Length != 1)
+				return Refuse("Usage: TraceViewer <test result file>");
+			AT2000Trace trace;
+			try
+			{
+				trace = new AT2000Trace(Path.GetFullPath(args[0]));
+			}
+			catch (Exception e)
+			{
+				return Refuse(string.Format("{0} cannot be shown: {1}", args[0], e.Message));
+			}
+			Application.Run(new TraceViewerForm(trace));
+			return 0;
+		}
+
+		static int Refuse(string message)
+		{
+			MessageBox.Show(message, Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			return 1;
+		}
+	}
+}
