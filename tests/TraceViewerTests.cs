@@ -129,5 +129,68 @@ namespace SystemEditor.Tests
 			Assert.Equal(90f, converter.ToYUnits(50f, display));
 			Assert.True(float.IsNaN(converter.ToXUnits(0, Rectangle.Empty)));
 		}
+
+		// The vector scope: the I/Q points on the scope, the burst target, and the gain and
+		// rotation of the settings panel turning the trace.
+		[Fact]
+		public void AVectorScopeResultShowsItsPointsTurnedByTheSettings()
+		{
+			ITraceDisplayBLL bll = WindowslessControlFactory.CreateBLL(new AT2000Trace(Write("c.VID.xml", 1, false)).settings, new Rectangle(0, 0, 600, 500));
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+			QuareLix.PolarCoordinatesConverter converter = (QuareLix.PolarCoordinatesConverter)bll.GetType().GetField("mTraceConverter", flags).GetValue(bll);
+			QuareLix.WindowlessControls.Trace.VideoVectorScopeTrace trace = (QuareLix.WindowlessControls.Trace.VideoVectorScopeTrace)bll.GetType().GetField("mTrace", flags).GetValue(bll);
+			QuareLix.WindowlessControls.VectorScopeTarget target = (QuareLix.WindowlessControls.VectorScopeTarget)bll.GetType().GetField("mTarget", flags).GetValue(bll);
+
+			Assert.Equal(new[] { 60f, 40f }, trace.Data.Select(p => p.Amplitude));
+			Assert.Equal(180f, target.TargetCoordinates.Angle.Degrees);
+			dynamic settings = bll.GetSettingsBLL();
+			settings.Gain = 1.5;
+			settings.Rotation = 45.0;
+			Assert.Equal(new[] { 1.5f, 45f }, new[] { converter.Amplification, converter.RotationOffset.Degrees });
+			Assert.Equal(60 * 1.5f * 200 / VIDVectorScopeBLL.FullAmplitude, converter.GetConvertedAmplitude(60, 200), 3);
+		}
+
+		// Options > Colors and Units store their choice in the application settings.
+		[Fact]
+		public void ColoursAndUnitsAreKeptInTheSettings()
+		{
+			string path = ObroTo.ApplicationSettings.GetTypeXmlNodeName(typeof(ObroTo.RalroroColors));
+			try
+			{
+				ObroTo.RalroroColors.Theme = ObroTo.RalroroColors.WhiteOnBlackTheme;
+				ObroTo.UnitsDisplayGlobalSettings.Instance.TemperatureUnits = ObroTo.Units.TemperatureUnits.Farenheits;
+
+				ObroTo.RalroroColors.RalroroColorStorage stored = (ObroTo.RalroroColors.RalroroColorStorage)ObroTo.ApplicationSettings.GetObject(new ObroTo.RalroroColors.RalroroColorStorage(), path);
+				Assert.Equal(ObroTo.RalroroColors.WhiteOnBlackTheme, stored.Theme);
+				Assert.Equal("Farenheits", ObroTo.ApplicationSettings.GetPropertyString("TemperatureDisplayUnits", string.Empty));
+				Assert.Equal(Color.White, ObroTo.RalroroColors.ToRalroroColor(ObroTo.RalroroColors.TraceColor));
+			}
+			finally
+			{
+				ObroTo.RalroroColors.Theme = ObroTo.RalroroColors.DefaultTheme;
+				ObroTo.UnitsDisplayGlobalSettings.Instance.TemperatureUnits = ObroTo.Units.TemperatureUnits.Celsius;
+			}
+		}
+
+		// What print, preview and copy render: the report's data set (the panels' values and the
+		// graph), through the report file's title.
+		[Fact]
+		public void TheReportHoldsTheGraphAndThePanelsValues()
+		{
+			ModesBaseBLL bll = (ModesBaseBLL)WindowslessControlFactory.CreateBLL(new AT2000Trace(Write("run1.VID.xml", 0, false)).settings, new Rectangle(0, 0, 600, 500));
+			System.Data.DataSet data = bll.GetReportDataset(true);
+			Assert.Contains(data.Tables.Cast<System.Data.DataTable>(), t => t.TableName == "ModesBLL.Image" && ((byte[])t.Rows[0]["Image"]).Length > 0);
+
+			string rpt = Path.Combine(folder, "VideoWaveform.rpt");
+			File.WriteAllText(rpt, "Video Waveform\n");
+			CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+			report.Load(rpt);
+			report.SetDataSource(data);
+			report.Refresh();
+			string rtf = new StreamReader(report.ExportToStream(CrystalDecisions.Shared.ExportFormatType.RichText)).ReadToEnd();
+			Assert.StartsWith(@"{\rtf1", rtf);
+			Assert.Contains("Video Waveform", rtf);
+			Assert.Contains("H1 Level (IRE) : 90", rtf);
+		}
 	}
 }

@@ -27,7 +27,12 @@ namespace TraceViewer
 			{
 				return Refuse(string.Format("{0} cannot be shown: {1}", args[0], e.Message));
 			}
-			Application.Run(new TraceViewerForm(trace));
+			TraceViewerForm form = new TraceViewerForm(trace);
+			form.AboutHandler = delegate(Form parent)
+			{
+				MessageBox.Show(parent, Title + " " + Application.ProductVersion, Title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+			};
+			Application.Run(form);
 			return 0;
 		}
 

@@ -134,7 +134,7 @@ namespace ModesBLL
                 // ReportDocument property.
                 bool rValue = (mReportDocument != null);
                 if (!rValue)
-                    rValue = File.Exists(Application.StartupPath + "\\" + ReportFileName);
+                    rValue = File.Exists(Path.Combine(Application.StartupPath, ReportFileName));
                 return rValue;
             }
         }
@@ -182,7 +182,7 @@ namespace ModesBLL
                 // Loads on first use; if the load fails this returns null even though
                 // ReportingAvailable was true.
                 if ((mReportDocument == null) && (ReportingAvailable))
-                    LoadReport(Application.StartupPath + "\\" + ReportFileName);
+                    LoadReport(Path.Combine(Application.StartupPath, ReportFileName));
                 return mReportDocument;
             }
         }

@@ -8,10 +8,15 @@ namespace ModesBLL
 {
     /// <summary>
     /// Lays out the video vector scope: the scope with its scales, the trace of the I/Q points
-    /// turned and amplified by the gain and rotation of the settings, and the target.
+    /// turned and amplified by the gain and rotation of the settings, and the burst target.
     /// </summary>
     public class VIDVectorScopeBLL : ModesBaseBLL
     {
+        /// <summary>
+        /// The trace amplitude the scope's circle stands for.
+        /// </summary>
+        public const float FullAmplitude = 142.86f / 2;
+
         private VIDVectorScopeSettings mSettingsClass;
         internal PolarCoordinatesConverter mTraceConverter;
 
@@ -37,6 +42,10 @@ namespace ModesBLL
         {
             AvDataFormats.VIDSettings settings = (AvDataFormats.VIDSettings)Settings;
             mTraceConverter = new PolarCoordinatesConverter(new Angle((float)settings.VectorRotate), (float)settings.VectorGain);
+            // The scope's circle is the full amplitude; VIDSettings drops points beyond twice it.
+            mTraceConverter.SourceRadius = FullAmplitude;
+            // The rotation can turn the trace either way by up to half a turn.
+            mTraceConverter.MaximumRotationOffset = new Angle(180);
             mSettingsClass = new VIDVectorScopeSettings(this);
         }
 
@@ -50,6 +59,8 @@ namespace ModesBLL
             mScope = new VectorScope();
             mScope.Dock = QuareLix.WindowlessControls.DockStyle.Fill;
 
+            mTraceConverter.PolarSystem = mScope;
+
             mTrace = new VideoVectorScopeTrace();
             mTrace.Dock = QuareLix.WindowlessControls.DockStyle.Fill;
             mTrace.ParentPolarSystem = mScope;
@@ -62,6 +73,11 @@ namespace ModesBLL
             mTarget.PolarSystem = mScope;
             mTarget.Converter = mTraceConverter;
             mTarget.Transparent = true;
+            // The target box is the colour burst's place: 180 degrees, 20 of amplitude, with
+            // 10 degrees and 4 of amplitude around it.
+            mTarget.TargetCoordinates = new PolarCoordinates { Angle = new Angle(180), Amplitude = 20 };
+            mTarget.TargetBoxSize = new PolarCoordinates { Angle = new Angle(10), Amplitude = 4 };
+            mTarget.ForeColor = ObroTo.RalroroColors.MarkerColor;
 
             mScope.ChildControls.Add(mTrace);
             mScope.ChildControls.Add(mTarget);

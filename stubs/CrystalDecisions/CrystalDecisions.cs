@@ -63,7 +63,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 
 		/// <summary>
 		/// Lays the data set out: its image becomes the graph, every other table whose Show
-		/// column is not false gives a line per value, "caption: value".
+		/// column is not false gives a line per value, its caption then the value.
 		/// </summary>
 		public void Refresh()
 		{
@@ -84,7 +84,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 					Lines.Add(string.Empty);
 					foreach (DataColumn column in table.Columns)
 						if (column.ColumnName != "Show" + table.TableName)
-							Lines.Add(column.Caption + ": " + row[column]);
+							Lines.Add(column.Caption + " " + row[column]);
 				}
 			}
 		}
@@ -122,27 +122,30 @@ namespace CrystalDecisions.CrystalReports.Engine
 		}
 
 		/// <summary>
-		/// Draws the report from the top of the area down: title, graph scaled to the width, lines.
-		/// Returns the height it took.
+		/// Draws the report from a line on, from the top of the area down: on the first page the
+		/// title and the graph scaled to the width (at most half the height), then the lines that
+		/// fit. Returns the first line left for the next page.
 		/// </summary>
-		internal int Draw(Graphics g, Rectangle area)
+		internal int Draw(Graphics g, Rectangle area, int firstLine)
 		{
 			int y = area.Top;
+			int line = firstLine;
 			using (Font font = new Font(FontFamily.GenericSansSerif, 9))
 			{
-				for (int i = 0; i < Lines.Count; i++)
+				for (; line < Lines.Count && y + font.Height <= area.Bottom; line++)
 				{
-					g.DrawString(Lines[i], font, Brushes.Black, area.Left, y);
+					g.DrawString(Lines[line], font, Brushes.Black, area.Left, y);
 					y += font.Height;
-					if (i == 0 && Graph != null)
+					if (line == 0 && Graph != null)
 					{
-						int height = Graph.Height * area.Width / Math.Max(1, Graph.Width);
-						g.DrawImage(Graph, area.Left, y, area.Width, height);
+						int width = Math.Min(area.Width, Graph.Width * area.Height / 2 / Math.Max(1, Graph.Height));
+						int height = Graph.Height * width / Math.Max(1, Graph.Width);
+						g.DrawImage(Graph, area.Left, y, width, height);
 						y += height;
 					}
 				}
 			}
-			return y - area.Top;
+			return line;
 		}
 
 		public void PrintToPrinter(int nCopies, bool collated, int startPageN, int endPageN)
@@ -152,7 +155,17 @@ namespace CrystalDecisions.CrystalReports.Engine
 				document.PrinterSettings.PrinterName = mPrintOptions.PrinterName;
 			document.PrinterSettings.Copies = (short)Math.Max(1, nCopies);
 			document.DefaultPageSettings.Landscape = mPrintOptions.PaperOrientation == PaperOrientation.Landscape;
-			document.PrintPage += delegate(object sender, PrintPageEventArgs e) { Draw(e.Graphics, e.MarginBounds); };
+			int next = 0;
+			document.PrintPage += delegate(object sender, PrintPageEventArgs e)
+			{
+				// Hundredths of an inch set as points scaled by 0.72: Mono's printer graphics
+				// draw text in points under the Display unit.
+				e.Graphics.PageUnit = GraphicsUnit.Point;
+				e.Graphics.ResetTransform();
+				e.Graphics.ScaleTransform(0.72f, 0.72f);
+				next = Draw(e.Graphics, e.MarginBounds, next);
+				e.HasMorePages = next < Lines.Count;
+			};
 			document.Print();
 		}
 
@@ -166,7 +179,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 namespace CrystalDecisions.Windows.Forms
 {
 	/// <summary>
-	/// Shows a report as one scrollable page.
+	/// Shows the first page of a report, scrollable.
 	/// </summary>
 	public class CrystalReportViewer : Control
 	{
@@ -199,7 +212,7 @@ namespace CrystalDecisions.Windows.Forms
 			using (Graphics g = Graphics.FromImage(page))
 			{
 				g.Clear(Color.White);
-				report.Draw(g, new Rectangle(60, 60, 707, 1049));
+				report.Draw(g, new Rectangle(60, 60, 707, 1049), 0);
 			}
 			mPage.Image = page;
 			mPage.Size = page.Size;

@@ -49,6 +49,16 @@ namespace AvCommonDialogs
 			AcceptButton = CancelButton = close;
 		}
 
+		/// <summary>
+		/// The open windows are repainted in the colours chosen.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			foreach (Form form in Application.OpenForms)
+				form.Invalidate(true);
+		}
+
 		static PropertyInfo ColorProperty(RalroroColors.RalroroSystemColors id)
 		{
 			return typeof(RalroroColors).GetProperty(id.ToString(), BindingFlags.Public | BindingFlags.Static);

@@ -26,7 +26,7 @@ namespace QuareLix.WindowlessControls
 		/// </summary>
 		Inverted = 4,
 		/// <summary>
-		/// Black drawing on a transparent background, for printing.
+		/// Black drawing on white, for printing (the report takes the graph as a picture).
 		/// </summary>
 		BlackAndWhiteTransparent = 5
 	}

@@ -448,9 +448,8 @@ namespace QuareLix.WindowlessControls
 			switch (ColorFilter)
 			{
 				case ColorFilters.BlackOnWhite:
-					return background || white ? Color.White : Color.Black;
 				case ColorFilters.BlackAndWhiteTransparent:
-					return background ? Color.Transparent : white ? Color.White : Color.Black;
+					return background || white ? Color.White : Color.Black;
 				case ColorFilters.WhiteOnBlack:
 					return background || black ? Color.Black : Color.White;
 				case ColorFilters.Monochrome:
