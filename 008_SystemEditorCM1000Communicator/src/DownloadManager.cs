@@ -113,7 +113,7 @@ namespace SystemEditor.CM1000Communicator
 
         protected override void OnTaskInProgress( object sender, TaskResultArgs args )
         {
-            if ( args.State == TaskFinishState.OK )
+            if ( args.State == TaskFinishState.Success )
             {
                 if ( args is ListTestResultArgs )
                 {

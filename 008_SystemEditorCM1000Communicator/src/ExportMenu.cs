@@ -48,7 +48,7 @@ namespace SystemEditor.CM1000Communicator
 
         MenuItemType IMenuItem.Type
         {
-            get { return MenuItemType.FileExportDevice; }
+            get { return MenuItemType.ExportSubMenuItem; }
         }
 
         void IMenuItem.OnInvoke( object sender, EventArgs e )

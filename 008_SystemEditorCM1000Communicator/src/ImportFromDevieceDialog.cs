@@ -1,5 +1,3 @@
-using Extension;
-using Extension.Diagnostics;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -35,7 +33,7 @@ namespace SystemEditor.CM1000Communicator
             this.InitializeComponent();
 
             // 将ImportToFolder属性从Settings里取出，并初始化对应的checkBoxImportToFolder
-            string importToFolder = Framework.GetSetting("CM1000Com.ImportToFolder");
+            string importToFolder = Extension.Framework.GetSetting("CM1000Com.ImportToFolder");
             // Only the exact value "1" turns the option on; a missing or other value leaves it
             // off. Checking the box here already raises CheckedChanged, which writes "1" back and
             // enables the folder box.
@@ -297,7 +295,7 @@ namespace SystemEditor.CM1000Communicator
                 this.textBoxFileFolder.Text = this._lastFolderName;
 
                 // Save the setting to local file.
-                Framework.SetSetting("CM1000Com.ImportToFolder", "1");
+                Extension.Framework.SetSetting("CM1000Com.ImportToFolder", "1");
             }
             else
             {
@@ -305,7 +303,7 @@ namespace SystemEditor.CM1000Communicator
                 this.textBoxFileFolder.Text = string.Empty;
 
                 // Save the setting to local file.
-                Framework.SetSetting("CM1000Com.ImportToFolder", "0");
+                Extension.Framework.SetSetting("CM1000Com.ImportToFolder", "0");
             }
 
             this.CheckImport();

@@ -48,7 +48,7 @@ namespace SystemEditor.CM1000Communicator
 
         MenuItemType IMenuItem.Type
         {
-            get { return MenuItemType.FileImportDevice; }
+            get { return MenuItemType.ImportSubMenuItem; }
         }
 
         void IMenuItem.OnInvoke( object sender, EventArgs e )

@@ -136,7 +136,11 @@ namespace SystemEditor.CM1000Communicator
             // Resets the arrival clock and drops any unread input so stale bytes are not taken as
             // the reply to a new command.
             this._lastTime = TimeSpan.MaxValue;
-            _serialPort.ReadExisting();
+            // Under Mono ReadExisting waits for input when there is none.
+            if (_serialPort.BytesToRead > 0)
+            {
+                _serialPort.ReadExisting();
+            }
         }
 
         /// <summary>
@@ -192,6 +196,13 @@ namespace SystemEditor.CM1000Communicator
                     _serialPort.StopBits = _stopBits;
                 }
                 _serialPort.Open();
+                // Mono never raises DataReceived on Linux: one reader thread polls the port instead.
+                if (_reader == null && Type.GetType("Mono.Runtime") != null)
+                {
+                    _reader = new System.Threading.Thread(PollSerialPort);
+                    _reader.IsBackground = true;
+                    _reader.Start();
+                }
             }
             catch (Exception)
             {
@@ -204,6 +215,27 @@ namespace SystemEditor.CM1000Communicator
                 this._isConnected = _serialPort.IsOpen;
             }
             return true;
+        }
+
+        private System.Threading.Thread _reader;
+
+        private void PollSerialPort()
+        {
+            while (true)
+            {
+                try
+                {
+                    if (_serialPort.IsOpen && _serialPort.BytesToRead > 0)
+                    {
+                        SerialPort_DataReceived(_serialPort, null);
+                        continue;
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         internal override bool DisConnect()

@@ -25,4 +25,77 @@ namespace SystemEditor.CM1000Communicator
 
     public delegate void TaskInProgressHandler(object sender, TaskResultArgs args);
     public delegate void TransferFinishedHandler();
+
+    /// <summary>
+    /// Runs one task at a time over a communicator and passes each task's progress on; a task
+    /// that reaches a final state is ended and the manager is free for the next.
+    /// </summary>
+    public class TaskManager
+    {
+        private DataCommunicator _dataCommunicator;
+        private Task _currentTask;
+
+        public TaskManager(DataCommunicator dataCommunicator)
+        {
+            _dataCommunicator = dataCommunicator;
+        }
+
+        public event TaskInProgressHandler TaskInProgress;
+
+        public bool IsTaskInProgress
+        {
+            get { return _currentTask != null; }
+        }
+
+        public TaskBeginState BeginTask(Task task)
+        {
+            if (task == null)
+            {
+                return TaskBeginState.TaskNull;
+            }
+            if (_currentTask != null)
+            {
+                return TaskBeginState.AnotherTaskInProgress;
+            }
+            _currentTask = task;
+            task.TaskInProgress += new TaskInProgressHandler(Task_TaskInProgress);
+            TaskBeginState state = task.BeginTask(_dataCommunicator);
+            if (state != TaskBeginState.Success)
+            {
+                FinishTask(task);
+            }
+            return state;
+        }
+
+        public void AbortTask()
+        {
+            if (_currentTask != null)
+            {
+                _currentTask.AbortTask();
+            }
+        }
+
+        private void Task_TaskInProgress(object sender, TaskResultArgs args)
+        {
+            if (args.State != TaskFinishState.InProgress)
+            {
+                _dataCommunicator.StopTimer();
+                FinishTask((Task)sender);
+            }
+            if (TaskInProgress != null)
+            {
+                TaskInProgress(sender, args);
+            }
+        }
+
+        private void FinishTask(Task task)
+        {
+            task.TaskInProgress -= new TaskInProgressHandler(Task_TaskInProgress);
+            task.EndTask();
+            if (_currentTask == task)
+            {
+                _currentTask = null;
+            }
+        }
+    }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Extension;
-using SystemEditor.SReports;
 using SystemEditor.Controls;
 using SystemEditor.CM1000Communicator.Properties;
 using SystemEditor.CM1000Communicator.Tasks;
