@@ -20,7 +20,7 @@ namespace SystemEditor.Tests
 		{
 			TestHost.Start();
 			if (!DocumentManager.Factories.OfType<SystemConfiguration>().Any())
-				new Extension().Init(Program.Instance);
+				new SystemEditor.SystemFile.Extension().Init(Program.Instance);
 			Configuration = DocumentManager.Factories.OfType<SystemConfiguration>().First();
 		}
 

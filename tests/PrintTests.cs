@@ -22,7 +22,7 @@ namespace SystemEditor.Tests
 		static PrintTests()
 		{
 			TestHost.Start();
-			new Extension().Init(Program.Instance);
+			new SystemEditor.SystemFile.Extension().Init(Program.Instance);
 			Configuration = DocumentManager.Factories.OfType<SystemConfiguration>().First();
 		}
 

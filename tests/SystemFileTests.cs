@@ -17,7 +17,7 @@ namespace SystemEditor.Tests
 		static SystemFileTests()
 		{
 			TestHost.Start();
-			new Extension().Init(Program.Instance);
+			new SystemEditor.SystemFile.Extension().Init(Program.Instance);
 			Configuration = DocumentManager.Factories.OfType<SystemConfiguration>().First();
 		}
 
