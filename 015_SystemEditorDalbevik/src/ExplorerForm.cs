@@ -6,6 +6,7 @@ namespace SystemEditor.Dalbevik
     using System.Drawing.Printing;
     using System.Windows.Forms;
     using RalroRo.Dalbevik;
+    using SearchOptions = RalroRo.Dalbevik.SearchOptions;
 
     public partial class ExplorerForm : Form
     {

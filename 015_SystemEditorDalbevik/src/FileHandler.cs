@@ -1,5 +1,4 @@
 using System.IO;
-using Dopoed;
 
 namespace SystemEditor.Dalbevik
 {

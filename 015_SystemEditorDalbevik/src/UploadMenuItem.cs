@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Dopoed;
 using RalroRo.Dalbevik;
 
 namespace SystemEditor.Dalbevik
@@ -58,7 +57,7 @@ namespace SystemEditor.Dalbevik
         {
             get
             {
-                return MenuItemType.BlueBox;
+                return MenuItemType.ContexMenuItem;
             }
         }
 
