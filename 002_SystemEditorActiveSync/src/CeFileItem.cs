@@ -36,7 +36,7 @@ namespace SystemEditor.ActiveSync
         protected DateTime _time;
         protected long _size;
         protected int _attr;
-        protected AccessRight _access = AccessRight.ALL;
+        protected AccessRight _access = AccessRight.All;
 
         protected bool _event = false;
         protected object _tag = null;
@@ -165,7 +165,7 @@ namespace SystemEditor.ActiveSync
                     // marks a root-style folder that gets the computer icon. The compare is on
                     // equality, so any extra attribute bit gives the ordinary folder icon.
                     if (_attr == (int)AttributeType.TEMPORARY + (int)AttributeType.DIRECTORY)
-                        return SystemImages.GetImageIndex(SpecialFolder.MY_COMPUTER);
+                        return SystemImages.GetImageIndex(SpecialFolder.MyComputer);
                     else
                         return SystemImages.GetDefaultFolderImageIndex(false, false);
                 }
@@ -184,7 +184,7 @@ namespace SystemEditor.ActiveSync
                 if (IsFolder)
                 {
                     if (_attr == (int)AttributeType.TEMPORARY + (int)AttributeType.DIRECTORY)
-                        return SystemImages.GetImageIndex(SpecialFolder.MY_COMPUTER);
+                        return SystemImages.GetImageIndex(SpecialFolder.MyComputer);
                     else
                         return SystemImages.GetDefaultFolderImageIndex(true, false);
                 }
@@ -202,7 +202,7 @@ namespace SystemEditor.ActiveSync
                 if (IsFolder)
                 {
                     if (_attr == (int)AttributeType.TEMPORARY + (int)AttributeType.DIRECTORY)
-                        return SystemImages.GetImageIndex(SpecialFolder.MY_COMPUTER, false, true);
+                        return SystemImages.GetImageIndex(SpecialFolder.MyComputer, false, true);
                     else
                         return SystemImages.GetDefaultFolderImageIndex(false, true);
                 }
@@ -258,12 +258,12 @@ namespace SystemEditor.ActiveSync
             // Any mode other than READ or WRITE opens for reading an existing file.
             uint acc = GENERIC_READ;
             short creat = OPEN_EXISTING;
-            if (AccessMode.READ == mode)
+            if (AccessMode.Read == mode)
             {
                 acc = GENERIC_READ;
                 creat = OPEN_EXISTING;
             }
-            else if (AccessMode.WRITE == mode)
+            else if (AccessMode.Write == mode)
             {
                 acc = GENERIC_WRITE;
                 // Write mode creates the file or truncates an existing one.

@@ -46,7 +46,7 @@ namespace SystemEditor.ActiveSync
         {
             // Registered folders can be read, uploaded into and executed, but not deleted or
             // renamed.
-            AccessRight access = AccessRight.READ | AccessRight.UPLOAD | AccessRight.EXECUTE;
+            AccessRight access = AccessRight.Read | AccessRight.Write | AccessRight.List;
             CeFolderItem item = new CeFolderItem(_Service, this, itemPath, 0, System.DateTime.MinValue, 
                 (int)AttributeType.DIRECTORY, access);
             item.SetDisplayName(name);
@@ -111,7 +111,7 @@ namespace SystemEditor.ActiveSync
         }
         public AccessRight Permission
         {
-            get { return AccessRight.READ | AccessRight.UPLOAD; }
+            get { return AccessRight.Read | AccessRight.Write; }
         }
         public long Size
         {

@@ -50,7 +50,7 @@ namespace SystemEditor.ActiveSync
                 dest = dest.CreateFolder(SubDirectory);
 
             FileOperation fo = new FileOperation(new OperationHandler(ImportImpl));
-            fo.Show(Operations.COPYHERE, base.SelectedItems, dest);
+            fo.Show(Operations.Copy, base.SelectedItems, dest);
 
             // OK is set right after the copy operation is shown, whatever the outcome of the copy.
             base.DialogResult = DialogResult.OK;

@@ -38,7 +38,7 @@ namespace SystemEditor.ActiveSync
         MenuItemType IMenuItem.Type 
         { 
             get {
-                 return MenuItemType.FILE_IMPORT; 
+                 return MenuItemType.ImportSubMenuItem; 
                 } 
         }
         /// <summary>
@@ -99,7 +99,7 @@ namespace SystemEditor.ActiveSync
         {
             get
             {
-                return MenuItemType.FILE_EXPORT;
+                return MenuItemType.ExportSubMenuItem;
             }
         }
         /// <summary>

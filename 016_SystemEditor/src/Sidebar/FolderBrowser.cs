@@ -165,8 +165,24 @@ namespace SystemEditor.Sidebar
 				Navigate(CurrentFolder.Parent);
 		}	
 
+		// Mono's OnEnabledChanged calls Refresh, as when a modal dialog closes: that repaints only,
+		// so the selection the dialog works on stays.
+		bool _EnabledChanging;
+
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			_EnabledChanging = true;
+			try { base.OnEnabledChanged(e); }
+			finally { _EnabledChanging = false; }
+		}
+
 		public override void Refresh()
 		{
+			if (_EnabledChanging)
+			{
+				base.Refresh();
+				return;
+			}
 			ListCtrl.Items.Clear();
 
 			if (CurrentFolder==null)
