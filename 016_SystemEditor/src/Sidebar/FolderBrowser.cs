@@ -15,7 +15,7 @@ namespace SystemEditor.Sidebar
 
 		const string ITEMCTX_RENAME = "ITEMCTX_RENAME";
 		
-		IFolderItem CurrentFolder;
+		public IFolderItem CurrentFolder { get; set; }
 		FileItems History;
 		int HistoryIndex;
 		System.IntPtr SysImgList;
@@ -32,6 +32,7 @@ namespace SystemEditor.Sidebar
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			ListCtrl.SelectedIndexChanged += delegate { if (SelectedItemsChanged != null) SelectedItemsChanged(this, EventArgs.Empty); };
 
 			// Assign system image to the file browser
 			SysImgList = SystemEditor.FileService.SystemImages.SmallImageList.Handle;
@@ -93,6 +94,60 @@ namespace SystemEditor.Sidebar
 			}
 		}
 
+		/// <summary>
+		/// Raised when the browser shows another folder.
+		/// </summary>
+		public event EventHandler FolderChangedHandler;
+
+		/// <summary>
+		/// Raised when the selection of the list changes.
+		/// </summary>
+		public event EventHandler SelectedItemsChanged;
+
+		void OnFolderChanged()
+		{
+			if (FolderChangedHandler != null)
+				FolderChangedHandler(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// The items of the selected rows.
+		/// </summary>
+		public FileItems SelectedItems
+		{
+			get
+			{
+				FileItems items = new FileItems();
+				foreach (ListViewItem li in ListCtrl.SelectedItems)
+					if (li.Tag is IFileItem)
+						items.Add((IFileItem)li.Tag);
+				return items;
+			}
+		}
+
+		/// <summary>
+		/// The items of all rows.
+		/// </summary>
+		public FileItems AllFileItems
+		{
+			get
+			{
+				FileItems items = new FileItems();
+				foreach (ListViewItem li in ListCtrl.Items)
+					if (li.Tag is IFileItem)
+						items.Add((IFileItem)li.Tag);
+				return items;
+			}
+		}
+
+		/// <summary>
+		/// Adds entries to the menu of the list's items.
+		/// </summary>
+		public void AddMenuItem(ToolStripMenuItem[] items)
+		{
+			ItemContext.Items.AddRange(items);
+		}
+
 		public void ClearHistory()
 		{
 			History.Clear();
@@ -124,6 +179,7 @@ namespace SystemEditor.Sidebar
 			folder.Service.ItemChanged += FileItemChangedHandler;
 			// update the file list
 			Refresh();
+			OnFolderChanged();
 
 			// append to history
 			if (HistoryIndex != History.Count-1)
@@ -147,6 +203,7 @@ namespace SystemEditor.Sidebar
 				// history list is kept intact.
 				CurrentFolder = History[--HistoryIndex] as IFolderItem;
 				Refresh();
+				OnFolderChanged();
 			}
 		}	
 
@@ -156,6 +213,7 @@ namespace SystemEditor.Sidebar
 			{
 				CurrentFolder = History[++HistoryIndex] as IFolderItem;
 				Refresh();
+				OnFolderChanged();
 			}
 		}	
 
@@ -462,7 +520,7 @@ namespace SystemEditor.Sidebar
 			}
 		}
 
-		void NewFolder()
+		public void NewFolder()
 		{
 			string newFolder = SystemEditor.Properties.Resources.Newfolder;
 			
@@ -572,7 +630,7 @@ namespace SystemEditor.Sidebar
 			}
 		}
 		
-		bool DeleteSelectedItems()
+		public bool DeleteSelectedItems()
 		{		
 			FileMsgs msg = FileMsgs.DeletingConfirm;
 			MsgBoxResult result = FileOperation.ShowMsgBox(msg);
@@ -637,18 +695,18 @@ namespace SystemEditor.Sidebar
 				this.CurrentFolder.Service.About();
 		}
 
-		private void ItemContext_Open(object sender, System.EventArgs e)
+		public void ItemContext_Open(object sender, System.EventArgs e)
 		{
 			OpenSelectedItem();
 		}
 
-		private void ItemContext_Cut(object sender, System.EventArgs e)
+		public void ItemContext_Cut(object sender, System.EventArgs e)
 		{
 			IDataObject data = MakeDataObject(FileActions.Move);
 			InternalClipboard.SetDataObject(data);
 		}
 
-		private void ItemContext_Copy(object sender, System.EventArgs e)
+		public void ItemContext_Copy(object sender, System.EventArgs e)
 		{
 			IDataObject data = MakeDataObject(FileActions.Copy);
 			InternalClipboard.SetDataObject(data);
@@ -686,7 +744,7 @@ namespace SystemEditor.Sidebar
 			}
 		}
 
-		private void FolderContext_Paste(object sender, System.EventArgs e)
+		public void FolderContext_Paste(object sender, System.EventArgs e)
 		{
 			IDataObject data = InternalClipboard.GetDataObject();
 			if (data != null)
@@ -759,7 +817,7 @@ namespace SystemEditor.Sidebar
 				ListCtrl.AttachImageList(SysImgList);
 		}
 
-		private void FolderContext_SelectAll(object sender, EventArgs e)
+		public void FolderContext_SelectAll(object sender, EventArgs e)
 		{
 			ListCtrl.SelectAll();
 		}

@@ -1,3 +1,4 @@
+using SystemEditor.Sidebar;
 namespace SystemEditor.AT2500Comm.GUI
 {
     partial class ExplorerForm

@@ -6,6 +6,7 @@ using System.IO;
 using SystemEditor.Controls;
 using SystemEditor.FileService;
 using SystemEditor.AT2500Comm.Properties;
+using SystemEditor.Sidebar;
 
 namespace SystemEditor.AT2500Comm.GUI
 {
@@ -152,7 +153,7 @@ namespace SystemEditor.AT2500Comm.GUI
                 , personal.Name
                 , personal.Icon.ToString()));
 
-            IFolderItem computer = SystemEditor.FileService.LocalFileSystem.GetFolder(SpecialFolder.Computer);
+            IFolderItem computer = SystemEditor.FileService.LocalFileSystem.GetFolder(SpecialFolder.MyComputer);
             LocalComboBox.Items.Add(
                 new ImageComboBoxItem(computer.Name, computer.Icon, 1, computer));
 
@@ -176,7 +177,7 @@ namespace SystemEditor.AT2500Comm.GUI
                     , item.Icon.ToString()));
                 }
             }
-            IFolderItem networkRoot = SystemEditor.FileService.LocalFileSystem.GetFolder(SpecialFolder.NetworkRoot);
+            IFolderItem networkRoot = SystemEditor.FileService.LocalFileSystem.GetFolder(SpecialFolder.Network);
             LocalComboBox.Items.Add(
                 new ImageComboBoxItem(networkRoot.Name, networkRoot.Icon, 1, networkRoot));
 
@@ -225,13 +226,13 @@ namespace SystemEditor.AT2500Comm.GUI
         private void InitRemoteComboBox()
         {
             int imageIndex = SystemImages.GetDefaultFolderImageIndex(false, false);
-            int networkFolder = SystemImages.GetImageIndex(SpecialFolder.NetworkRoot);
+            int networkFolder = SystemImages.GetImageIndex(SpecialFolder.Network);
             RemoteComboBox.ImageListHandle = SystemImages.SmallImageList.Handle;
             RemoteComboBox.TextImageIndex = networkFolder;
 
             // At construction the service is not yet Ready, so only the images are set. The items
             // are filled when StatusChanged reports Ready.
-            if (m_remoteFs.Status == ServiceStatus.Ready)
+            if (m_remoteFs.Status == ServiceStatus.Connected)
             {
                 List<IFileItem> items = m_remoteFs.SystemRoot.EnumItems();
 
@@ -282,7 +283,7 @@ namespace SystemEditor.AT2500Comm.GUI
         /// </summary>
         private void RemoteFileSystem_StatusChanged(object sender, ServiceStatusArgs e)
         {
-            if (e.Status == ServiceStatus.Ready)
+            if (e.Status == ServiceStatus.Connected)
             {
                 InitRemoteComboBox();
                 SetConnected(true);
@@ -882,7 +883,7 @@ namespace SystemEditor.AT2500Comm.GUI
             #region Set available commands
 
             bool localSupportNew = LocalBrowser.CurrentFolder != null &&
-                HasFlag(LocalBrowser.CurrentFolder.Permission, AccessRight.Create);
+                HasFlag(LocalBrowser.CurrentFolder.Permission, AccessRight.Write);
 
             // local -> remote
             bool canUpload = LocalBrowser.SelectedItems.Count > 0;
@@ -891,13 +892,13 @@ namespace SystemEditor.AT2500Comm.GUI
             foreach (IFileItem item in LocalBrowser.SelectedItems)
             {
                 canUpload = canUpload && HasFlag(item.Permission, AccessRight.Read);
-                canDelete = canDelete && HasFlag(item.Permission, AccessRight.Delete);
+                canDelete = canDelete && HasFlag(item.Permission, AccessRight.Remove);
             }
 
             // IsConnected is tested first so that CurrentFolder is read only while connected, when
             // StatusChanged has navigated to the root.
             bool remoteSupportNew = IsConnected && HasFlag(RemoteBrowser.CurrentFolder.Permission,
-                AccessRight.Create);
+                AccessRight.Write);
 
             // remote -> local
             bool canDownload = RemoteBrowser.SelectedItems.Count > 0;
@@ -906,7 +907,7 @@ namespace SystemEditor.AT2500Comm.GUI
             foreach (IFileItem item in RemoteBrowser.SelectedItems)
             {
                 canDownload = canDownload && HasFlag(item.Permission, AccessRight.Read);
-                canDeleteRemote = canDeleteRemote && HasFlag(item.Permission, AccessRight.Delete);
+                canDeleteRemote = canDeleteRemote && HasFlag(item.Permission, AccessRight.Remove);
             }
 
             NewButton.Enabled = localSupportNew;

@@ -68,6 +68,9 @@ namespace SystemEditor.AT2500Comm.RalroroProtocol
 
                 case GeneralMessageTypes.GetFileCRC32:
                     return new GetFileCrc32Response();
+
+                case GeneralMessageTypes.GetNodeNames:
+                    return new GetNodeNamesResponse();
             }
             // Sub-types without a response class here, such as Ping or GetDateTime, yield null.
             return null;

@@ -1,0 +1,128 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using SystemEditor.AT2500Comm;
+using Xunit;
+
+namespace SystemEditor.Tests
+{
+	// The AT2500 explorer's file system (003) over the analyzer protocol, against the analyzer
+	// stand-in (stubs/at2500.py) serving a folder on 127.0.0.1.
+	public class AT2500Tests : IDisposable
+	{
+		readonly string folder = Path.Combine(Path.GetTempPath(), "at2500-" + Guid.NewGuid());
+		readonly Process analyzer;
+		readonly DrarorenFileSystem fs = new DrarorenFileSystem();
+
+		public AT2500Tests()
+		{
+			Directory.CreateDirectory(Path.Combine(folder, "Data"));
+			File.WriteAllText(Path.Combine(folder, "Data", "trace.txt"), "trace");
+			string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "stubs", "at2500.py"));
+			analyzer = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --port 0 --folder \"{1}\" --reboot-seconds 1", script, folder))
+				{ UseShellExecute = false, RedirectStandardOutput = true });
+			string[] address = analyzer.StandardOutput.ReadLine().Split(':');
+			fs.ServerAddress = address[0];
+			fs.ServerPort = int.Parse(address[1]);
+			Assert.True(fs.Connect());
+		}
+
+		public void Dispose()
+		{
+			fs.Disconnect();
+			if (!analyzer.HasExited)
+				analyzer.Kill();
+			analyzer.WaitForExit();
+			Directory.Delete(folder, true);
+		}
+
+		IFolderItem Data()
+		{
+			return (IFolderItem)fs.SystemRoot.EnumItems().Single(item => item.Name == "Data");
+		}
+
+		[Fact]
+		public void LogsOnListsTheFoldersAndLogsOff()
+		{
+			Assert.Equal(new[] { "Data", "Firmware" }, fs.SystemRoot.EnumItems().Select(item => item.Name));
+			IFileItem trace = Data().EnumItems().Single();
+			Assert.Equal("trace.txt", trace.Name);
+			Assert.Equal(5, trace.Size);
+			Assert.False(trace.IsFolder);
+			fs.Disconnect();
+			Assert.Equal(ServiceStatus.Disconnected, fs.Status);
+			Assert.Null(fs.SystemRoot);
+		}
+
+		// An upload of several blocks arrives whole (the client checks the analyzer's CRC-32 of
+		// it), and a download gives the same bytes back.
+		[Fact]
+		public void UploadsAndDownloadsByteForByte()
+		{
+			byte[] data = new byte[10000];
+			new Random(7).NextBytes(data);
+			IFileItem file = ((IWebFolderItem)Data()).UploadFile("plan.bin", data.Length);
+			using (Stream output = file.Open(AccessMode.Write))
+				output.Write(data, 0, data.Length);
+			Assert.Equal(data, File.ReadAllBytes(Path.Combine(folder, "Data", "plan.bin")));
+			Assert.Equal(DrarorenFileSystem.Crc32(data), Crc32Of(Path.Combine(folder, "Data", "plan.bin")));
+
+			MemoryStream copy = new MemoryStream();
+			using (Stream input = Data().EnumItems().Single(item => item.Name == "plan.bin").Open(AccessMode.Read))
+				input.CopyTo(copy);
+			Assert.Equal(data, copy.ToArray());
+		}
+
+		static uint Crc32Of(string path)
+		{
+			// zlib's check value of "123456789" is CBF43926.
+			Assert.Equal(0xCBF43926u, DrarorenFileSystem.Crc32(System.Text.Encoding.ASCII.GetBytes("123456789")));
+			return DrarorenFileSystem.Crc32(File.ReadAllBytes(path));
+		}
+
+		[Fact]
+		public void RenamesAndDeletesOnTheAnalyzer()
+		{
+			IFileItem trace = Data().EnumItems().Single();
+			Assert.False(trace.Rename("a/b.txt"));
+			Assert.True(trace.Rename("renamed.txt"));
+			Assert.True(File.Exists(Path.Combine(folder, "Data", "renamed.txt")));
+			Assert.True(trace.Delete());
+			Assert.Empty(Data().EnumItems());
+			Assert.False(trace.Delete());
+		}
+
+		// After a firmware upload the analyzer restarts: it drops the session, refuses for a
+		// while, then takes a new logon and reports the new firmware.
+		[Fact]
+		public void RestartsAfterAFirmwareUploadAndTakesAReconnect()
+		{
+			IFolderItem firmware = (IFolderItem)fs.SystemRoot.EnumItems().Single(item => item.Name == "Firmware");
+			using (Stream output = ((IWebFolderItem)firmware).UploadFile("AT2500_2.1.fw", 3).Open(AccessMode.Write))
+				output.Write(new byte[] { 1, 2, 3 }, 0, 3);
+			Assert.Equal("1.0", fs.FirmwareVersion);
+			fs.Reboot();
+			Assert.Equal(ServiceStatus.Disconnected, fs.Status);
+			Assert.False(fs.Connect());
+			Thread.Sleep(1500);
+			Assert.True(fs.Connect());
+			Assert.Equal("AT2500_2.1", fs.FirmwareVersion);
+		}
+
+		[Fact]
+		public void ConnectingWhereNothingListensFails()
+		{
+			DrarorenFileSystem nowhere = new DrarorenFileSystem { ServerAddress = "127.0.0.1", ServerPort = fs.ServerPort };
+			fs.Disconnect();
+			analyzer.Kill();
+			analyzer.WaitForExit();
+			ManualResetEvent completed = new ManualResetEvent(false);
+			nowhere.ConnectCompleted += delegate { completed.Set(); };
+			nowhere.ConnectAsync();
+			Assert.True(completed.WaitOne(10000));
+			Assert.Equal(ServiceStatus.Disconnected, nowhere.Status);
+		}
+	}
+}
