@@ -65,12 +65,12 @@ namespace SystemEditor.Tests
 			Assert.False(File.Exists(Path.Combine(device, "Test Results", "renamed.T41")));
 
 			IFolderItem local = LocalFileSystem.GetFolder(workspace);
-			FileOperation.CopyFiles(results.EnumItems(), local, new Indicator());
+			FileOperation.CopyFiles(results.EnumItems(), local, new FileTests.Indicator());
 			Assert.Equal("second", File.ReadAllText(Path.Combine(workspace, "r2.T44")));
 
 			File.WriteAllText(Path.Combine(workspace, "plan.bin"), "plan");
 			IFolderItem folder = root.CreateFolder("System Files");
-			FileOperation.CopyFiles(new FileItems { LocalFileSystem.GetFile(Path.Combine(workspace, "plan.bin")) }, folder, new Indicator());
+			FileOperation.CopyFiles(new FileItems { LocalFileSystem.GetFile(Path.Combine(workspace, "plan.bin")) }, folder, new FileTests.Indicator());
 			Assert.Equal("plan", File.ReadAllText(Path.Combine(device, "System Files", "plan.bin")));
 			Assert.True(folder.Exists("plan.bin"));
 		}
@@ -117,18 +117,6 @@ namespace SystemEditor.Tests
 			Assert.Equal(ServiceStatus.Disconnected, ((IFileService)service).Status);
 			Assert.Null(((IFileService)service).SystemRoot);
 			Assert.Throws<IOException>(() => service.Connect());
-		}
-
-		class Indicator : IOperationIndicator
-		{
-			public bool CancelPending { get { return false; } }
-			public void ReportProgress(int percent, long finished, long total) { }
-			public void ReportProgress(int percent) { }
-			public void ReportStatus(string status) { }
-			public void ReportStatus(OperStatus oper) { }
-			public void ReportStatus(string filename, string from, string to) { }
-			public SystemEditor.Controls.MsgBoxResult ReportNotify(FileMsgs message, params string[] args) { return SystemEditor.Controls.MsgBoxResult.YesToAll; }
-			public SystemEditor.Controls.MsgBoxResult ReportNotify(string text, string caption, SystemEditor.Controls.MsgBoxButtons button, SystemEditor.Controls.MsgBoxIcon icon) { return SystemEditor.Controls.MsgBoxResult.OK; }
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace SystemEditor.Tests
 	public class FileTests : IDisposable
 	{
 		// Answers every question with Yes, as a user confirming an overwrite does.
-		class Indicator : IOperationIndicator
+		internal class Indicator : IOperationIndicator
 		{
 			public int Questions;
 			public bool CancelPending { get { return false; } }

@@ -115,14 +115,7 @@ namespace SystemEditor.Sidebar
 		/// </summary>
 		public FileItems SelectedItems
 		{
-			get
-			{
-				FileItems items = new FileItems();
-				foreach (ListViewItem li in ListCtrl.SelectedItems)
-					if (li.Tag is IFileItem)
-						items.Add((IFileItem)li.Tag);
-				return items;
-			}
+			get { return ItemsOf(ListCtrl.SelectedItems); }
 		}
 
 		/// <summary>
@@ -130,14 +123,16 @@ namespace SystemEditor.Sidebar
 		/// </summary>
 		public FileItems AllFileItems
 		{
-			get
-			{
-				FileItems items = new FileItems();
-				foreach (ListViewItem li in ListCtrl.Items)
-					if (li.Tag is IFileItem)
-						items.Add((IFileItem)li.Tag);
-				return items;
-			}
+			get { return ItemsOf(ListCtrl.Items); }
+		}
+
+		static FileItems ItemsOf(System.Collections.IEnumerable rows)
+		{
+			FileItems items = new FileItems();
+			foreach (ListViewItem li in rows)
+				if (li.Tag is IFileItem)
+					items.Add((IFileItem)li.Tag);
+			return items;
 		}
 
 		/// <summary>
