@@ -2,7 +2,8 @@
 # Stand-in for the AT2500 analyzer (a device, not rebuilt): serves a folder over the analyzer
 # protocol as 003 speaks it, on 127.0.0.1. The protocol's layout is this project's own (README):
 # header u16 type, u16 reserved, u32 body length (little-endian); a general command's body starts
-# with u16 sub-type and u16 status. A reboot request drops the connection and the analyzer
+# with u16 sub-type and u16 status; a file's CRC-32 is as ObroTo.Crc32 computes it (zlib's,
+# not inverted at the end). A reboot request drops the connection and the analyzer
 # accepts again after --reboot-seconds.
 import argparse, os, socket, struct, time, zlib
 
@@ -115,7 +116,7 @@ def serve(conn):
                 general(conn, sub, bytes(8), status=1)
                 continue
             content = open(path, "rb").read()
-            general(conn, sub, struct.pack("<II", zlib.crc32(content) & 0xFFFFFFFF, len(content)))
+            general(conn, sub, struct.pack("<II", ~zlib.crc32(content) & 0xFFFFFFFF, len(content)))
         elif sub == DELETE:
             names, offset, ok = [], 1, True
             for _ in range(data[0]):

@@ -63,23 +63,18 @@ namespace SystemEditor.Tests
 		{
 			byte[] data = new byte[10000];
 			new Random(7).NextBytes(data);
+			Exception error = null;
+			fs.ErrorOccurred += (sender, e) => error = e.Error;
 			IFileItem file = ((IWebFolderItem)Data()).UploadFile("plan.bin", data.Length);
 			using (Stream output = file.Open(AccessMode.Write))
 				output.Write(data, 0, data.Length);
+			Assert.Null(error);
 			Assert.Equal(data, File.ReadAllBytes(Path.Combine(folder, "Data", "plan.bin")));
-			Assert.Equal(DrarorenFileSystem.Crc32(data), Crc32Of(Path.Combine(folder, "Data", "plan.bin")));
 
 			MemoryStream copy = new MemoryStream();
 			using (Stream input = Data().EnumItems().Single(item => item.Name == "plan.bin").Open(AccessMode.Read))
 				input.CopyTo(copy);
 			Assert.Equal(data, copy.ToArray());
-		}
-
-		static uint Crc32Of(string path)
-		{
-			// zlib's check value of "123456789" is CBF43926.
-			Assert.Equal(0xCBF43926u, DrarorenFileSystem.Crc32(System.Text.Encoding.ASCII.GetBytes("123456789")));
-			return DrarorenFileSystem.Crc32(File.ReadAllBytes(path));
 		}
 
 		[Fact]

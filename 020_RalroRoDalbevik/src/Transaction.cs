@@ -50,7 +50,7 @@ namespace RalroRo.Dalbevik
 
 		internal InvokeHandle BeginSearch(ResponseCallback callback, string url, HttpFormData data, object state, bool queued)
 		{
-			return Begin(callback, url, data, state, queued, "SearchStarted", "SearchCompleted");
+			return Begin(callback, url, data, state, queued, () => SearchStarted, () => SearchCompleted);
 		}
 
 		internal InvokeHandle BeginDownload(string url, HttpFormData data, string filename, object state, bool queued)
@@ -80,16 +80,16 @@ namespace RalroRo.Dalbevik
 				}
 				invoker.Result = filename;
 			};
-			return Begin(save, url, data, state, queued, null, "DownloadCompleted");
+			return Begin(save, url, data, state, queued, null, () => DownloadCompleted);
 		}
 
 		internal InvokeHandle BeginUpload(ResponseCallback callback, string url, HttpFormData data, object state, bool queued)
 		{
-			return Begin(callback, url, data, state, queued, null, "UploadCompleted");
+			return Begin(callback, url, data, state, queued, null, () => UploadCompleted);
 		}
 
 		private InvokeHandle Begin(ResponseCallback callback, string url, HttpFormData data, object state, bool queued,
-			string started, string completed)
+			Func<AsyncEventHandler> started, Func<AsyncEventHandler> completed)
 		{
 			AsyncMethod method = new AsyncMethod(TransactionProc);
 			AsyncInvoker invoker = (queued && _Executor != null)
@@ -101,15 +101,14 @@ namespace RalroRo.Dalbevik
 			return invoker;
 		}
 
-		private EventHandler Raise(string name)
+		// The handlers are looked up when the call starts or ends, so later subscribers count.
+		private EventHandler Raise(Func<AsyncEventHandler> handlers)
 		{
+			if (handlers == null)
+				return null;
 			return delegate(object sender, EventArgs e)
 			{
-				AsyncEventHandler handler = null;
-				if (name == "SearchStarted") handler = SearchStarted;
-				else if (name == "SearchCompleted") handler = SearchCompleted;
-				else if (name == "DownloadCompleted") handler = DownloadCompleted;
-				else if (name == "UploadCompleted") handler = UploadCompleted;
+				AsyncEventHandler handler = handlers();
 				if (handler != null)
 					handler(this, new AsyncEventArgs((InvokeHandle)sender));
 			};

@@ -18,12 +18,13 @@ namespace SystemEditor.AT2500Comm
     }
 
     /// <summary>
-    /// The explorer's diagnostics log; it writes nowhere.
+    /// The explorer's diagnostics log: the file service's own log, which writes nowhere.
     /// </summary>
     public static class SystemEditorLog
     {
         public static void Write(string text)
         {
+            SystemImages.Write(text);
         }
     }
 
@@ -220,7 +221,8 @@ namespace SystemEditor.AT2500Comm
         }
 
         /// <summary>
-        /// Sends the file in blocks and checks the analyzer's CRC-32 of it against the data's.
+        /// Sends the file in blocks and checks the analyzer's CRC-32 of it (as ObroTo.Crc32 has
+        /// it) against the data's.
         /// </summary>
         internal void Upload(string path, byte[] data)
         {
@@ -240,7 +242,7 @@ namespace SystemEditor.AT2500Comm
                 }
                 CloseFileTransferMessage close = (CloseFileTransferMessage)Checked(Request(new CloseFileTransferMessage((uint)data.Length, blocks)));
                 GetFileCrc32Response crc = (GetFileCrc32Response)Checked(Request(new GetFileCrc32Reuqest(path)));
-                if (close.TransferedBytes != data.Length || crc.FileLength != data.Length || crc.Crc32Value != Crc32(data))
+                if (close.TransferedBytes != data.Length || crc.FileLength != data.Length || crc.Crc32Value != ObroTo.Crc32.Compute(data))
                     throw new IOException("The file arrived damaged on the analyzer.");
             }
         }
@@ -283,21 +285,6 @@ namespace SystemEditor.AT2500Comm
         public string FirmwareVersion
         {
             get { return ((TextResponse)Checked(Request(new GeneralCommand(GeneralMessageTypes.FirmwareVersion)))).Text; }
-        }
-
-        /// <summary>
-        /// The CRC-32 (IEEE 802.3, as zlib's) of the data.
-        /// </summary>
-        public static uint Crc32(byte[] data)
-        {
-            uint crc = 0xFFFFFFFF;
-            foreach (byte b in data)
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++)
-                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-            }
-            return ~crc;
         }
 
         // The sender is the folder of a new item, else the item itself, as the file browser
