@@ -161,9 +161,12 @@ namespace SystemEditor.Tests
 		public void ALimitIsStoredInTheLocationsSystemTest()
 		{
 			SystemDocument doc = Load(string.Empty);
+			doc.Locations[doc._LocationIds[0]].SystemTests["101"].MaxValue = 2.5f;
 			SectionPage page = Open(doc, "LMTS");
 			object setup = All(page).Select(c => c.Tag).First(t => t != null && t.GetType().Name == "ComplexSetup" && (string)t.GetType().GetField("Id").GetValue(t) == "101");
 			Widget max = (Widget)setup.GetType().GetProperty("MaxWidget").GetValue(setup);
+			// The limit units give one decimal.
+			Assert.Equal("2.5", max.Control.Text);
 			max.Control.Text = "25";
 			max.GetType().GetMethod("OnTextChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(max, new object[] { max.Control, EventArgs.Empty });
 
@@ -209,6 +212,96 @@ namespace SystemEditor.Tests
 			{
 				File.Delete(path);
 			}
+			doc.View.Close();
+		}
+
+		// SystemView lets only the shown page store its edits at a save: the location rows must
+		// reach the document as they change.
+		[Fact]
+		public void LocationsAddedAndDeletedAreSavedFromAnotherPage()
+		{
+			SystemDocument doc = Load(string.Empty);
+			SectionPage page = Open(doc, "SMRT");
+			ListView list = Field<ListView>(page, "ListView");
+			Call(page, "OnInsertItem");
+			list.SelectedItems.Clear();
+			list.Items[0].Selected = true;
+			Call(page, "OnDeleteItem");
+			Open(doc, "GNRL");
+			string path = Temp();
+			try
+			{
+				Assert.True(doc.Save(path));
+				SystemDocument again = Load(path);
+				Assert.Equal(new[] { "Node", "Tap", list.Items[2].Text }, again._LocationIds.Select(id => again.Locations[id].HeaderInfo.Name));
+				again.View.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+			doc.View.Close();
+		}
+
+		// Each cell of an edited row goes to its own entry (addresses as numbers), a row added from
+		// the menu gets entries too, and both are saved from another page.
+		[Fact]
+		public void TheRealViewRowsKeepEachCellAndAnAddedRow()
+		{
+			SystemDocument doc = Load(string.Empty);
+			SectionPage page = Open(doc, "RLVW");
+			DataGridView grid = Field<DataGridView>(page, "Grid");
+			grid.Rows[0].Cells[1].Value = "1.2.3.4";
+			grid.Rows[0].Cells[2].Value = "56";
+			page.GetType().GetMethod("Grid_CellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { grid, new DataGridViewCellEventArgs(2, 0) });
+			ToolStripItem add = grid.ContextMenuStrip.Items[0];
+			page.GetType().GetMethod("Menu_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { add, EventArgs.Empty });
+			Open(doc, "GNRL");
+			string path = Temp();
+			try
+			{
+				Assert.True(doc.Save(path));
+				SystemDocument again = Load(path);
+				Assert.Equal(2, again.Setups.ItemCount("5123"));
+				Assert.Equal("16909060", again.Setups["5122", 0].Value);
+				Assert.Equal("56", again.Setups["5123", 0].Value);
+				Assert.Equal("0", again.Setups["5122", 1].Value);
+				again.View.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+			doc.View.Close();
+		}
+
+		// Under Mono the TreeView expands and collapses in its own mouse-down handling.
+		[Fact]
+		public void AClickOnASectionsPlusBoxExpandsIt()
+		{
+			SystemDocument doc = Load(string.Empty);
+			TreeView tree = Field<TreeView>(View(doc), "SectionTree");
+			TreeNode node = All(tree.Nodes).First(n => n.Nodes.Count > 0 && !n.IsExpanded);
+			int x = Enumerable.Range(0, node.Bounds.Left).First(i => tree.HitTest(i, node.Bounds.Top + 4).Location == TreeViewHitTestLocations.PlusMinus);
+			typeof(TreeView).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, node.Bounds.Top + 4, 0) });
+			Assert.True(node.IsExpanded);
+			doc.View.Close();
+		}
+
+		// A click on the check box of a DOCSIS group (here the current row, where Mono begins a
+		// second edit) makes it bonded and shows its bonded rows.
+		[Fact]
+		public void ADocsisGroupBecomesBondedOnAClickOfItsCheckBox()
+		{
+			SystemDocument doc = Load(string.Empty);
+			DataGridView grid = Field<DataGridView>(Open(doc, "DCSS"), "_DataGridView");
+			DataGridViewCell cell = grid.Rows[0].Cells[0];
+			System.Drawing.Point at = grid.GetCellDisplayRectangle(0, 0, false).Location + (System.Drawing.Size)cell.ContentBounds.Location + new System.Drawing.Size(2, 2);
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
+			foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+				typeof(DataGridView).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { click });
+			Assert.Equal(true, grid.Rows[0].Cells[0].Value);
+			Assert.True(grid.Rows[1].Visible);
 			doc.View.Close();
 		}
 

@@ -142,6 +142,13 @@ namespace SystemEditor.Tests
 				doc.TrackChanges = true;
 				System.Windows.Forms.Application.DoEvents();
 				Assert.False(doc.Modified);
+				// Selecting a row fills the channel details, which is no edit either.
+				object page = ((SystemEditor.SystemFile.Views.SystemView)doc.View).ActivePage;
+				object table = page.GetType().GetField("ChannelTable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page);
+				var grid = (System.Windows.Forms.DataGridView)table.GetType().GetField("_DataGridView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(table);
+				grid.Rows[0].Selected = false;
+				grid.Rows[4].Selected = true;
+				Assert.False(doc.Modified);
 				doc.Channels[0].Name = "Edited";
 				Assert.Equal(Path.GetFileName(path) + "*", doc.View.Text);
 				doc.View.Close();

@@ -178,7 +178,8 @@ namespace SystemEditor.Controls
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			TreeViewHitTestInfo hitTest = this.HitTest(e.Location);
-			if(hitTest.Node != null)
+			// A click on the +/- box is left to the base: Mono's TreeView expands and collapses there.
+			if(hitTest.Node != null && hitTest.Location != TreeViewHitTestLocations.PlusMinus)
 			{
 				// Clicking a node that is not yet selected only selects it, so the first click
 				// never opens the label editor.

@@ -332,6 +332,10 @@ namespace SystemEditor
             if (sender is DocumentView)
             {
                 IDocument doc = ((DocumentView)sender).Document;
+                // Under Mono Application.Exit closes the view again once the main window is gone;
+                // the user was asked when it closed.
+                if (MainForm.GetInstance().IsDisposed)
+                    return;
                 // Cancelling keeps the view open when the user chooses Cancel or when saving
                 // fails.
                 e.Cancel = !CloseDocument(doc);

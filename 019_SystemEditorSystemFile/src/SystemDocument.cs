@@ -148,17 +148,21 @@ namespace SystemEditor.SystemFile
         {
             BeforeSaveCancelArgs args = new BeforeSaveCancelArgs();
             args.Path = file;
+            _Warnings.Clear();
             if (BeforeSave != null)
                 BeforeSave(args);
             if (args.Cancel)
                 return false;
 
-            _Warnings.Clear();
             using (MemoryStream buffer = new MemoryStream())
             {
                 Write(new Writer(buffer));
                 File.WriteAllBytes(file, buffer.ToArray());
             }
+            // The file is written all the same; the user is told which values to check.
+            if (_Warnings.Count > 0)
+                MessageBox.Show(string.Join(Environment.NewLine, _Warnings.ToArray()), Resources.Warning,
+                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
             _Filename = file;
             Modified = false;

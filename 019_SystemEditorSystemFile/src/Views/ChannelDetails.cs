@@ -51,6 +51,7 @@ namespace SystemEditor.SystemFile.Views {
         private bool _MutiEdit = false;
 
         private bool _InitedDetails = false;
+        private bool _Filling = false;
 
         private ErrorProvider _ErrorProvider;//显示通道参数有问题时使用
 
@@ -310,6 +311,8 @@ namespace SystemEditor.SystemFile.Views {
         public void UpdateWidgets() {
 
             if (_ChannelInfo == null || _ChannelInfo.Channel == null) return;
+            // Filling the widgets is no edit: their ValueChanged leaves the channel alone.
+            _Filling = true;
 
             string strinfo = string.Empty;
             Channel channel = _ChannelInfo.Channel;
@@ -407,11 +410,12 @@ namespace SystemEditor.SystemFile.Views {
                     }
                 }
             }
+            _Filling = false;
         }
 
         private  void WidgetValueChanged(Widget sender, ValueChangedArgs e) {
 
-            if (_ChannelInfo == null) return;
+            if (_ChannelInfo == null || _Filling) return;
                    
             // Save value to channel.
             Channel channel = _ChannelInfo.Channel;

@@ -397,6 +397,9 @@ namespace SystemEditor.SystemFile.Views
 				return;
 			}
 
+			// The rewrite is no user edit: CellValueChanged leaves the channel alone.
+			bool wasProgramEditing = _IsProgramEditing;
+			_IsProgramEditing = true;
 			DataGridViewCellCollection cells = _DataGridView.Rows[index].Cells;
 			cells[0].Value = channel.Number;
 			cells[1].Value = channel.Name;
@@ -461,6 +464,7 @@ namespace SystemEditor.SystemFile.Views
 			{
 				cells[6].Value = strModulationText;
 			}
+			_IsProgramEditing = wasProgramEditing;
 		}
 		#endregion
 

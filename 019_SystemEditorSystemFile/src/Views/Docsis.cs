@@ -340,6 +340,9 @@ namespace SystemEditor.SystemFile.Views
 
             _ColumnIs3.SortMode = DataGridViewColumnSortMode.NotSortable;
             _ColumnIs3.Width = 20;
+            // The check box toggles only through ChangeDocsisType: Mono would toggle its own
+            // editing value after that, and begins a second edit on a click on the current row.
+            _ColumnIs3.ReadOnly = true;
 
             _ColumnId.HeaderText = Properties.Resources.Docsis;
             _ColumnId.SortMode = DataGridViewColumnSortMode.NotSortable;
@@ -408,6 +411,10 @@ namespace SystemEditor.SystemFile.Views
             _DataGridView.DefaultCellStyle = cellStyle1;
 
             _DataGridView.CellBeginEdit += _DataGridView_CellBeginEdit;
+            _DataGridView.CellContentClick += delegate(object sender, DataGridViewCellEventArgs e)
+            {
+                if (e.ColumnIndex == 0 && e.RowIndex >= 0) ChangeDocsisType(e.RowIndex);
+            };
 
             Controls.Add(_DataGridView);
 

@@ -349,6 +349,21 @@ namespace SystemEditor.SystemFile.Views
 
         private void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
+            // Under Mono the new-row line is still the new row when its first edit ends: its cells
+            // read null until the row is added, and DefaultValuesNeeded is never raised. The edit
+            // is handled once the row is added, after the defaults that .NET gives the row first.
+            if (Grid.Rows[e.RowIndex].IsNewRow)
+            {
+                if (sender != null)
+                    Grid.BeginInvoke(new DataGridViewCellEventHandler(Grid_CellEndEdit), null, e);
+                return;
+            }
+            if (sender == null)
+            {
+                object typed = Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+                Grid_DefaultValuesNeeded(Grid, new DataGridViewRowEventArgs(Grid.Rows[e.RowIndex]));
+                Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = typed;
+            }
             DataGridViewCell cell = Grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
             String value = cell.Value as String;
             // Number cells are truncated and clamped to 0..65535. "12.7" becomes "12", "70000"
@@ -368,26 +383,23 @@ namespace SystemEditor.SystemFile.Views
                 else
                     cell.Value = "0";
             }
-            else if (cell is DataGridViewIpAddressCell)
-            {
-                value = IpAddressCtrl.IpToUInt32(value);
-            }
-            
+
             // Entries missing for this row are created as RealView blocks holding the row index
             // and the setup type parsed from the column tag. A tag that isn't a number gives type
-            // 0.
+            // 0. Each entry takes its own cell's value, IP addresses stored as numbers.
             for (int c = 0; c < Grid.ColumnCount; c++)
             {
                 String type = Grid.Columns[c].Tag as String;
+                value = StoredValue(Grid.Rows[e.RowIndex].Cells[c]);
                 if (Document.Setups.ContainKeyItem(type, e.RowIndex))
                 {
-                    Document.Setups[type, e.RowIndex].Value = cell.Value as String;
+                    Document.Setups[type, e.RowIndex].Value = value;
                 }
                 else
                 {
                     RealView view = new RealView(Document);
                     view.Index = e.RowIndex;
-                    view.Value = cell.Value as String;
+                    view.Value = value;
                     UInt16 st;
                     UInt16.TryParse(Grid.Columns[c].Tag as String,
                         out st);
@@ -431,7 +443,7 @@ namespace SystemEditor.SystemFile.Views
                     {
                         RealView view = new RealView(Document);
                         view.Index = r;
-                        view.Value = Grid.Rows[r].Cells[c].Value as String;
+                        view.Value = StoredValue(Grid.Rows[r].Cells[c]);
                         UInt16 st;
                         UInt16.TryParse(Grid.Columns[c].Tag as String,
                             out st);
@@ -453,7 +465,7 @@ namespace SystemEditor.SystemFile.Views
                         {
                             RealView view = new RealView(Document);
                             view.Index = r;
-                            view.Value = cell.Value as String;
+                            view.Value = StoredValue(cell);
                             UInt16 st;
                             UInt16.TryParse(Grid.Columns[c].Tag as String,
                                 out st);
@@ -469,12 +481,19 @@ namespace SystemEditor.SystemFile.Views
                         }
                         else
                         {
-                            Document.Setups[key, r].Value = cell.Value 
-                                as String;
+                            Document.Setups[key, r].Value = StoredValue(cell);
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A cell's value as its entry holds it: IP addresses as the number from IpToUInt32.
+        /// </summary>
+        static String StoredValue(DataGridViewCell cell)
+        {
+            return cell is DataGridViewIpAddressCell ? IpAddressCtrl.IpToUInt32(cell.Value as String) : cell.Value as String;
         }
 
         private void Grid_DefaultValuesNeeded(object sender, DataGridViewRowEventArgs e)
@@ -534,6 +553,7 @@ namespace SystemEditor.SystemFile.Views
                 case 0:/* Add */
                     // The values fill the grid columns in order.
                     Grid.Rows.Add("", "0.0.0.0", "0");
+                    UpdateDocment();
                     break;
                 case 1:/* Delete */
                     foreach (DataGridViewRow row in Grid.SelectedRows)

@@ -123,7 +123,15 @@ namespace SystemEditor.SystemFile.Views
         public override void BeforeSave(ref bool cancel)
         {
             base.BeforeSave(ref cancel);
+            UpdateLocationIds();
+        }
 
+        /// <summary>
+        /// Called after each change of the rows as well, so the document saves them whichever page
+        /// is shown at the save.
+        /// </summary>
+        void UpdateLocationIds()
+        {
             // The saved id order is rebuilt from the list view rows, not from Document.Locations,
             // so moving a row changes the file order. Rows without a LocationNode tag are left
             // out.
@@ -167,6 +175,7 @@ namespace SystemEditor.SystemFile.Views
             ListView.SelectedItems.Clear();
             item.Selected = true;
             item.Focused = true;
+            UpdateLocationIds();
             item.BeginEdit();
         }
 
@@ -185,6 +194,7 @@ namespace SystemEditor.SystemFile.Views
                     Document.Modified = true;
                 }
             }
+            UpdateLocationIds();
             // Reselecting the focused row keeps the button state in step with the list.
             if (ListView.FocusedItem != null) ListView.FocusedItem.Selected = true;
         }
@@ -337,6 +347,7 @@ namespace SystemEditor.SystemFile.Views
                 ListView.Items.Add(item);
                 item.Selected = true;
             }
+            UpdateLocationIds();
         }
 
         private void OnItemContext(System.Windows.Forms.ListViewItem item, MouseEventArgs e)
@@ -375,6 +386,7 @@ namespace SystemEditor.SystemFile.Views
             // holding the same order.
             node.Parent.Items.Remove(node);
             node.Parent.Items.Insert(index - 1, node);
+            UpdateLocationIds();
             Document.Modified = true;
         }
 
@@ -395,6 +407,7 @@ namespace SystemEditor.SystemFile.Views
             LocationNode node = item.Tag as LocationNode;
             node.Parent.Items.Remove(node);
             node.Parent.Items.Insert(index + 1, node);
+            UpdateLocationIds();
             Document.Modified = true;
         }
 
