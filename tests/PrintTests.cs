@@ -56,7 +56,7 @@ namespace SystemEditor.Tests
 			dlg.Show();
 			Application.DoEvents();
 
-			Assert.Equal("Page 1 of 3", Field<ToolStripStatusLabel>(dlg, "PageStatus").Text);
+			Assert.Equal("Page 1 of 5", Field<ToolStripStatusLabel>(dlg, "PageStatus").Text);
 			Assert.NotEqual("0 %", Field<ToolStripComboBox>(dlg, "ZoomSelectBox").Text);
 			dlg.Close();
 			Assert.Same(own, printable.PrintController);
@@ -86,7 +86,12 @@ namespace SystemEditor.Tests
 				next.PrintController = preview;
 				next.Print();
 				Assert.True(next.DefaultPageSettings.Landscape);
-				Assert.Equal(6, preview.GetPreviewPageInfo().Length);
+				Assert.Equal(7, preview.GetPreviewPageInfo().Length);
+				// The preview shows the page turned, and the page spans the turned paper.
+				System.Drawing.Image image = preview.GetPreviewPageInfo()[0].Image;
+				Assert.True(image.Width > image.Height);
+				Ralroro.NetFxLib.Drawing.Printing.PrintingPage page = new DocumentBuilder(next.Options).BuildDocument(next.Document)[0];
+				Assert.Equal(page.PageSettings.PaperSize.Height, page.PageBounds.Width);
 			}
 			finally
 			{

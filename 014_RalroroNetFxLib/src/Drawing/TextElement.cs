@@ -143,6 +143,7 @@ namespace Ralroro.NetFxLib.Drawing
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			if( AutoSize ) Size = this.PreferredSize;
+			base.OnSizeChanged(e);
 		}
 		protected virtual void OnPaddingChanged()
 		{

@@ -122,11 +122,16 @@ namespace SystemEditor.Printing {
 				BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
 				FieldInfo shown = typeof(PrintPreviewControl).GetField("image_size", flags);
 				FieldInfo pages = typeof(PrintPreviewControl).GetField("page_infos", flags);
-				if (!PreviewControl.AutoZoom || shown == null || pages == null || pages.GetValue(PreviewControl) == null) {
+				if (!PreviewControl.AutoZoom || shown == null || pages == null) {
 					return PreviewControl.Zoom;
 				}
 				PreviewControl.Update();
-				return ((Size)shown.GetValue(PreviewControl)).Width / (double)((PreviewPageInfo[])pages.GetValue(PreviewControl))[0].Image.Width;
+				// Until the pages are made (after a print, also as an empty list) the zoom is as set.
+				PreviewPageInfo[] infos = (PreviewPageInfo[])pages.GetValue(PreviewControl);
+				if (infos == null || infos.Length == 0) {
+					return PreviewControl.Zoom;
+				}
+				return ((Size)shown.GetValue(PreviewControl)).Width / (double)infos[0].Image.Width;
 			}
 		}
 
@@ -154,6 +159,9 @@ namespace SystemEditor.Printing {
 			// Mono's PrintPreviewControl leaves its preview controller on the document; the
 			// document's own is put back for printing and when the preview closes.
 			_PrintController = Document.PrintController;
+			// Mono's control renders through the document's controller when that is a status
+			// dialog's (as a print leaves it), which prints; with none it wraps its preview one.
+			Document.PrintController = null;
 			PreviewControl.Document = Document;
 			
 			// Pumping messages lets the control lay out first, so Zoom holds its automatic value

@@ -82,8 +82,10 @@ namespace SystemEditor.SystemFile.Printing
 
 			DefPageSetting.Margins = _Margins;
 			// Bounds and hard margins are read after margins and paper size are set, since they
-			// depend on both.
-			_Bounds = DefPageSetting.Bounds;
+			// depend on both. The bounds are the paper, turned for landscape, as .NET gives them:
+			// Mono's Bounds leaves the margins out, and the page layout takes them off itself.
+			PaperSize paper = DefPageSetting.PaperSize;
+			_Bounds = DefPageSetting.Landscape ? new Rectangle(0, 0, paper.Height, paper.Width) : new Rectangle(0, 0, paper.Width, paper.Height);
 			_HardMarginX = DefPageSetting.HardMarginX;
 			_HardMarginY = DefPageSetting.HardMarginY;
 

@@ -81,6 +81,15 @@ namespace SystemEditor.SystemFile.Printing
 			if (_DocumentPages.Count > _CurrentPage)
 			{
 				e.PageSettings = _DocumentPages[_CurrentPage].PageSettings;
+				// Mono's preview draws each page on a bitmap of the paper as it stands: a
+				// landscape page is previewed on the paper turned.
+				if (PrintController.IsPreview && e.PageSettings.Landscape)
+				{
+					PaperSize paper = e.PageSettings.PaperSize;
+					e.PageSettings = (PageSettings)e.PageSettings.Clone();
+					e.PageSettings.PaperSize = new PaperSize(paper.PaperName, paper.Height, paper.Width);
+					e.PageSettings.Landscape = false;
+				}
 			}
 		}
 
