@@ -151,20 +151,9 @@ namespace SystemEditor.MidaNor
             node.Tag = page;
             ChangeNodeText(node, Properties.Resources.TableHeader);
 
-            foreach (Serialize.ChannelTableBlock table in _document.ChannelTables)
-            {
-                TreeNode child = new TreeNode();
-                child.ImageIndex = 0; child.SelectedImageIndex = 0;
-
-                page = new GUI_Views.ChannelPlan();
-                page.Document = (MidanorDocument)Document;
-                page.Tag = table;
-                child.Tag = page;
-                ChangeNodeText(child, table.TableName);
-                node.Nodes.Add(child);
-            }
-
             ChannelPlans.Nodes.Add(node);
+            foreach (Serialize.ChannelTableBlock table in _document.ChannelTables)
+                AddTableNode(table);
 
             // When the tree raises AfterSelect, the root page is shown and becomes the first
             // history entry.
@@ -183,6 +172,7 @@ namespace SystemEditor.MidaNor
             _document = doc;
             _document.BeforeSave += this.Document_BeforeSave;
             InitializeComponent();
+            ChannelPlans.LabelEdit = true;
         }
 		#endregion
 
@@ -212,8 +202,31 @@ namespace SystemEditor.MidaNor
             _RecordHistory = true;
         }
 
+        /// <summary>
+        /// A table's node under the plans, with its ChannelPlan page.
+        /// </summary>
+        private TreeNode AddTableNode(Serialize.ChannelTableBlock table)
+        {
+            TreeNode child = new TreeNode();
+            child.ImageIndex = 0; child.SelectedImageIndex = 0;
+
+            GUI_Views.RightPage page = new GUI_Views.ChannelPlan();
+            page.Document = _document;
+            page.Tag = table;
+            child.Tag = page;
+            ChangeNodeText(child, table.TableName);
+            ChannelPlans.Nodes[0].Nodes.Add(child);
+            return child;
+        }
+
         private void Tree_ItemContext(TreeNode node, System.Windows.Forms.MouseEventArgs e)
         {
+            // The plans can only get a new table; a table can also be deleted, renamed and have
+            // its header fields changed.
+            bool isTable = node.Parent != null;
+            deleteItem.Enabled = renameItem.Enabled = isTable;
+            toolStripSeparator2.Visible = propertyItem.Visible = isTable;
+            NodeContext.Show(ChannelPlans, e.Location);
         }
 
 		private string GenerateStringID()
@@ -228,23 +241,84 @@ namespace SystemEditor.MidaNor
 
 		private void NodeAddChannelPlan(object sender, EventArgs e)
 		{
-
+            Serialize.ChannelTableBlock table = new Serialize.ChannelTableBlock(_document);
+            table.TableName = GenerateStringID();
+            table.Description = table.Author = table.CountryCode = string.Empty;
+            _document.ChannelTables.Add(table);
+            SelectedNode = AddTableNode(table);
+            _document.Modified = true;
         }
 
         private void NodeDelete(object sender, EventArgs e)
 		{
+            TreeNode node = SelectedNode;
+            if (node == null || node.Parent == null) return;
+            _document.ChannelTables.Remove((Serialize.ChannelTableBlock)((GUI_Views.RightPage)node.Tag).Tag);
+            // The plans are shown first, then the node leaves the history and the tree.
+            SelectedNode = node.Parent;
+            _History.Remove(node);
+            node.Remove();
+            _document.Modified = true;
 		}
 
 		private void NodeRename(object sender, EventArgs e)
 		{
+            if (SelectedNode != null && SelectedNode.Parent != null)
+                SelectedNode.BeginEdit();
 		}
 
+		/// <summary>
+		/// The table's header fields in a dialog: description, author and country code.
+		/// </summary>
 		private void NodeProperty(object sender, EventArgs e)
 		{
+            Serialize.ChannelTableBlock table = SelectedNode == null ? null : ((GUI_Views.RightPage)SelectedNode.Tag).Tag as Serialize.ChannelTableBlock;
+            if (table == null) return;
+            using (Form dlg = new Form())
+            {
+                dlg.Text = SelectedNode.Text;
+                dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+                dlg.MinimizeBox = dlg.MaximizeBox = false;
+                dlg.StartPosition = FormStartPosition.CenterParent;
+                dlg.ClientSize = new Size(300, 130);
+                string[] labels = { Properties.Resources.Description, Properties.Resources.Author, Properties.Resources.CountryCode };
+                string[] values = { table.Description, table.Author, table.CountryCode };
+                TextBox[] boxes = new TextBox[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    Label label = new Label();
+                    label.Text = labels[i];
+                    label.SetBounds(10, 13 + i * 30, 110, 20);
+                    boxes[i] = new TextBox();
+                    boxes[i].Text = values[i];
+                    boxes[i].SetBounds(125, 10 + i * 30, 165, 20);
+                    dlg.Controls.Add(label);
+                    dlg.Controls.Add(boxes[i]);
+                }
+                Button ok = new Button();
+                ok.Text = "OK";
+                ok.DialogResult = DialogResult.OK;
+                ok.SetBounds(130, 100, 75, 23);
+                Button cancel = new Button();
+                cancel.Text = "Cancel";
+                cancel.DialogResult = DialogResult.Cancel;
+                cancel.SetBounds(215, 100, 75, 23);
+                dlg.Controls.Add(ok);
+                dlg.Controls.Add(cancel);
+                dlg.AcceptButton = ok;
+                dlg.CancelButton = cancel;
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
+                table.Description = boxes[0].Text;
+                table.Author = boxes[1].Text;
+                table.CountryCode = boxes[2].Text;
+                _document.Modified = true;
+            }
 		}
 
 		private void BeforeNodeLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{
+            // Only tables are renamed.
+            if (e.Node.Parent == null) e.CancelEdit = true;
 		}
 
         private void AfterNodeLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e)
@@ -280,6 +354,7 @@ namespace SystemEditor.MidaNor
             }
 
             ChangeNodeText(node, name);
+            _document.Modified = true;
             return true;
         }
 
@@ -328,9 +403,11 @@ namespace SystemEditor.MidaNor
 
         private void ChangeNodeText(TreeNode node, string name)
         {
-            // Keeps the tree label and the page caption in step.
+            // Keeps the tree label, the page caption and a table's name in step.
             node.Text = name;
             ((GUI_Views.RightPage)node.Tag).Caption = name;
+            Serialize.ChannelTableBlock table = ((GUI_Views.RightPage)node.Tag).Tag as Serialize.ChannelTableBlock;
+            if (table != null) table.TableName = name;
         }
 
         /// <summary>

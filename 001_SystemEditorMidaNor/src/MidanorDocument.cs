@@ -72,7 +72,8 @@ namespace SystemEditor.MidaNor
         }
 
         /// <summary>
-        /// A file that is no MidaNor file is refused with the reader's message.
+        /// A file that is no MidaNor file is refused with the reader's message; one cut short is
+        /// refused as no MidaNor file.
         /// </summary>
         public bool Load(string file, OpenDocFlags flags)
         {
@@ -83,7 +84,7 @@ namespace SystemEditor.MidaNor
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, Properties.Resources.MidaNor, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex is EndOfStreamException ? Properties.Resources.InvalidMidaNor : ex.Message, Properties.Resources.MidaNor, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             _Filename = (flags == OpenDocFlags.Template) ? string.Empty : file;

@@ -315,6 +315,20 @@ namespace SystemEditor.MidaNor.GUI_Views
             {
                 return;
             }
+            // Under Mono the first drop-down edit in a window ends at once with an empty value:
+            // the row is drawn again and the edit begins anew with the list open, as later ones.
+            if (e.ColumnIndex == (int)ColumnIndexes.Modulation && string.Empty.Equals(cell.Value))
+            {
+                UpdateRow(info.Channel, info.RowIndex);
+                ChannelPlanList.BeginInvoke((MethodInvoker)delegate
+                {
+                    ChannelPlanList.CurrentCell = cell;
+                    ChannelPlanList.BeginEdit(false);
+                    ComboBox box = ChannelPlanList.EditingControl as ComboBox;
+                    if (box != null) box.DroppedDown = true;
+                });
+                return;
+            }
 
             if (!CheckCellValue(cell))
             {
@@ -505,6 +519,9 @@ namespace SystemEditor.MidaNor.GUI_Views
             {
                 return;
             }
+            // The rewrite is no user edit: CellValueChanged must not parse the shown values back.
+            bool wasProgramEditing = _IsProgramEditing;
+            _IsProgramEditing = true;
             DataGridViewCellCollection cells = ChannelPlanList.Rows[index].Cells;
 
             cells[0].Value = channel.ChannelHeader.ChannelNumber;
@@ -609,6 +626,7 @@ namespace SystemEditor.MidaNor.GUI_Views
                     cells[6].Value = moduleTypestr;
                 }
             }
+            _IsProgramEditing = wasProgramEditing;
         }
 
         private void CheckBoxClick(DataGridViewCheckBoxCell cell)
@@ -660,10 +678,10 @@ namespace SystemEditor.MidaNor.GUI_Views
                         break;
                     case ColumnIndexes.CenterFrequency:
                         double centerF = double.Parse(cell.Value.ToString());
-                        // The cell holds MHz and the channel holds Hz. The cast truncates rather
-                        // than rounds, so 577.25 becomes 577250000 Hz, and the cell is rewritten
-                        // from that stored value so the display matches it.
-                        uint cnF = (uint)(centerF * MHZ_U);
+                        // The cell holds MHz and the channel holds Hz, rounded to whole Hz, so
+                        // 64.0003 becomes 64000300 Hz, and the cell is rewritten from that stored
+                        // value so the display matches it.
+                        uint cnF = (uint)Math.Round(centerF * MHZ_U);
                         channel.Frequency = cnF;
                         cell.Value = ((double)cnF / MHZ_U).ToString(MHZ_F);
                         break;
@@ -761,6 +779,11 @@ namespace SystemEditor.MidaNor.GUI_Views
         /// </summary>
         public void ChangeModulation(ChannelBlock channel, ushort modulation)
         {
+            // A change to another family carries the frequency, width and symbol rate over into
+            // that family's block, which otherwise holds its own defaults (an analog width follows
+            // from its edges and stays).
+            uint frequency = channel.Frequency, width = channel.BandWith;
+            uint symbolRate = channel.IsDigital ? channel.Digital.SymbolRate : channel.IsOther ? channel.Other.SymbolRate : 0;
             if (IsAnalog(channel, modulation))
             {
                 channel.ChannelHeader.ChannelType = 6;
@@ -782,6 +805,17 @@ namespace SystemEditor.MidaNor.GUI_Views
 					// 4; 0 stays 0.
 					channel.Other.Modulation = (ushort)(modulation == 0 ? 0 : modulation - 100 + 1);
                 }
+            }
+            channel.Frequency = frequency;
+            if (channel.IsDigital)
+            {
+                channel.Digital.ChannelWidth = width;
+                if (symbolRate != 0) channel.Digital.SymbolRate = symbolRate;
+            }
+            else if (channel.IsOther)
+            {
+                channel.Other.ChannelWidth = width;
+                if (symbolRate != 0) channel.Other.SymbolRate = symbolRate;
             }
         }
 

@@ -168,6 +168,8 @@ namespace SystemEditor.MidaNor.GUI_Views
                 return;
             Serialize.ChannelBlock channel = _info.Channel;
             grid.SelectedObject = channel.IsAnalog ? (object)channel.Analog : channel.IsDigital ? (object)channel.Digital : channel.Other;
+            // Mono does not redraw the grid when the same object is selected again.
+            grid.Refresh();
         }
     }
 }
