@@ -39,7 +39,7 @@ namespace SystemEditor.Tests
 			File.WriteAllText(path, "<Trace><Header DocVersion=\"106\" Identifier=\"LOC1\" User=\"Tester\"/><Settings>" +
 				"<GlobalStatus><CentralFrequency>615250000</CentralFrequency><Attenuator>10</Attenuator></GlobalStatus>" +
 				"<Status SubModeNbr=\"" + subMode + "\"><ChannelID>12</ChannelID><SynchronisationType>1H</SynchronisationType>" +
-				"<WindowsStartX10Flag>" + (zoom ? "true" : "false") + "</WindowsStartX10Flag><Markers>" +
+				"<WindowsStartX10Flag>" + (zoom ? "true" : "false") + "</WindowsStartX10Flag><WindowsStartX10>1250</WindowsStartX10><Markers>" +
 				"<Marker Type=\"vertical_pos\" ID=\"1\"><Position>130</Position><Present>true</Present></Marker>" +
 				"<Marker Type=\"horizontal_pos\" ID=\"1\"><Position>90</Position><Present>true</Present></Marker></Markers></Status>" +
 				"</Settings><Record><Measure Active=\"false\"/><Trace DataSize=\"" + (subMode == 1 ? 4 : 2) + "\">" + data + "</Trace></Record></Trace>");
@@ -70,6 +70,8 @@ namespace SystemEditor.Tests
 			Assert.IsType<VIDWaveFormBLL>(WindowslessControlFactory.CreateBLL(new AT2000Trace(Write("a.VID.xml", 0, false)).settings, area));
 			IBaseSettings zoom = new AT2000Trace(Write("b.VID.xml", 0, true)).settings;
 			Assert.Equal(AT2500RawMeasurementsType.SpectralTraceTDMA, zoom.GetRawMeasurementsType());
+			// The zoom window spans 6.5 units from WindowsStartX10/100.
+			Assert.Equal(new[] { 12.5f, 6.5f }, new[] { zoom.GetTraceLimitsRectangle().Left, zoom.GetTraceLimitsRectangle().Width });
 			Assert.IsType<VIDWaveFormBLL>(WindowslessControlFactory.CreateBLL(zoom, area));
 			IBaseSettings scope = new AT2000Trace(Write("c.VID.xml", 1, false)).settings;
 			Assert.Equal(2, ((ObroTo.Math.PolarCoordinates[])scope.GetRawMeasurements()).Length);
@@ -148,6 +150,10 @@ namespace SystemEditor.Tests
 			settings.Rotation = 45.0;
 			Assert.Equal(new[] { 1.5f, 45f }, new[] { converter.Amplification, converter.RotationOffset.Degrees });
 			Assert.Equal(60 * 1.5f * 200 / VIDVectorScopeBLL.FullAmplitude, converter.GetConvertedAmplitude(60, 200), 3);
+			// The panel shows what the plot uses: the converter's limits.
+			settings.Gain = 0.5;
+			settings.Rotation = 270.0;
+			Assert.Equal(new[] { 1.0, 180.0 }, new[] { (double)settings.Gain, (double)settings.Rotation });
 		}
 
 		// Options > Colors and Units store their choice in the application settings.

@@ -16,6 +16,14 @@ namespace TraceViewer
 		static int Main(string[] args)
 		{
 			Application.EnableVisualStyles();
+			// As SystemEditor does, an error in a command is reported and the viewer goes on (Mono
+			// would end the program).
+			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+			{
+				MessageBox.Show(e.Exception.Message, Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			};
+			// The units chosen in Options > Units, as the colours are loaded with RalroroColors.
+			ObroTo.UnitsDisplayGlobalSettings.LoadUnitsDisplayPreferences();
 			if (args.Length != 1)
 				return Refuse("Usage: TraceViewer <test result file>");
 			AT2000Trace trace;

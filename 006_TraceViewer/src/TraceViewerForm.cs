@@ -678,7 +678,8 @@ namespace TraceViewer
 
         private System.Drawing.Printing.PrinterSettings ConfigurePrinterSettings(System.Drawing.Printing.PrinterSettings settings)
         {
-            System.Drawing.Printing.PrinterSettings result = null;
+            // Cancel keeps the printer settings there were.
+            System.Drawing.Printing.PrinterSettings result = settings;
 
             PrintDialog pd = new PrintDialog();
             pd.PrinterSettings = settings;
@@ -707,6 +708,8 @@ namespace TraceViewer
         {
             AvCommonDialogs.RalroroColorEditorForm f = new AvCommonDialogs.RalroroColorEditorForm();
             f.ShowDialog();
+            // The displays draw the theme's colours as they paint: the open window repaints.
+            Invalidate(true);
         }
 
         private void menuItemUnits_Click(object sender, EventArgs e)

@@ -109,7 +109,10 @@ namespace QuareLix
 		
 		private void RestoreOldMenu()
 		{
+			// Under Mono the menu swap sets the window back to its designer size; it keeps its size.
+			System.Drawing.Size size = mHostForm.Size;
 			mHostForm.Menu = mMainMenu;
+			mHostForm.Size = size;
 		}
 
 		private void AddPrintPreviewMenu()

@@ -46,6 +46,8 @@ namespace ModesBLL
             mTraceConverter.SourceRadius = FullAmplitude;
             // The rotation can turn the trace either way by up to half a turn.
             mTraceConverter.MaximumRotationOffset = new Angle(180);
+            // A drag on the trace zooms through the converter: the setting follows it.
+            mTraceConverter.AmplificationChanged += delegate { settings.VectorGain = mTraceConverter.Amplification; };
             mSettingsClass = new VIDVectorScopeSettings(this);
         }
 

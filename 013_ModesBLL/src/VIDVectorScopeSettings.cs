@@ -66,7 +66,7 @@ namespace ModesBLL
             Order(1),
             Caption("Frequency"),
             Description(""),
-            Units(ObroTo.Units.DefaultUnits.Hz)]
+            Units(ObroTo.Units.DefaultUnits.MHz)]
         public double CenterFrequency { get { return Settings.CenterFrequency / 1000000.0; } }
 
         [Category("General"),
@@ -120,10 +120,10 @@ namespace ModesBLL
                 // Compares against the float-narrowed getter, so a value differing only beyond
                 // float precision still counts as a change.
                 if (Gain != value) {
-                    // The trace converter is updated before the stored setting, so the drawn trace
-                    // follows the new gain.
+                    // The trace converter is updated first; the setting keeps the gain it draws
+                    // with (the converter limits it).
                     mBll.mTraceConverter.Amplification = (float)value;
-                    Settings.VectorGain = value;
+                    Settings.VectorGain = mBll.mTraceConverter.Amplification;
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace ModesBLL
                     // Rotation is applied to the trace converter as an angle offset, in degrees
                     // per the Units attribute.
                     mBll.mTraceConverter.RotationOffset = new ObroTo.Math.Angle((float)value);
-                    Settings.VectorRotate = value;
+                    Settings.VectorRotate = mBll.mTraceConverter.RotationOffset.Degrees;
                 }
             }
         }

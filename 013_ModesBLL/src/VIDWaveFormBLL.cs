@@ -447,13 +447,13 @@ namespace ModesBLL
 			}
 			set
 			{
-				// An unchanged value still shows a hidden marker. Positions outside Bottom..Top of
+				// An unchanged value still shows a hidden marker. Positions outside Left..Right of
 				// the units rectangle are ignored.
 				if (V1Position != value || !mV1.Visible)
 						{
-							if (value >= mV1.Converter.UnitsRectangle.Bottom)
+							if (value >= mV1.Converter.UnitsRectangle.Left)
 							{
-								if (value <= mV1.Converter.UnitsRectangle.Top)
+								if (value <= mV1.Converter.UnitsRectangle.Right)
 								{
 									((VIDSettings.HorizontalMarkers)settings.VMarkers[0]).Position = value;
 									mV1.Visible = true;
@@ -504,9 +504,9 @@ namespace ModesBLL
 				// Same range and visibility rules as V1.
 				if (V2Position != value || !mV2.Visible)
 						{
-							if (value >= mV2.Converter.UnitsRectangle.Bottom)
+							if (value >= mV2.Converter.UnitsRectangle.Left)
 							{
-								if (value <= mV2.Converter.UnitsRectangle.Top)
+								if (value <= mV2.Converter.UnitsRectangle.Right)
 								{
 									
 									((VIDSettings.HorizontalMarkers)settings.VMarkers[1]).Position = value;

@@ -98,8 +98,15 @@ namespace CrystalDecisions.CrystalReports.Engine
 			if (format == ExportFormatType.RichText)
 			{
 				text.Append(@"{\rtf1\ansi ");
+				// Characters past ASCII are written as RTF carries them: \uN? (N as a signed 16-bit).
 				foreach (string line in Lines)
-					text.Append(line.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}")).Append(@"\par ");
+				{
+					foreach (char c in line)
+						if (c == '\\' || c == '{' || c == '}') text.Append('\\').Append(c);
+						else if (c > 127) text.Append(@"\u").Append((short)c).Append('?');
+						else text.Append(c);
+					text.Append(@"\par ");
+				}
 				text.Append("}");
 			}
 			else if (format == ExportFormatType.HTML32 || format == ExportFormatType.HTML40)

@@ -683,10 +683,9 @@ namespace AvDataFormats
                 default:
 					if (this.WindowsStartX10Flag)
 					{
-						// The zoom window is 6.5 units wide and starts at WindowsStartX10/100
-						// using integer division, so a start of 1250 gives 12 to 18.5. The
-						// vertical range is 120 down to -60.
-						return new ObroTo.AvRectangleF(this.WindowsStartX10/100, 120,  6.5F + this.WindowsStartX10/100, -120 - 60);
+						// The zoom window is 6.5 units wide and starts at WindowsStartX10/100, so
+						// a start of 1250 gives 12.5 to 19. The vertical range is 120 down to -60.
+						return new ObroTo.AvRectangleF(this.WindowsStartX10/100F, 120,  6.5F, -120 - 60);
 
 					}
 					else

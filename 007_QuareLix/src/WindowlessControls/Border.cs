@@ -8,7 +8,7 @@ namespace QuareLix.WindowlessControls
 	{
 		public Border()
 		{
-			BorderColor = RalroroColors.Border;
+			BorderColor = RalroroColors.BorderColor;
 		}
 
 		public int Thickness

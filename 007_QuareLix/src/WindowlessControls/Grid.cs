@@ -30,7 +30,7 @@ namespace QuareLix.WindowlessControls
 
 		public Grid() : base()
 		{
-			this.ForeColor = RalroroColors.GridLine;
+			this.ForeColor = RalroroColors.GridLineColor;
 		}
 
 		#region Properties

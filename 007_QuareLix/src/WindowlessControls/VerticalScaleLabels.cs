@@ -46,7 +46,7 @@ namespace QuareLix.WindowlessControls
 		#region Constructor
 		public VerticalScaleLabels() : base()
 		{
-			this.ForeColor = ObroTo.RalroroColors.ScaleText;
+			this.ForeColor = ObroTo.RalroroColors.ScaleTextColor;
 			InitializeComponents();
 			mReferenceGridChanged = new EventHandler(ReferenceGrid_Changed);
 		}

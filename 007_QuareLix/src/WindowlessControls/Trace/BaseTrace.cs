@@ -72,8 +72,8 @@ namespace QuareLix.WindowlessControls.Trace
       {
          // Set before the colours so that the initial colour reads as TraceColor.
          Selectible = false;
-         HighlightedTraceColor = RalroroColors.HighlightedTrace;
-         TraceColor = RalroroColors.Trace;
+         HighlightedTraceColor = RalroroColors.HighlightedTraceColor;
+         TraceColor = RalroroColors.TraceColor;
       }
       #endregion
 

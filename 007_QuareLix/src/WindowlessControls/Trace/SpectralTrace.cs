@@ -92,15 +92,14 @@ namespace QuareLix.WindowlessControls.Trace
 		/// </summary>
 		/// <param name="amplitudeIndex">The actual index.</param>
 		/// <returns>The point horizontal value scaled to 10 bits.</returns>
-        protected int GetXValue(int amplitudeIndex)
+        protected float GetXValue(int amplitudeIndex)
         {
             // An index past the end yields 0 instead of throwing, but a null Data still throws
-            // here because Length is read without a check.
-            int value = 0;
+            // here because Length is read without a check. Fractions are kept.
+            float value = 0;
             if (amplitudeIndex < mData.Length)
             {
-                // The cast truncates toward zero, so 12.9 becomes 12 and -0.5 becomes 0.
-                value = (int)mData[amplitudeIndex].X;
+                value = mData[amplitudeIndex].X;
             }
             return value;
         }
@@ -110,12 +109,12 @@ namespace QuareLix.WindowlessControls.Trace
 		/// </summary>
 		/// <param name="amplitudeIndex">The actual index.</param>
 		/// <returns>The point vertical value scaled to 10 bits.</returns>
-        protected int GetYValue(int amplitudeIndex)
+        protected float GetYValue(int amplitudeIndex)
         {
-            int value = 0;
+            float value = 0;
             if (amplitudeIndex < mData.Length)
             {
-                value = (int)mData[amplitudeIndex].Y;
+                value = mData[amplitudeIndex].Y;
             }
             return value;
         }
@@ -164,8 +163,8 @@ namespace QuareLix.WindowlessControls.Trace
                         if (Converter != null)
                         {
                             points[index] = new Point(
-                                WindowlessControl.ClientToDrawingX(e.DrawingOrigin, Converter.FromXUnits(GetXValue(index), ClientRectangle)),
-                                WindowlessControl.ClientToDrawingY(e.DrawingOrigin, Converter.FromYUnits(GetYValue(index), ClientRectangle)));
+                                WindowlessControl.ClientToDrawingX(e.DrawingOrigin, (int)Converter.FromXUnits(GetXValue(index), ClientRectangle)),
+                                WindowlessControl.ClientToDrawingY(e.DrawingOrigin, (int)Converter.FromYUnits(GetYValue(index), ClientRectangle)));
                         }
                         else
                         {
@@ -173,8 +172,8 @@ namespace QuareLix.WindowlessControls.Trace
                             // on a 1023-high scale, so Y = 0 draws at 1023 and Y = 1023 draws at
                             // 0.
                             points[index] = new Point(
-                                WindowlessControl.ClientToDrawingX(e.DrawingOrigin, GetXValue(index)),
-                                WindowlessControl.ClientToDrawingY(e.DrawingOrigin, 1023 - GetYValue(index)));
+                                WindowlessControl.ClientToDrawingX(e.DrawingOrigin, (int)GetXValue(index)),
+                                WindowlessControl.ClientToDrawingY(e.DrawingOrigin, (int)(1023 - GetYValue(index))));
                         }
                         yMax = Math.Min(yMax, points[index].Y);
                         yMin = Math.Max(yMin, points[index].Y);
