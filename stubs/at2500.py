@@ -11,6 +11,7 @@ parser = argparse.ArgumentParser()
 parser.add_argument("--port", type=int, default=2500)
 parser.add_argument("--folder", default="at2500")
 parser.add_argument("--reboot-seconds", type=float, default=20)
+parser.add_argument("--wrong-crc", action="store_true", help="answer every CRC wrongly (as after a damaged transfer)")
 args = parser.parse_args()
 root = os.path.abspath(args.folder)
 os.makedirs(os.path.join(root, "Firmware"), exist_ok=True)
@@ -116,7 +117,7 @@ def serve(conn):
                 general(conn, sub, bytes(8), status=1)
                 continue
             content = open(path, "rb").read()
-            general(conn, sub, struct.pack("<II", ~zlib.crc32(content) & 0xFFFFFFFF, len(content)))
+            general(conn, sub, struct.pack("<II", (~zlib.crc32(content) ^ args.wrong_crc) & 0xFFFFFFFF, len(content)))
         elif sub == DELETE:
             names, offset, ok = [], 1, True
             for _ in range(data[0]):

@@ -3,7 +3,7 @@
 # RS-232 exchange on a pseudo-terminal. The host side is linked at --link; point the setting
 # CM1000Com.SerialPort at it. Test results are the files NAME.CODE in --results (e.g. R0001.041);
 # system files it receives are stored in --received.
-import argparse, os, select, sys, time, tty
+import argparse, os, select, signal, sys, time, tty
 
 parser = argparse.ArgumentParser()
 parser.add_argument("--link", default="/tmp/cm1000")
@@ -37,7 +37,10 @@ def wait_ack():
     """Waits for the host's "@" and then for it to fall quiet; False when it never comes."""
     got = read(10)
     while got and not got.endswith(b"@"):
-        got += read(10)
+        more = read(10)
+        if not more:
+            return False
+        got += more
     if not got:
         return False
     while read(0.3):
@@ -94,15 +97,20 @@ def receive_system_file(fields):
     send(b"#")
 
 
+# The link goes when the stand-in ends (also on SIGTERM).
+signal.signal(signal.SIGTERM, lambda *unused: sys.exit(0))
 line = b""
-while True:
-    line += read(None)
-    while b"\r" in line:
-        command, line = line.split(b"\r", 1)
-        fields = command.decode("ascii", "replace").split(",")
-        if fields[0] == "!sesendresultsdirectory":
-            list_results()
-        elif fields[0] == "!sesendresults" and len(fields) == 2:
-            send_result(fields[1])
-        elif fields[0] == "!segetsystemfile" and len(fields) == 5:
-            receive_system_file(fields[1:])
+try:
+    while True:
+        line += read(None)
+        while b"\r" in line:
+            command, line = line.split(b"\r", 1)
+            fields = command.decode("ascii", "replace").split(",")
+            if fields[0] == "!sesendresultsdirectory":
+                list_results()
+            elif fields[0] == "!sesendresults" and len(fields) == 2:
+                send_result(fields[1])
+            elif fields[0] == "!segetsystemfile" and len(fields) == 5:
+                receive_system_file(fields[1:])
+finally:
+    os.remove(args.link)

@@ -20,13 +20,45 @@ namespace SystemEditor.Tests
 		{
 			Directory.CreateDirectory(Path.Combine(folder, "Data"));
 			File.WriteAllText(Path.Combine(folder, "Data", "trace.txt"), "trace");
+			analyzer = Start(fs, string.Empty);
+		}
+
+		// The stand-in analyzer on a free port, fs connected to it.
+		Process Start(DrarorenFileSystem client, string options)
+		{
 			string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "stubs", "at2500.py"));
-			analyzer = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --port 0 --folder \"{1}\" --reboot-seconds 1", script, folder))
+			Process process = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --port 0 --folder \"{1}\" --reboot-seconds 1 {2}", script, folder, options))
 				{ UseShellExecute = false, RedirectStandardOutput = true });
-			string[] address = analyzer.StandardOutput.ReadLine().Split(':');
-			fs.ServerAddress = address[0];
-			fs.ServerPort = int.Parse(address[1]);
-			Assert.True(fs.Connect());
+			string[] address = process.StandardOutput.ReadLine().Split(':');
+			client.ServerAddress = address[0];
+			client.ServerPort = int.Parse(address[1]);
+			Assert.True(client.Connect());
+			return process;
+		}
+
+		// An analyzer that answers a wrong CRC: the upload reports the damaged file and leaves
+		// none, so a firmware upgrade finds nothing to restart with.
+		[Fact]
+		public void ADamagedUploadIsReportedAndNotLeftOnTheAnalyzer()
+		{
+			DrarorenFileSystem damaging = new DrarorenFileSystem();
+			Process wrong = Start(damaging, "--wrong-crc");
+			try
+			{
+				Exception error = null;
+				damaging.ErrorOccurred += (sender, e) => error = e.Error;
+				IFolderItem firmware = (IFolderItem)damaging.SystemRoot.EnumItems().Single(item => item.Name == "Firmware");
+				using (Stream output = ((IWebFolderItem)firmware).UploadFile("AT2500_2.1.fw", 3).Open(AccessMode.Write))
+					output.Write(new byte[] { 1, 2, 3 }, 0, 3);
+				Assert.Equal("The file arrived damaged on the analyzer.", error.Message);
+				Assert.Empty(firmware.EnumItems());
+			}
+			finally
+			{
+				damaging.Disconnect();
+				wrong.Kill();
+				wrong.WaitForExit();
+			}
 		}
 
 		public void Dispose()

@@ -137,6 +137,46 @@ namespace SystemEditor.Tests
 
 		// Replies as a server writes them: escaped fields, rows with too few fields, failures and
 		// a reply that is no command reply.
+		// Stop ends a search that gets no answer at once, and only once; an address that is no
+		// HTTP server's is a connect error (the options' message).
+		[Fact]
+		public void StopEndsASearchAndABadAddressCannotBeReached()
+		{
+			System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			silent.Start();
+			try
+			{
+				EditorTransaction server = new EditorTransaction();
+				server.ServerUrl = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port;
+				int completed = 0;
+				server.SearchCompleted += delegate { completed++; };
+				InvokeHandle search = server.BeginSearch(SearchOptions.SystemFile.Empty, null);
+				Thread.Sleep(200);
+				search.Cancel();
+				Assert.True(search.Completed);
+				Assert.IsType<AbortedException>(search.Error);
+				silent.Stop();
+				Thread.Sleep(500);
+				Assert.Equal(1, completed);
+
+				server.ServerUrl = string.Empty;
+				Assert.IsType<ConnectException>(Wait(server.BeginSearch(SearchOptions.SystemFile.Empty, null)).Error);
+			}
+			finally
+			{
+				silent.Stop();
+			}
+		}
+
+		// A dialog whose upload was cancelled at its options leaves no handler on the server.
+		[Fact]
+		public void AnUploadDialogListensOnlyOnceItsUploadStarts()
+		{
+			EditorTransaction server = new EditorTransaction();
+			new SystemEditor.Dalbevik.UploadDialog(server);
+			Assert.Null(typeof(Transaction).GetField("UploadCompleted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(server));
+		}
+
 		[Fact]
 		public void RepliesAreReadByTheProtocolsRules()
 		{

@@ -102,7 +102,8 @@ namespace SystemEditor.Tests
 			Assert.NotEqual(legacy, copy);
 			Assert.Equal("T41.html", CmResultHandler.GetCM2000TestResultType(copy));
 			Assert.Contains("level 12.5", File.ReadAllText(copy));
-			view.Dispose();
+			// As the window's disposal reaches it (the view's own Dispose() only hides the Control's).
+			((IDisposable)view).Dispose();
 			Assert.False(File.Exists(copy));
 			Assert.True(File.Exists(legacy));
 			Assert.Null(CmResultHandler.GetCM2000TestResultType(Write("plain.xml", "<Other/>")));

@@ -52,6 +52,10 @@ namespace SystemEditor.ActiveSync
         {
             RootFolder = LocalFileSystem.GetFolder(Extension.Framework.GetSetting("WorkspacePath"));
             base.OnLoad(e);
+            // The export always goes to the device's root: the import's sub-folder option is not shown.
+            foreach (string name in new string[] { "SubFolderOption", "SubFolder" })
+                foreach (Control control in Controls.Find(name, true))
+                    control.Visible = false;
         }
 
         protected override void OnImport()

@@ -126,7 +126,6 @@ namespace SystemEditor.Dalbevik
         public UploadDialog(EditorTransaction server) : base(server)
         {
             Text = SystemEditor.Dalbevik.Properties.Resources.UploadTitle;
-            Server.UploadCompleted += new AsyncEventHandler(Server_UploadCompleted);
         }
 
         public void ShowUpload(FileTypes type, string path, IWin32Window owner)
@@ -137,6 +136,8 @@ namespace SystemEditor.Dalbevik
             if (option.ShowDialog(type == FileTypes.StartPage ? FileTypes.SystemFiles : type, path, owner) != DialogResult.OK)
                 return;
 
+            // Only an upload that starts listens for its end: a cancelled one leaves nothing behind.
+            Server.UploadCompleted += new AsyncEventHandler(Server_UploadCompleted);
             string file = option.UploadFileName;
             InvokeHandle handle;
             switch (option.FileType)

@@ -17,6 +17,9 @@ namespace SystemEditor.TestResult.CM
             {
                 components.Dispose();
             }
+            // The converted copy goes with the control too (the public Dispose() only hides this).
+            if (disposing)
+                Dispose();
             base.Dispose(disposing);
         }
 

@@ -144,6 +144,15 @@ namespace RalroRo.Dalbevik
 					throw new ConnectException(e.Message, e);
 				throw new TransportException(e.Message, e);
 			}
+			catch (InvalidCastException e)
+			{
+				// An empty or non-HTTP server address gives no HTTP request: no server to reach.
+				throw new ConnectException(e.Message, e);
+			}
+			catch (UriFormatException e)
+			{
+				throw new ConnectException(e.Message, e);
+			}
 		}
 	}
 
@@ -186,9 +195,20 @@ namespace RalroRo.Dalbevik
 		public Exception Error { get { return _Error; } }
 		public object UserState { get { return _State; } }
 
+		/// <summary>
+		/// Ends the call at once with an abort; the worker's late answer is dropped.
+		/// </summary>
 		public void Cancel()
 		{
-			_Canceling = true;
+			lock (this)
+			{
+				_Canceling = true;
+				if (_Completed)
+					return;
+				_Error = new AbortedException("The operation is aborted.");
+				_Completed = true;
+			}
+			Post(Finished);
 		}
 
 		internal void Start(object[] arguments)
@@ -205,6 +225,7 @@ namespace RalroRo.Dalbevik
 
 		private void Run(object unused)
 		{
+			Exception error = null;
 			try
 			{
 				if (_Canceling)
@@ -213,9 +234,16 @@ namespace RalroRo.Dalbevik
 			}
 			catch (Exception e)
 			{
-				_Error = e;
+				error = e;
 			}
-			_Completed = true;
+			lock (this)
+			{
+				// A cancelled call has ended already.
+				if (_Completed)
+					return;
+				_Error = error;
+				_Completed = true;
+			}
 			Post(Finished);
 		}
 

@@ -243,7 +243,12 @@ namespace SystemEditor.AT2500Comm
                 CloseFileTransferMessage close = (CloseFileTransferMessage)Checked(Request(new CloseFileTransferMessage((uint)data.Length, blocks)));
                 GetFileCrc32Response crc = (GetFileCrc32Response)Checked(Request(new GetFileCrc32Reuqest(path)));
                 if (close.TransferedBytes != data.Length || crc.FileLength != data.Length || crc.Crc32Value != ObroTo.Crc32.Compute(data))
+                {
+                    // A damaged file is not left on the analyzer (a firmware upgrade then does not
+                    // restart it).
+                    Delete(path);
                     throw new IOException("The file arrived damaged on the analyzer.");
+                }
             }
         }
 
