@@ -197,6 +197,8 @@ namespace SystemEditor.Tests
 			Assert.StartsWith(@"{\rtf1", rtf);
 			Assert.Contains("Video Waveform", rtf);
 			Assert.Contains("H1 Level (IRE) : 90", rtf);
+			// RTF carries the µ of the panels' units escaped.
+			Assert.Contains(@"(\u181?s)", rtf);
 		}
 	}
 }

@@ -109,7 +109,7 @@ namespace QuareLix
 		
 		private void RestoreOldMenu()
 		{
-			// Under Mono the menu swap sets the window back to its designer size; it keeps its size.
+			// Under Mono a menu swap sets the window back to its designer size; it keeps its size.
 			System.Drawing.Size size = mHostForm.Size;
 			mHostForm.Menu = mMainMenu;
 			mHostForm.Size = size;
@@ -135,7 +135,9 @@ namespace QuareLix
 				closeItem.ShowShortcut = true;
 				fileMenu.MenuItems.Add(closeItem);
 
+				System.Drawing.Size size = mHostForm.Size;
 				mHostForm.Menu = mPrintPreviewMenu;
+				mHostForm.Size = size;
 			}
 		}
 
