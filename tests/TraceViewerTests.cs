@@ -115,6 +115,9 @@ namespace SystemEditor.Tests
 
 			Assert.Equal(253 * 65f / 550, v1.MarkerUnitsPosition.X, 2);
 			Assert.Equal(v1.MarkerUnitsPosition.X, (float)markers.GetType().GetProperty("V1Position").GetValue(markers, null), 2);
+			// A position past the trace's time range (65 µs) is not taken.
+			markers.GetType().GetProperty("V1Position").SetValue(markers, 100f, null);
+			Assert.Equal(v1.MarkerUnitsPosition.X, (float)markers.GetType().GetProperty("V1Position").GetValue(markers, null), 2);
 		}
 
 		// Units to pixels and back: the top of the units box is the top of the display; an empty
