@@ -144,13 +144,9 @@ namespace RalroRo.Dalbevik
 					throw new ConnectException(e.Message, e);
 				throw new TransportException(e.Message, e);
 			}
-			catch (InvalidCastException e)
+			catch (Exception e) when (e is InvalidCastException || e is UriFormatException)
 			{
 				// An empty or non-HTTP server address gives no HTTP request: no server to reach.
-				throw new ConnectException(e.Message, e);
-			}
-			catch (UriFormatException e)
-			{
 				throw new ConnectException(e.Message, e);
 			}
 		}
