@@ -135,8 +135,6 @@ namespace SystemEditor.Tests
 			Assert.Equal("third", System.IO.File.ReadAllText(target));
 		}
 
-		// Replies as a server writes them: escaped fields, rows with too few fields, failures and
-		// a reply that is no command reply.
 		// Stop ends a search that gets no answer at once, and only once; an address that is no
 		// HTTP server's is a connect error (the options' message).
 		[Fact]
@@ -161,6 +159,8 @@ namespace SystemEditor.Tests
 
 				server.ServerUrl = string.Empty;
 				Assert.IsType<ConnectException>(Wait(server.BeginSearch(SearchOptions.SystemFile.Empty, null)).Error);
+				server.ServerUrl = "localhost:8090";
+				Assert.IsType<ConnectException>(Wait(server.BeginSearch(SearchOptions.SystemFile.Empty, null)).Error);
 			}
 			finally
 			{
@@ -177,6 +177,8 @@ namespace SystemEditor.Tests
 			Assert.Null(typeof(Transaction).GetField("UploadCompleted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(server));
 		}
 
+		// Replies as a server writes them: escaped fields, rows with too few fields, failures and
+		// a reply that is no command reply.
 		[Fact]
 		public void RepliesAreReadByTheProtocolsRules()
 		{

@@ -107,6 +107,26 @@ namespace SystemEditor.Tests
 			doc.View.Close();
 		}
 
+		// The QAM-only fields of the channel panel follow the modulation of each channel shown.
+		[Fact]
+		public void TheChannelPanelEnablesTheQamFieldsOfTheChannelShown()
+		{
+			SystemDocument doc = Load(string.Empty);
+			DataGridView grid = Field<DataGridView>(Field<ChannelTable>(View(doc).ActivePage, "ChannelTable"), "_DataGridView");
+			ChannelDetails details = Field<ChannelDetails>(View(doc).ActivePage, "ChannelDetails");
+			Control symbolRate = Field<System.Collections.Generic.List<TabPage>>(details, "_DigitalPages").SelectMany(p => p.Controls.Cast<Control>())
+				.Select(c => c.Tag).OfType<Widget>().First(w => w.Field.Id == "DC04").Control;
+			DataGridViewRow[] qam = grid.Rows.Cast<DataGridViewRow>().Where(r => ((ChannelInfo)r.Tag).Channel.IsQAMs).ToArray();
+			((ChannelInfo)qam[0].Tag).Channel.Modulation = 0;
+			grid.ClearSelection();
+			qam[0].Selected = true;
+			Assert.False(symbolRate.Enabled);
+			qam[0].Selected = false;
+			qam[1].Selected = true;
+			Assert.True(symbolRate.Enabled);
+			doc.View.Close();
+		}
+
 		// The edit dialog with several channels leaves the number empty; OK gives each channel the
 		// dialog's values and lets it keep its own number and name.
 		[Fact]

@@ -1110,6 +1110,14 @@ namespace SystemEditor
 
         private void OnAppExit(object sender, EventArgs e)
         {
+            // The documents are closed first, so Cancel at one keeps the editor running (Mono's
+            // Application.Exit closes the main window whatever its documents answer).
+            foreach (Form mdichildForm in MdiChildren)
+            {
+                mdichildForm.Close();
+                if (!mdichildForm.IsDisposed)
+                    return;
+            }
             Application.Exit();
         }
         #endregion

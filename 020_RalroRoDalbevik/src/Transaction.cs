@@ -144,9 +144,9 @@ namespace RalroRo.Dalbevik
 					throw new ConnectException(e.Message, e);
 				throw new TransportException(e.Message, e);
 			}
-			catch (Exception e) when (e is InvalidCastException || e is UriFormatException)
+			catch (Exception e) when (e is InvalidCastException || e is UriFormatException || e is NotSupportedException)
 			{
-				// An empty or non-HTTP server address gives no HTTP request: no server to reach.
+				// An empty, non-HTTP or scheme-less server address gives no HTTP request: no server to reach.
 				throw new ConnectException(e.Message, e);
 			}
 		}

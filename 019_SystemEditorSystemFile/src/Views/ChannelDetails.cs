@@ -410,6 +410,11 @@ namespace SystemEditor.SystemFile.Views {
                     }
                 }
             }
+            // The QAM-only fields follow the modulation of the channel shown.
+            if (channel.IsDigital) {
+                foreach (string wid in new string[] { WID_SYMBOL_RATE, WID_POLARITY, WID_J83ANNEX, WID_USEFEC })
+                    EnableWidget(wid, channel.IsQAMs);
+            }
             _Filling = false;
         }
 
