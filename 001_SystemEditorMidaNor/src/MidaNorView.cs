@@ -257,6 +257,10 @@ namespace SystemEditor.MidaNor
             // The plans are shown first, then the node leaves the history and the tree.
             SelectedNode = node.Parent;
             _History.Remove(node);
+            // The history is left at the plans just shown, and the page's Back and Forward follow it.
+            while (_History.CanForward) _History.Forward();
+            ActivePage.Backwardable = _History.CanBackword;
+            ActivePage.Forwardable = _History.CanForward;
             node.Remove();
             _document.Modified = true;
 		}

@@ -25,6 +25,7 @@ namespace SystemEditor.MidaNor.GUI_Views
         private bool _IsProgramEditing;
 
         private bool _BeiginEdit;
+        private object _EditStartValue;
         
         private bool _Initing = false;
 
@@ -330,6 +331,11 @@ namespace SystemEditor.MidaNor.GUI_Views
                 return;
             }
 
+            // A cell left without a change leaves the channel and the document as they were.
+            if (Equals(cell.Value, _EditStartValue))
+            {
+                return;
+            }
             if (!CheckCellValue(cell))
             {
                 // Redraws the row from the model, which discards the rejected text.
@@ -358,6 +364,7 @@ namespace SystemEditor.MidaNor.GUI_Views
         private void ChannelPlanList_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             _BeiginEdit = true;
+            _EditStartValue = ChannelPlanList.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
         }
 
         private void ChannelPlanList_DataError(object sender, DataGridViewDataErrorEventArgs e)

@@ -20,6 +20,8 @@ namespace SystemEditor.MidaNor.GUI_Views.Diglog
         ComboBox modulation = new ComboBox();
         TextBox frequency = new TextBox();
         CheckBox tested = new CheckBox();
+        string _shownFrequency;
+        bool _testedChanged;
 
         /// <summary>
         /// A new analog channel numbered after the highest number of the plan.
@@ -74,6 +76,8 @@ namespace SystemEditor.MidaNor.GUI_Views.Diglog
                 modulation.SelectedItem = ModulationOf(first);
                 frequency.Text = (first.Frequency / ChannelPlan.MHZ_U).ToString(ChannelPlan.MHZ_F);
                 tested.Checked = first.Test;
+                _shownFrequency = frequency.Text;
+                tested.CheckedChanged += delegate { _testedChanged = true; };
                 number.Enabled = name.Enabled = frequency.Enabled = infos.Count == 1;
             }
         }
@@ -139,12 +143,15 @@ namespace SystemEditor.MidaNor.GUI_Views.Diglog
             foreach (ChannelBlock channel in channels)
             {
                 _plan.ChangeModulation(channel, (ushort)type);
-                channel.Test = tested.Checked;
+                // Each row keeps its own Tested flag and frequency unless the user changed them.
+                if (_infos == null || _testedChanged)
+                    channel.Test = tested.Checked;
                 if (number.Enabled)
                 {
                     channel.ChannelNumber = number.Text;
                     channel.ChannelName = name.Text;
-                    channel.Frequency = (uint)Math.Round(mhz * ChannelPlan.MHZ_U);
+                    if (frequency.Text != _shownFrequency)
+                        channel.Frequency = (uint)Math.Round(mhz * ChannelPlan.MHZ_U);
                 }
             }
             DialogResult = DialogResult.OK;
