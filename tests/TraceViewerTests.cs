@@ -107,6 +107,9 @@ namespace SystemEditor.Tests
 			Assert.Equal(new Rectangle(30, 16, 550, 468), v1.ScreenRectangle);
 			QuareLix.WindowlessControls.Markers.Marker h1 = (QuareLix.WindowlessControls.Markers.Marker)markers.GetType().GetField("mH1").GetValue(markers);
 			Assert.Equal(new Point(143, 78), new Point(v1.MarkerPosition.X, h1.MarkerPosition.Y));
+			// The scale's numbers and units take the scale's (the theme's) colour.
+			QuareLix.WindowlessControls.VerticalScaleLabels scale = (QuareLix.WindowlessControls.VerticalScaleLabels)bll.GetType().GetField("mVScale", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bll);
+			Assert.All(scale.ChildControls.Cast<QuareLix.WindowlessControls.WindowlessControl>(), l => Assert.Equal(ObroTo.RalroroColors.ScaleTextColor, l.ForeColor));
 
 			MethodInfo mouse(string name) { return typeof(BaseControl).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic); }
 			mouse("OnMouseDown").Invoke(panel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 30 + 143, 200, 0) });
@@ -157,6 +160,9 @@ namespace SystemEditor.Tests
 			settings.Gain = 0.5;
 			settings.Rotation = 270.0;
 			Assert.Equal(new[] { 1.0, 180.0 }, new[] { (double)settings.Gain, (double)settings.Rotation });
+			// A drag turns the plot through the converter: the panel follows.
+			converter.RotationOffset = new ObroTo.Math.Angle(150);
+			Assert.Equal(150.0, (double)settings.Rotation, 2);
 		}
 
 		// Options > Colors and Units store their choice in the application settings.

@@ -40,7 +40,21 @@ namespace TraceViewer
 			{
 				MessageBox.Show(parent, Title + " " + Application.ProductVersion, Title, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			};
-			Application.Run(form);
+			while (true)
+			{
+				try
+				{
+					Application.Run(form);
+					break;
+				}
+				catch (Exception e)
+				{
+					// Under Mono a command chosen with keys runs outside the window procedure that
+					// raises ThreadException, and its error leaves Run: it is reported the same way
+					// and Run goes on.
+					Application.OnThreadException(e);
+				}
+			}
 			return 0;
 		}
 

@@ -46,8 +46,10 @@ namespace ModesBLL
             mTraceConverter.SourceRadius = FullAmplitude;
             // The rotation can turn the trace either way by up to half a turn.
             mTraceConverter.MaximumRotationOffset = new Angle(180);
-            // A drag on the trace zooms through the converter: the setting follows it.
-            mTraceConverter.AmplificationChanged += delegate { settings.VectorGain = mTraceConverter.Amplification; };
+            // A drag on the trace zooms and turns it through the converter: the setting and the
+            // panel follow it.
+            mTraceConverter.AmplificationChanged += delegate { settings.VectorGain = mTraceConverter.Amplification; ((IPropertiesBLL)mSettingsClass).Refresh(); };
+            mTraceConverter.RotationOffsetChanged += delegate { settings.VectorRotate = mTraceConverter.RotationOffset.Degrees; ((IPropertiesBLL)mSettingsClass).Refresh(); };
             mSettingsClass = new VIDVectorScopeSettings(this);
         }
 

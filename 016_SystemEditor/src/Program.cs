@@ -53,7 +53,21 @@ namespace SystemEditor
             FileServiceExtension.Init(Instance);
             LoadExtensions(Path.GetDirectoryName(Application.ExecutablePath));
 
-            Application.Run(MainForm.GetInstance());
+            while (true)
+            {
+                try
+                {
+                    Application.Run(MainForm.GetInstance());
+                    break;
+                }
+                catch (Exception e)
+                {
+                    // Under Mono a command chosen with keys runs outside the window procedure that
+                    // raises ThreadException, and its error leaves Run: it is reported the same way
+                    // and Run goes on.
+                    Application.OnThreadException(e);
+                }
+            }
 
             foreach (IExtension extension in Extensions)
                 extension.Term();

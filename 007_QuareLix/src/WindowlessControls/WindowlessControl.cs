@@ -97,8 +97,8 @@ namespace QuareLix.WindowlessControls
 		DockStyle mDock;
 		AnchorStyles mAnchor = AnchorStyles.Top | AnchorStyles.Left;
 		LocationOrigins mLocationOrigin;
-		Color mBackColor = SystemColors.Control;
-		Color mForeColor = SystemColors.ControlText;
+		Color mBackColor = Color.Empty;
+		Color mForeColor = Color.Empty;
 		Color mDisabledColor = SystemColors.GrayText;
 		Font mFont = Control.DefaultFont;
 		Cursor mCursor = Cursors.Default;
@@ -133,11 +133,17 @@ namespace QuareLix.WindowlessControls
 		public WindowlessControlCollection ChildControls { get { return mChildControls; } }
 		public DockPaddingEdges DockPadding { get { return mDockPadding; } }
 
-		public Color BackColor { get { return mBackColor; } set { mBackColor = value; Refresh(); } }
+		public Color BackColor
+		{
+			// Ambient too: a label draws on its parent's background.
+			get { return !mBackColor.IsEmpty ? mBackColor : mParent != null ? mParent.BackColor : SystemColors.Control; }
+			set { mBackColor = value; Refresh(); }
+		}
 
 		public Color ForeColor
 		{
-			get { return mForeColor; }
+			// Ambient, as a Control's: a control with no colour of its own takes its parent's.
+			get { return !mForeColor.IsEmpty ? mForeColor : mParent != null ? mParent.ForeColor : SystemColors.ControlText; }
 			set
 			{
 				if (mForeColor == value) return;
@@ -478,7 +484,7 @@ namespace QuareLix.WindowlessControls
 			area.Offset(-screen.X, -screen.Y);
 			g.SetClip(area);
 			if (!mTransparent)
-				using (SolidBrush brush = new SolidBrush(GetDrawingColor(mBackColor, true)))
+				using (SolidBrush brush = new SolidBrush(GetDrawingColor(BackColor, true)))
 					g.FillRectangle(brush, ClientRectangle);
 			OnPaint(new WLCPaintEventArgs(g, area, Point.Empty));
 			g.Restore(state);
