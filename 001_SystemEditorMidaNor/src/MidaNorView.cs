@@ -95,21 +95,18 @@ namespace SystemEditor.MidaNor
 
             /// <summary>
             /// Rebuilds the list without value and with runs of the same reference collapsed, then
-            /// restarts at the first entry. Example: [A, A, B, C] minus C gives [A, B] with
+            /// restarts at the first entry. Example: [A, B, A, C] minus B gives [A, C] with
             /// _Current 0.
             /// </summary>
             public void Remove(object value)
             {
                 System.Collections.ArrayList newList = new System.Collections.ArrayList();
-                for (int i = 0; i < (_List.Count - 1); i++)
+                foreach (object entry in _List)
                 {
-                    if (!ReferenceEquals(_List[i], _List[i + 1])
-                        && !ReferenceEquals(_List[i], value))
-                        newList.Add(_List[i]);
+                    if (!ReferenceEquals(entry, value)
+                        && (newList.Count == 0 || !ReferenceEquals(newList[newList.Count - 1], entry)))
+                        newList.Add(entry);
                 }
-                if (!ReferenceEquals(newList[newList.Count - 1], _List[_List.Count - 1])
-                    && !ReferenceEquals(_List[_List.Count - 1], value))
-                    newList.Add(_List[_List.Count - 1]);
                 _Current = 0;
                 _List = newList;
             }
@@ -493,8 +490,9 @@ namespace SystemEditor.MidaNor
             // The new page is sized and shown before the previous one is closed and hidden.
             page.Size = page.Parent.ClientSize;
             page.BringToFront();
-            page.PreOpen();
+            // Filled once visible: Mono's ListView keeps its header on top only while it is shown.
             page.Visible = true;
+            page.PreOpen();
             page.Select();
             // Read after Push so the flags reflect the new history position.
             page.Backwardable = _History.CanBackword;
