@@ -963,9 +963,9 @@ namespace SystemEditor.MidaNor.Serialize
             _VideoSNLine = bR.ReadUInt16();
             _VideoSNField = bR.ReadByte();
             _VideoSNSignalType = bR.ReadByte();
-            // The three test flags are read only when the block has exactly the current size. A
+            // The three test flags are read only when the block has at least the current size. A
             // shorter block leaves them at the values set by the constructor.
-            if (BlockSize == ANALOGCHANNELBLOCKSIZE)
+            if (BlockSize >= ANALOGCHANNELBLOCKSIZE)
             {
                 _HumTest = bR.ReadByte();
                 _CCNGatedTest = bR.ReadByte();
