@@ -152,7 +152,7 @@ namespace AvDataFormats.AvTSDExport
 
                 string t = "\"D\",\"{0}\",\"{1}\",\"{2}\",\"{3}\"";
                 string str = string.Format(t, Writer.GetTestId(PassNumber), Writer.Identifier, Writer.ChannelName,
-                     freq.ToString("##00.00#"));
+                     freq.ToString("##00.00#", CultureInfo.InvariantCulture));
 
                 // Trailing values are added in order while non-null; a null in the middle leaves a
                 // gap in the field order rather than an empty field.
