@@ -114,9 +114,11 @@ namespace AvDataFormats.ChannelPlan
                     mBlock.SetByte(30, value);
                     switch ((eChannelTypes)value)
                     {
-                        // Switching to Other keeps whatever description object was already
-                        // attached.
+                        // Switching to Other discards the previous description and installs one
+                        // with every field zero.
                         case eChannelTypes.Other:
+                            mChannelDesc = new SChannelOther();
+                            mChannelDesc.LoadFromBlock(new BlockStream((ushort)8553, (ushort)3, (ushort)0).AppendNewBlock(HEADER_TYPE_CHANNEL_OTHER, 27));
                             break;
                         // Switching to Digital or Analog discards the previous description and
                         // installs one filled with default measurement settings.
@@ -249,7 +251,7 @@ namespace AvDataFormats.ChannelPlan
         {
             SChannelDigital newDigChann = new SChannelDigital();
             BlockStream bs = new BlockStream((ushort)8553, (ushort)3, (ushort)0);
-            Block b = bs.AppendNewBlock(HEADER_TYPE_CHANNEL_DIGITAL, newDigChann.mBlock.DataLength);
+            Block b = bs.AppendNewBlock(HEADER_TYPE_CHANNEL_DIGITAL, 20);
 
             newDigChann.LoadFromBlock(b);
             // Defaults are centre frequency 0, annex and modulation stored as 0, normal polarity,
@@ -271,7 +273,7 @@ namespace AvDataFormats.ChannelPlan
         {
             SChannelAnalog newAnaChann = new SChannelAnalog();
             BlockStream bs = new BlockStream((ushort)8553, (ushort)3, (ushort)0);
-            Block b = bs.AppendNewBlock(HEADER_TYPE_CHANNEL_ANALOG, newAnaChann.mBlock.DataLength);
+            Block b = bs.AppendNewBlock(HEADER_TYPE_CHANNEL_ANALOG, 122);
 
             // LoadFromBlock binds every measurement sub-object to its offset inside this one
             // block, so each assignment below writes into the new block.
