@@ -153,7 +153,8 @@ namespace AvDataFormats
             Active = CarrierListNode.GetNodeAttributeBool("Active", true);
             var ChannelList = CarrierListNode.SelectNodes("Carrier");
             // Resetting the count before the loop makes each new channel land at index
-            // NumberOfChannels. Entries beyond the new count keep whatever they held before.
+            // NumberOfChannels. A fresh array is taken first, so no entries from an earlier load remain.
+            m_Channels = new SMnXRecordsElement[250];
             NumberOfChannels = 0;
             foreach (XmlNode ChannelNode in ChannelList)
             {
@@ -429,7 +430,7 @@ namespace AvDataFormats
             {
                 writer.OpenTag("Measure", true, new DalraNixAttribute("Active", 1));
                 // Every non-null entry is written, not just those below NumberOfChannels. Stale
-                // entries left over from an earlier load or merge therefore still appear.
+                // entries left in the array therefore still appear.
                 foreach (var Channel in m_Channels)
                 {
 					if(Channel != null)
@@ -523,10 +524,10 @@ namespace AvDataFormats
                         ISMnMeasureSupplier ISMn = value as ISMnMeasureSupplier;
                         foreach (MeasurementChannel MC in ISMn)
                         {
-                            // The count becomes the highest channel index seen. The byte setter
-                            // rejects anything over 250, and an index of 256 or more wraps when
-                            // cast to byte.
-                            NumberOfChannels = (byte) Math.Max((ushort) NumberOfChannels, MC.ChannelIndex);
+                            // The count becomes one more than the highest channel index seen. The
+                            // byte setter rejects anything over 250, and a count of 256 or more
+                            // wraps when cast to byte.
+                            NumberOfChannels = (byte) Math.Max((ushort) NumberOfChannels, MC.ChannelIndex + 1);
                             // The array has 250 entries, so an index of 250 or more throws here.
                             // The catch only traces the error, and channels merged before it stay
                             // merged.
