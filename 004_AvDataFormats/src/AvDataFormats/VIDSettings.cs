@@ -342,7 +342,7 @@ namespace AvDataFormats
             SignalToNoise = measure.GetNodePropertyInt("SignalToNoise", 0);
 
             // All three traces are cleared first, so after a failed or empty parse the raw
-            // measurement getters return null. The trace CSV export then throws on Length.
+            // measurement getters return null. The trace CSV export then writes only the header.
             HiLoPoints = null;
             VectorPoints = null;
             ZoomTrace = null;
@@ -629,13 +629,13 @@ namespace AvDataFormats
 			if (SubMode == SubModes.VectorScope)
 			{
 				sw.WriteLine("\"Amplitude\",\"Angle\"");
-				for (int i = 0; i < this.VectorPoints.Length; i++)
+				for (int i = 0; this.VectorPoints != null && i < this.VectorPoints.Length; i++)
 					sw.WriteLine("\"{0}\",\"{1}\"", this.VectorPoints[i].Amplitude, this.VectorPoints[i].Angle.Degrees);
 			}
 			else if (this.WindowsStartX10Flag)
 			{
 				sw.WriteLine("\"Position\",\"Amplitude\"");
-				for (int i = 0; i < this.ZoomTrace.Length; i++)
+				for (int i = 0; this.ZoomTrace != null && i < this.ZoomTrace.Length; i++)
 					sw.WriteLine("\"{0}\",\"{1}\"", 
 						this.ZoomTrace[i].X.ToString("##.##"),
 						this.ZoomTrace[i].Y.ToString("##.#")
@@ -644,7 +644,7 @@ namespace AvDataFormats
 			else
 			{
 				sw.WriteLine("\"Position\",\"Min\",\"Max\"");
-				for (int i = 0; i < this.HiLoPoints.Length; i++)
+				for (int i = 0; this.HiLoPoints != null && i < this.HiLoPoints.Length; i++)
 					sw.WriteLine("\"{0}\",\"{1}\",\"{2}\"", 
 						this.HiLoPoints[i].X.ToString("##.##"),
 						this.HiLoPoints[i].Min.ToString("##.#"),
