@@ -67,7 +67,7 @@ namespace ObroTo
 
 				// retry file open if write-lock held by another process
 				bool fileOpen = false;
-				// Retries once a second for as long as loading fails and the file still exists. A
+				// Retries once a second for as long as opening fails and the file still exists. A
 				// permanently unreadable file blocks this call forever. A missing file gives a
 				// fresh document.
 				while (!fileOpen && File.Exists(FilePath))
@@ -76,6 +76,10 @@ namespace ObroTo
 					{
 						mXmlDocument.Load(FilePath);
 						fileOpen = true;
+					}
+					catch (XmlException)
+					{
+						throw;
 					}
 					catch (Exception)
 					{
@@ -104,6 +108,7 @@ namespace ObroTo
 			catch (Exception)
 			{
 				// corrupted file...
+				mXmlDocument.RemoveAll();
 				mSettingsRootNode = mXmlDocument.AppendChild(
 					mXmlDocument.CreateElement(SettingsNodeName));
 					
@@ -147,10 +152,10 @@ namespace ObroTo
 				{
 					mFilePath = filePath;
 
-					// A bare file name gives an empty directory, and CreateDirectory then throws.
+					// A bare file name gives an empty directory, which needs no creating.
 					// All save errors are swallowed, so the file is silently not written.
 					string path = Path.GetDirectoryName(FilePath);
-					if (!Directory.Exists(path))
+					if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
 					{
 						Directory.CreateDirectory(path);
 					}
