@@ -91,6 +91,7 @@ namespace ObroTo.Asynchronous
 			switch (State)
 			{
 				case RequestProcessorStates.Stopped:
+					mDesiredState = RequestProcessorStates.Waiting;
 					Start();
 					break;
 				case RequestProcessorStates.Paused:
@@ -151,7 +152,8 @@ namespace ObroTo.Asynchronous
 				switch( mCurrentState )
 				{
 					case RequestProcessorStates.Waiting:
-						// Reset happens on entering Waiting, so a Set that comes afterwards wakes
+					case RequestProcessorStates.Paused:
+						// Reset happens on entering Waiting or Paused, so a Set that comes afterwards wakes
 						// the thread. A Set that comes before this point is cleared.
 						mWaitHandler.Reset();
 						break;
@@ -221,7 +223,8 @@ namespace ObroTo.Asynchronous
 					
 					if (mDesiredState != RequestProcessorStates.Stopped)
 					{
-						mWaitHandler.WaitOne();
+						if (paused || mRequestList.Count == 0)
+							mWaitHandler.WaitOne();
 					}
 					else
 					{
