@@ -128,6 +128,11 @@ namespace ObroTo.Asynchronous
 			}
 
 			mPendingRequests.Clear();
+
+			if( mRequestProcessorList.Count == 0 )
+			{
+				ChangeStatus( ProcessorPoolState.Closed );
+			}
 		}
 
 		private void GarbageCollectProcessors()
