@@ -235,8 +235,8 @@ namespace ObroTo.Asynchronous
 			catch (System.Exception ex)
 			{
 				// DynamicInvoke wraps the target's exception in TargetInvocationException, so the
-				// inner one is kept.
-				mPendingException = ex.InnerException;
+				// inner one is kept when present.
+				mPendingException = (ex.InnerException != null) ? ex.InnerException : ex;
 			}
 
 			// The wait handle is set before the completion callback runs, so a waiter may resume
