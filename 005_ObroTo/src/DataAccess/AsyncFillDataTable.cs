@@ -60,6 +60,7 @@ namespace ObroTo.DataAccess
 			if ( mThread != null)
 			{
 				mThread.Abort();
+				mThread.Join();
 				if (  miReader != null && ! miReader.IsClosed)
 				{
 					miReader.Close();
