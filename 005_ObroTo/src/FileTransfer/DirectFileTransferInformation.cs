@@ -16,7 +16,7 @@ namespace ObroTo.FileTransfer
 		public DirectFileTransferInformation(string Path)
 		{
 			mPath = Path;
-			FileStream fstream = new FileStream(Path,FileMode.Open);
+			FileStream fstream = new FileStream(Path,FileMode.Open,FileAccess.Read,FileShare.Read);
 			BinaryReader br = new BinaryReader(fstream);
 			mAccessor  = new DirectContentAccessor(br.ReadBytes((int)fstream.Length));
 			br.Close();
