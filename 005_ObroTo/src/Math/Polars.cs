@@ -167,6 +167,7 @@ namespace ObroTo.Math
         public static PolarCoordinates FromCartesianCoordinates(float X, float Y)
         {
             float newAmplitude = (float)System.Math.Sqrt(System.Math.Pow(X, 2) + System.Math.Pow(Y, 2));
+            if (newAmplitude == 0) return new PolarCoordinates(new Angle(0f, Angle.AngleSystems.Radian), 0f);
             Angle newAngle = new Angle((float)System.Math.Asin(Y / newAmplitude), Angle.AngleSystems.Radian);            
 
             switch (Cartesian.GetCadran(X, Y))
