@@ -61,18 +61,17 @@ namespace ObroTo
 
 
 		/// <summary>
-		/// GetString routine returns string from resource file depending on static assignment.
+		/// GetString routine returns string from resource file depending on instance assignment.
 		/// </summary>
 		/// <param name="id">Resource ID</param>
 		/// <returns>String (or null) as being stored in the file to the ID provided, "???" if no manager is set</returns>
 		public string GetString(string id)
 		{
-			// This uses the static Mgr, not InstMgr, so the manager given to the constructor does
-			// not affect lookups.
-			if(Mgr!=null)
+			// This uses InstMgr, so the manager given to the constructor determines lookups.
+			if(InstMgr!=null)
 			{
 				// ResourceManager returns null for an id that is not found.
-				return Mgr.GetString(id);
+				return InstMgr.GetString(id);
 			}
 			else
 			{
