@@ -169,7 +169,7 @@ namespace ObroTo.Storage
 					else if(Morphology==BlockMorphologies.Composite)
 					{
 						Block complementary = block.ComplementaryBlock;
-						if(complementary!=null)
+						if(complementary!=null && complementary.Definition!=null)
 						{
 							// same as above
 							foreach(BinaryBlockProperty prop in complementary.Definition.Properties)
@@ -238,9 +238,12 @@ namespace ObroTo.Storage
 				foreach(XmlNode n in ie)
 				{
 					fmt = FormatDescriptor.CreateFromNode(n);
-					// CreateFromNode returns null unless the node is named FormatDescriptor, so
-					// with child::Format selected every entry here is null.
-					al.Add(fmt);
+					// CreateFromNode returns null unless the node is named FormatDescriptor;
+					// such null entries are skipped.
+					if(fmt!=null)
+					{
+						al.Add(fmt);
+					}
 				}
 
 				prop.mFormats = new FormatDescriptor[al.Count];
