@@ -294,7 +294,8 @@ namespace ObroTo.Storage
 					// skip each child block together with its own descendance
 				for (int i=0; i<count ; i++)
 				{
-						GetNextBlock();
+						if (GetNextBlock() == null)
+							break;
 						SeekOverDescendance();
 				}
 				}
