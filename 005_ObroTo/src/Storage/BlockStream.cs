@@ -361,6 +361,15 @@ namespace ObroTo.Storage
 		{
 			FileStream tLoadedStream = null;
 
+			// the source already is this file, its content only needs flushing
+			FileStream tSourceFile = this.mSource as FileStream;
+			if(tSourceFile != null && string.Compare(tSourceFile.Name, Path.GetFullPath(filePath), true) == 0)
+				{
+				tSourceFile.Flush();
+				this.mLoadedFilePath = filePath;
+				return;
+				}
+
 			try
 				{
 				// load file
