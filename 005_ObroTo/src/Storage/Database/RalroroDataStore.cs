@@ -46,7 +46,7 @@ namespace ObroTo.Storage.Database
 		#region Constructors / destructor
 		public RalroroDataStore(string rootDir)
 		{
-			mRootDir = rootDir;
+			RootDirectory = rootDir;
 			mDatabaseConnectionCreator = this;
 			mDatabaseConnectionPool = new AsyncRequestProcessorPool(this);
 		}
