@@ -84,13 +84,13 @@ namespace ObroTo.Storage
         public virtual void WriteBytes(byte[] Array, int offset, int count)
         {
             byte[] writeBuffer = new byte[count];
-            if (Array.GetLength(0) < count)
+            if (Array.GetLength(0) - offset < count)
             {
-                Buffer.BlockCopy(Array, 0, writeBuffer, 0, Array.GetLength(0));
+                Buffer.BlockCopy(Array, offset, writeBuffer, 0, Array.GetLength(0) - offset);
             }
             else
-                Buffer.BlockCopy(Array, 0, writeBuffer, 0, count);
-            fs.Write(writeBuffer, offset, count);
+                Buffer.BlockCopy(Array, offset, writeBuffer, 0, count);
+            fs.Write(writeBuffer, 0, count);
         }
 
 		/// <summary>
