@@ -102,9 +102,9 @@ namespace ObroTo.Text.Encoding
 		/// <returns>the array of bytes in normal order i.e. first=byte[0]</returns>
 		public static byte[] Decode(string sourceBase32)
 		{
-			// The buffer size is chars*5/8 rounded down, so incomplete trailing bits never get a
-			// byte of their own.
-			byte[] r = new byte[ObroTo.Text.Encoding.Base32.GetMaximalDecodedSize(sourceBase32.Length)];
+			// The buffer holds every byte that a character's first bit falls into, so the last
+			// character always has a byte to write to.
+			byte[] r = new byte[sourceBase32.Length == 0 ? 0 : (sourceBase32.Length - 1) * 5 / 8 + 1];
 			int insertAt = 0;
 			int last = -1;
 			int wasAt;
