@@ -108,7 +108,7 @@ namespace ObroTo.Units
 							ReturnValue = SourceValue - 60;
 							break;
 						case DefaultUnits.mW:
-							ReturnValue = 10*System.Math.Log10(SourceValue);
+							ReturnValue = Convert(10*System.Math.Log10(SourceValue), DefaultUnits.dBm, DefaultUnits.dBmV, ImpedenceType);
 							break;
 						case DefaultUnits.mV:
 							ReturnValue = System.Math.Pow((SourceValue/1000.0), 2) / ((int)ImpedenceType/1000.0);
