@@ -216,6 +216,9 @@ namespace ObroTo.Xml
 
 			LoadFromXmlFileType();
 
+			if(null == PathNodes)
+				return result;
+
 			foreach(PathDescriptor pDesc in PathNodes)
 			{
 				if(pDesc.Name == Name)
