@@ -167,8 +167,11 @@ namespace ObroTo.Xml
 					}
 				}
 
-				mChannelRoot.AppendChild(newNode);
-				mList.Add(newChannel);
+				if (newNode != null)
+				{
+					mChannelRoot.AppendChild(newNode);
+					mList.Add(newChannel);
+				}
 			}
 			return newChannel;
 		}
@@ -932,6 +935,7 @@ namespace ObroTo.Xml
 		{
 		    mDoc = new XmlDocument();
 			mList.Clear();
+			mNode = null;
             try
             {
 				mstrFilePath = strPath;
@@ -964,7 +968,7 @@ namespace ObroTo.Xml
 				foreach (XmlNode node in nodes)
 				{
 					AvDevice obj = new AvDevice(node, mDoc);
-					Add(obj);
+					mList.Add(obj);
 				}
 			}
 		}
@@ -979,7 +983,7 @@ namespace ObroTo.Xml
 			// the roaming application data folder.
 			strFile += Application.CompanyName + "\\Devices.xml";
 		
-			Load(strFile);
+			bSuccess = Load(strFile);
 			return bSuccess;
 		}
 
@@ -989,10 +993,8 @@ namespace ObroTo.Xml
 			if (System.IO.Directory.Exists(strAppDataFolder) == false)
 				System.IO.Directory.CreateDirectory(strAppDataFolder);
 		
-			// The file is written before the loop, so identifiers reassigned below reach the file
-			// only on the next Save.
-			mDoc.Save(FileName);
-
+			// The file is written after the loop, so identifiers reassigned below reach the file
+			// in this Save.
 			foreach(AvDevice device in this)
 			{
 				// check if the device is already in the databank, if so give it a new identifier
@@ -1008,6 +1010,8 @@ namespace ObroTo.Xml
 				// Every device is marked saved, so its NameAtLoadingTime becomes its current name.
 				device.MarkAsSaved();
 			}
+
+			mDoc.Save(FileName);
 		}
 
 		// extended saver provided to update a substructure other than the xml file
