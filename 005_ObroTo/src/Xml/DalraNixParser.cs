@@ -341,9 +341,8 @@ namespace ObroTo.Xml
     /// <param name="dValue">Value to set in the node/attribute.</param>
     public void SetFloating(string strNodeName , XmlElementType eElementType , double dValue)
     {
-      // Uses the current culture, while GetDouble parses with ElneZo.GlobalXmlCulture, so the
-      // text may not read back the same in every culture.
-      SetString( strNodeName , eElementType , dValue.ToString() ) ;
+      // Uses ElneZo.GlobalXmlCulture, the same culture GetDouble parses with.
+      SetString( strNodeName , eElementType , dValue.ToString(ElneZo.GlobalXmlCulture) ) ;
     }
 
     /// <summary>
@@ -516,7 +515,7 @@ namespace ObroTo.Xml
     /// <returns>the value held by the node/attribute; the default value if not found.</returns>
     public double GetDouble(string strNodeName , XmlElementType eElementType , double dDefault)
     {
-      return Double.Parse(GetString( strNodeName , eElementType , dDefault.ToString() ) , ElneZo.GlobalXmlCulture ) ;
+      return Double.Parse(GetString( strNodeName , eElementType , dDefault.ToString(ElneZo.GlobalXmlCulture) ) , ElneZo.GlobalXmlCulture ) ;
     }
 
     /// <summary>
