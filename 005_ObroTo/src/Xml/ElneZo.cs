@@ -396,9 +396,9 @@ namespace ObroTo.Xml
 				XmlNode xn = SelectSingleNode(Parent, PropName);
 				if ((xn != null) && (xn.InnerText.Length > 0))	
 				{
-					// Parsed as Int32 even though the result is long, so text beyond the Int32
-					// range throws and yields Default.
-					iRet = Int32.Parse(xn.InnerText, GlobalXmlCulture.NumberFormat);
+					// Parsed as Int64 so the full long range is read; invalid text throws and
+					// yields Default.
+					iRet = Int64.Parse(xn.InnerText, GlobalXmlCulture.NumberFormat);
 				}
 			}
 			catch 
@@ -547,8 +547,8 @@ namespace ObroTo.Xml
 				XmlNode xn = Parent.Attributes.GetNamedItem(PropName);
 				if ( (xn != null) && (xn.InnerText.Length > 0) )	
 				{
-					// Int32 parsing, so attribute values outside the Int32 range return Default.
-					iRet = Int32.Parse(xn.InnerText, GlobalXmlCulture.NumberFormat);
+					// Int64 parsing, so attribute values outside the Int64 range return Default.
+					iRet = Int64.Parse(xn.InnerText, GlobalXmlCulture.NumberFormat);
 				}
 			}
 			catch 
