@@ -212,6 +212,7 @@ namespace ObroTo.Xml
                                 // text or as nested field elements.
                                 XmlElement itemElem = xmlDoc.CreateElement( "item" );
                                 if( value.GetType().IsPrimitive || value.GetType().IsEnum || 
+                                        value is string || value is DateTime || value is decimal ||
                                         IsFieldSelfContained( value ) )
                                 {
                                     // Uses ElneZo.GlobalXmlCulture so number formats do not
@@ -226,6 +227,7 @@ namespace ObroTo.Xml
                             }
                         }
                         else if( fi.FieldType.IsPrimitive || fi.FieldType.IsEnum ||
+                                    oField is string || oField is DateTime || oField is decimal ||
                                     IsFieldSelfContained( oField ) )
                         {
                             // Primitive, enum and field-less values are stored as culture-fixed
@@ -277,6 +279,7 @@ namespace ObroTo.Xml
                 fis = t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetField );
             }
 
+            if( fis != null )
             foreach( XmlNode topNode in xmlNode )
             {
                 // Each child element is matched against the fields by name; the result is written
@@ -315,10 +318,12 @@ namespace ObroTo.Xml
                         else
                         {
                             // A field whose current value is null or has no serializable fields
-                            // receives the raw element text as a string.
+                            // receives the element text converted to the field type.
                             if( IsFieldSelfContained( fi.GetValue( objToDeserialize ) ) )
                             {
-                                fi.SetValue( objToDeserialize, xmlNodeParent.InnerText );
+                                TypeConverter fieldConv = TypeDescriptor.GetConverter( fi.FieldType );
+                                if( fieldConv != null && fieldConv.CanConvertFrom( typeof( string ) ) )
+                                    fi.SetValue( objToDeserialize, fieldConv.ConvertFrom( null, ElneZo.GlobalXmlCulture, xmlNodeParent.InnerText ) );
                                 break;
                             }
 
@@ -398,7 +403,7 @@ namespace ObroTo.Xml
                     if( itemType.IsPrimitive || IsFieldSelfContained( oItem ) )
                     {
                         if( conv != null )
-                            oItem = conv.ConvertFrom( xmlNode.InnerText );
+                            oItem = conv.ConvertFrom( null, ElneZo.GlobalXmlCulture, xmlNode.InnerText );
                     }
                     else
                     {
