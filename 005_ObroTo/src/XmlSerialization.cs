@@ -23,7 +23,7 @@ namespace ObroTo
 			SoapFormatter formatter = new SoapFormatter();
 			formatter.Serialize(ms, obSrc);
 
-			System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+			System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			sb.Append(enc.GetChars(ms.GetBuffer(), 0, (int)ms.Length));
 
@@ -35,7 +35,7 @@ namespace ObroTo
 		{
 			object ret = null;
 			XmlNode nodeStrucObject = ObroTo.Xml.ElneZo.GetNodeRef(nodeParent, nodeName, null);
-			System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+			System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
 			byte[] byt = enc.GetBytes(nodeStrucObject.InnerXml);
 			MemoryStream ms = new MemoryStream(byt);
 			SoapFormatter formatter = new SoapFormatter();
@@ -48,7 +48,7 @@ namespace ObroTo
 		{			 
 			public override Type BindToType(string assemblyName, string typeName)
 			{
-				return typeof(System.Object);
+				return null;
 			}
 		}
 	}
