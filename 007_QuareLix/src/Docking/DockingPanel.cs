@@ -1122,6 +1122,10 @@ namespace QuareLix.Docking
 								}
 
 								Splitter splitTabControl = GetAssociatedSplitter(tempTabControl);
+								if (newParent != tempTabControl)
+								{
+									UnregisterFromParentTabControl(tempTabControl, this);
+								}
 								if (IsTabControlFreeOfChilds(tempTabControl))
 								{
 									tempTabControl.Parent.Controls.Remove(tempTabControl);
@@ -1164,6 +1168,7 @@ namespace QuareLix.Docking
 
 										// Last child is not tabbed anymore and does not have a tabcontrol parent
 										ParentTabControl = null;
+										UnregisterFromParentTabControl(tempTabControl, lastTabbedDP);
 										// The promoted panel's page and state are reset directly
 										// because it never runs its own EndDockingState. Without
 										// this it would still report Tabbed and point at a removed
@@ -1197,7 +1202,7 @@ namespace QuareLix.Docking
 						}
 
 						// Substitute is done externally by setting the form to tabbed ... need to protect if otherwise
-						if (retFloatingForm == ParentFloatingForm && remainingChild.GetType().IsAssignableFrom(typeof(DockingPanel)))
+						if (retFloatingForm == ParentFloatingForm && typeof(DockingPanel).IsAssignableFrom(remainingChild.GetType()))
 						{
 							DockingPanel dp = (DockingPanel)remainingChild;
 							dp.mDockState = DockingState.Floating;
