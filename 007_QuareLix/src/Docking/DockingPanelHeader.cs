@@ -275,7 +275,8 @@ namespace QuareLix.Docking
 		/// <param name="newStyle">The header style.</param>
 		public void SetHeaderStyle(HeaderStyles newStyle)
 		{
-			// newStyle is not stored; only HeaderStyle changes the style.
+			// newStyle is stored, as HeaderStyle does.
+			mHeaderStyle = newStyle;
 			this.Refresh();
 		}
 		#endregion
