@@ -386,9 +386,9 @@ namespace QuareLix
         /// <returns>A Polar Coordinate.</returns>
         public PolarCoordinates GetPolarCoordinates(PointF source, PointF origin)
         {
-            // The origin is added to the source, not subtracted, so this is the reverse direction
+            // The origin is subtracted from the source and Y is flipped, so this is the inverse
             // of the Cartesian conversion above.
-            PointF realSource = new PointF(source.X + origin.X, source.Y + origin.Y);
+            PointF realSource = new PointF(source.X - origin.X, origin.Y - source.Y);
             return PolarCoordinates.FromCartesianCoordinates(realSource.X, realSource.Y);
         }
 
