@@ -108,8 +108,8 @@ namespace QuareLix.WindowlessControls
 			get{ return (this.mDrawRight == this.mDrawLeft == this.mDrawBottom == this.mDrawTop); }
 			set
 			{
-				// Any assigned value, true or false, turns all four edges on.
-				this.mDrawRight = this.mDrawLeft = this.mDrawBottom = this.mDrawTop = true;
+				// The assigned value turns all four edges on or off.
+				this.mDrawRight = this.mDrawLeft = this.mDrawBottom = this.mDrawTop = value;
 				this.OnGridPropertyChanged(EventArgs.Empty);
 			}
 		}
