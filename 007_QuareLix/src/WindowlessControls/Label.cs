@@ -294,7 +294,7 @@ namespace QuareLix.WindowlessControls
 					}
 					else
 					{
-						xOffset = Bounds.Right - contentSize.Width;
+						xOffset = Bounds.Width - contentSize.Width;
 					}
 				}
 				if ((TextAlignment & (Alignment.VCenter | Alignment.Bottom)) != 0)
@@ -305,7 +305,7 @@ namespace QuareLix.WindowlessControls
 					}
 					else
 					{
-						yOffset = Bounds.Bottom - contentSize.Height;
+						yOffset = Bounds.Height - contentSize.Height;
 					}
 				}
 				System.Drawing.Size bitmapSize = new System.Drawing.Size((int)Math.Ceiling(contentSize.Width), (int)Math.Ceiling(contentSize.Height));
@@ -350,7 +350,7 @@ namespace QuareLix.WindowlessControls
 						// The caller's clip is saved and restored so later painting is not limited
 						// to this label.
 						Region realRegion = e.Graphics.Clip;
-						e.Graphics.SetClip(ClientRectangle, System.Drawing.Drawing2D.CombineMode.Replace);
+						e.Graphics.SetClip(ClientToDrawing(e.DrawingOrigin, ClientRectangle), System.Drawing.Drawing2D.CombineMode.Replace);
 						e.Graphics.DrawImage(
 							bitmap, 
 							ClientToDrawingX(e.DrawingOrigin, (int)xOffset), 
