@@ -649,7 +649,7 @@ namespace QuareLix.WindowlessControls.Markers
 
         /// <summary>
         /// Drags the whole marker: both points move by the cursor delta since the last event. The
-        /// delta is in pixels and is added straight to the stored coordinates.
+        /// delta is converted from pixels to chart units before it is added to the stored coordinates.
         /// </summary>
         protected override void OnMouseMove(MouseEventArgs e)
         {
@@ -659,8 +659,8 @@ namespace QuareLix.WindowlessControls.Markers
             // dragging.
             if (!mLastMovingPoint.IsEmpty)
             {
-                float dy = e.Y - mLastMovingPoint.Y;
-                float dx = e.X - mLastMovingPoint.X;
+                float dy = ToYUnits(e.Y) - ToYUnits(mLastMovingPoint.Y);
+                float dx = ToXUnits(e.X) - ToXUnits(mLastMovingPoint.X);
 
                 SetMarkerCoordinates(StartX + dx, StartY + dy, StopX + dx, StopY + dy);
 
