@@ -88,8 +88,7 @@ namespace QuareLix.WindowlessControls.Markers
         }
 
         /// <summary>
-        /// The region used is the whole client rectangle, rotated about the start pixel; the
-        /// computed marker rectangle is not added.
+        /// The region used is the computed marker rectangle, rotated about the start pixel.
         /// </summary>
         protected override void AdjustRegion(ref Region reg)
         {
@@ -104,12 +103,12 @@ namespace QuareLix.WindowlessControls.Markers
 
                 int region = GetMarkerRegionThickness();
 
-                Rectangle markerRect = new Rectangle(ToXPixel(SideStartX), ToYPixel(SideStartY), 3, region);
+                Rectangle markerRect = new Rectangle(ToXPixel(SideStartX), ToYPixel(SideStartY), (int)coord.Amplitude, region);
                 markerRect.Offset(0, -(int)Math.Ceiling(region / 2f));
 
 
 
-                reg.Union(ClientRectangle);
+                reg.Union(markerRect);
                 using (Matrix mat = new Matrix())
                 {
                     mat.RotateAt(coord.Angle.Degrees, new PointF(startPixel.X, startPixel.Y));
