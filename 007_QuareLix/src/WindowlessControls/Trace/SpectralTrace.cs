@@ -145,12 +145,12 @@ namespace QuareLix.WindowlessControls.Trace
             // either way.
             using (Pen penTrace = new Pen(GetDrawingColor(CurrentTraceColor, false), 1))
             {
-                if (mData != null)
+                if (mData != null && mData.Length >= 2)
                 {
                     int count = mData.Length;
                     Point originPoint = new Point(0, 0);
-                    // One screen point per data point; DrawLines needs at least two, so an array
-                    // of one point throws here.
+                    // One screen point per data point; DrawLines needs at least two, so shorter
+                    // arrays are not drawn.
                     Point[] points = new Point[count];
                     int yMax = int.MaxValue;
                     int yMin = 0;
