@@ -142,6 +142,7 @@ namespace QuareLix.WindowlessControls
 					mUnits = value;
 					if (mUnits != null)
 						mUnitsLabel.Text = mUnits.Abbreviation;
+					this.AdjustScaleLabels();
 					this.OnUnitsChanged(EventArgs.Empty);
 					this.Refresh();
 				}
