@@ -24,6 +24,7 @@ namespace SystemEditor.CM1000Communicator
         private int _fileCount;
 
         private bool _onClosing;
+        private bool _saveFailed;
         private ConnectDevice _connectDialog;
 
         private enum Steps
@@ -152,6 +153,7 @@ namespace SystemEditor.CM1000Communicator
                         {
                             Progress.Percent = 0;
                             _fileIndex = 0;
+                            _saveFailed = false;
                             _fileCount = _downloadFileList.Count;
                             _currentStep = Steps.DownloadingTestResult;
                             BeginTask( _taskManager, _dataCommunicator );
@@ -185,6 +187,11 @@ namespace SystemEditor.CM1000Communicator
                         BeginTask( _taskManager, _dataCommunicator );
                         return;
                     }
+                    else if ( _saveFailed )
+                    {
+                        Progress.Title = Resources.Error;
+                        OnCompleted( false, Resources.ImportError );
+                    }
                     else
                     {
                         Progress.Title = Resources.Completed;
@@ -197,8 +204,8 @@ namespace SystemEditor.CM1000Communicator
             {
                 if ( args is DownloadTestResultArgs )
                 {
-                    // FinishedPercent is assumed to be 0..100; with 4 files, index 1 and 50% this
-                    // gives (1 + 50) / 4 = 12 by integer division.
+                    // FinishedPercent is the fraction of the current file, as Progress.Percent
+                    // takes it; with 4 files, index 1 and 0.5 this gives (1 + 0.5) / 4 = 0.375.
                     Progress.Percent = ( _fileIndex + args.FinishedPercent ) / _fileCount;
                     return;
                 }
@@ -325,8 +332,9 @@ namespace SystemEditor.CM1000Communicator
             }
             catch ( Exception )
             {
-                // Any failure to prepare the folder skips this file without a message and the
-                // import carries on.
+                // Any failure to prepare the folder skips this file; the import carries on and
+                // ends with an error.
+                _saveFailed = true;
                 return;
             }
 
@@ -343,6 +351,7 @@ namespace SystemEditor.CM1000Communicator
             }
             catch ( Exception )
             {
+                _saveFailed = true;
             }
             finally
             {
