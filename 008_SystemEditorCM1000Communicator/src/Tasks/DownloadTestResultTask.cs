@@ -48,6 +48,7 @@ namespace SystemEditor.CM1000Communicator.Tasks
             }
 
             _fileSize = -1;
+            _dataBuffer = String.Empty;
             _currentStep = TaskSteps.WaitFileLength;
             // For FileName "R001" the command is "!sesendresults,R001\r".
             return String.Format("{0},{1}{2}", COMMAND_STRING, _fileName, "\r");
