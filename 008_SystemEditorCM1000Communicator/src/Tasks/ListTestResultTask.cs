@@ -49,6 +49,7 @@ namespace SystemEditor.CM1000Communicator.Tasks
         protected override string BuildStartCommand()
         {
             _dataSize = -1;
+            _dataBuffer = String.Empty;
             _currentStep = TaskSteps.WaitDataLength;
             // Always produces "!sesendresultsdirectory\r".
             return String.Format("{0}{1}", COMMAND_STRING, "\r");
