@@ -43,6 +43,7 @@ namespace SystemEditor.CM1000Communicator.Tasks
 
         protected override void ResetState()
         {
+            _upLoadedSize = 0;
         }
 
         protected override string BuildStartCommand()
