@@ -174,7 +174,7 @@ namespace DeviceInfo.AT1800
 
 			using (DalraNixWriter xmlWriter = new DalraNixWriter (stream))
 			{
-				xmlWriter.OpenTag ("PathEnumeration", true, new DalraNixAttribute ("path", path + System.IO.Path.PathSeparator));
+				xmlWriter.OpenTag ("PathEnumeration", true, new DalraNixAttribute ("path", path + System.IO.Path.DirectorySeparatorChar));
 				foreach (System.IO.FileSystemInfo info in systemEntries)
 				{
 					if (info is System.IO.DirectoryInfo)
