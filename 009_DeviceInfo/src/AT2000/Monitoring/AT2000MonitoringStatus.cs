@@ -64,9 +64,10 @@ namespace DeviceInfo.AT2000.Monitoring
 
         public override string ToString()
         {
-            // The status name acts as both format string and resource key. The error name only
-            // appears if the status name contains "{0}".
-            return mResMgr.GetString(string.Format(this.Status.ToString(), this.Error.ToString()));
+            // The status name is the resource key. The localized text is the format string and
+            // receives the error name.
+            string text = mResMgr.GetString(this.Status.ToString());
+            return text == null ? null : string.Format(text, this.Error.ToString());
         }
 
     }
