@@ -209,9 +209,9 @@ namespace DeviceInfo.Monitoring
 
             // variables we use to find the class we want to instantiate from the block
             Type AlarmClassType = null;
-            // Alarm itself scores level 0 and the comparison below is strictly greater. Only a
-            // type deeper than Alarm can win, so a block that only Alarm accepts yields null.
-            int AlarmDerivationLevel = 0;
+            // Alarm itself scores level 0 and the comparison below is strictly greater. Starting
+            // below 0 lets Alarm win when it is the only type that accepts the block.
+            int AlarmDerivationLevel = -1;
 
             // during our search we find whether the alarm type we're curious about is
             // decendent from the Alarm class or not
