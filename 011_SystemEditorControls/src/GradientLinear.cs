@@ -51,10 +51,13 @@ namespace SystemEditor.Controls
 		{
 			// An angle of 0 runs the blend left to right, and 90 runs it top to bottom.
 			float angle = (_orientation == Orientation.Horizontal ? 0 : 90);
-			// A zero-width or zero-height client area makes this constructor throw, so painting a
-			// collapsed control fails.
-			LinearGradientBrush brush = new LinearGradientBrush( ClientRectangle, _color1	, _color2 , angle);
-			pe.Graphics.FillRectangle( brush, ClientRectangle );
+			// A zero-width or zero-height client area makes this constructor throw, so a
+			// collapsed control skips the fill.
+			if (ClientRectangle.Width > 0 && ClientRectangle.Height > 0)
+			{
+				LinearGradientBrush brush = new LinearGradientBrush( ClientRectangle, _color1	, _color2 , angle);
+				pe.Graphics.FillRectangle( brush, ClientRectangle );
+			}
 			base.OnPaint (pe);
 		}
 
