@@ -22,8 +22,14 @@ namespace SystemEditor.Controls
 	public struct Nmhdr
 	{
 		public IntPtr HWndFrom;
-		public int IdFrom;
+		private IntPtr idFrom;
 		public int Code;
+
+		public int IdFrom
+		{
+			get { return unchecked((int)idFrom.ToInt64()); }
+			set { idFrom = new IntPtr(value); }
+		}
 	}
 
 	[StructLayout(LayoutKind.Sequential)]
