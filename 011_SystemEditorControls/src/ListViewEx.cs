@@ -41,7 +41,7 @@ namespace SystemEditor.Controls
             /// Marshal.PtrToStructure; only code is consulted.
             /// </summary>
             public IntPtr hwndFrom;
-            public Int32 idFrom;
+            public IntPtr idFrom;
             public Int32 code;
         }
 
