@@ -45,7 +45,7 @@ namespace SystemEditor.Controls
         [DllImport("comctl32.dll", SetLastError = true)]
         public static extern int ImageList_Add(IntPtr hImageList, IntPtr hBitmap, IntPtr hMask);
         [DllImport("comctl32.dll", SetLastError = true)]
-        public static extern bool ImageList_AddMasked(IntPtr hImageList, IntPtr hBitmap, int crMask);
+        public static extern int ImageList_AddMasked(IntPtr hImageList, IntPtr hBitmap, int crMask);
         [DllImport("comctl32.dll", SetLastError = true)]
         public static extern bool ImageList_DrawEx(IntPtr himl, int i, IntPtr hdcDst, int x, int y, int dx, int dy, int rgbBk, int rgbFg, int fStyle);
 
@@ -62,7 +62,7 @@ namespace SystemEditor.Controls
             public int cbSize;        // Size of the structure, in bytes
             public RECT rcItem;       // The edit control’s size
             public RECT rcButton;     // The drop-down button’s size
-            public IntPtr stateButton;  // The drop-down button’s state; can be either STATE_SYSTEM_NORMAL or STATE_SYSTEM_PRESSED
+            public int stateButton;     // The drop-down button’s state; can be either STATE_SYSTEM_NORMAL or STATE_SYSTEM_PRESSED
             public IntPtr hwndCombo;    // The combo box handle
             public IntPtr hwndEdit;     // The edit control handle; NULL if empty
             public IntPtr hwndList;     // The drop-down list handle
