@@ -22,8 +22,8 @@ namespace SystemEditor
             // FileMode.Create overwrites an existing file, so its old content is lost once this
             // line runs.
             FileStream fs=new FileStream(path,FileMode.Create,FileAccess.Write);
-            // ASCII encoding turns any non-ASCII character, such as in a channel label, into '?'.
-            StreamWriter sw=new StreamWriter(fs,Encoding.ASCII);
+            // UTF-8 without a byte order mark keeps non-ASCII characters, such as in a channel label.
+            StreamWriter sw=new StreamWriter(fs,new UTF8Encoding(false));
             try
             {
                 //写入列标题
