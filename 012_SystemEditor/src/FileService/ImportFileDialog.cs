@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
@@ -13,6 +14,7 @@ namespace SystemEditor.FileService {
         /// </summary>
         IFolderItem _RootFolder;
         IFolderItem _CurrentFolder;
+        Stack<IFolderItem> _ParentFolders = new Stack<IFolderItem>();
 
         FileItems _SelectedItems = new FileItems();
 
@@ -109,10 +111,19 @@ namespace SystemEditor.FileService {
             FileListView.Items.Clear();
 
             if (folder == null) return;
-            // The ".." row is tagged with the folder shown before, so it must be built before
-            // _CurrentFolder is replaced below.
+            // The ".." row is tagged with the parent of the displayed folder, tracked as folders
+            // are opened and left.
+            if (Object.ReferenceEquals(folder, _RootFolder)) {
+                _ParentFolders.Clear();
+            }
+            else if (_ParentFolders.Count > 0 && Object.ReferenceEquals(folder, _ParentFolders.Peek())) {
+                _ParentFolders.Pop();
+            }
+            else if (!Object.ReferenceEquals(folder, _CurrentFolder)) {
+                _ParentFolders.Push(_CurrentFolder);
+            }
             if (!Object.ReferenceEquals(folder, _RootFolder)) {
-                ListViewItem item = NewListViewItem(_CurrentFolder);
+                ListViewItem item = NewListViewItem(_ParentFolders.Count > 0 ? _ParentFolders.Peek() : _CurrentFolder);
                 item.Text = "..";
                 FileListView.Items.Add(item);
             }
