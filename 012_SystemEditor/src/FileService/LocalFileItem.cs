@@ -186,7 +186,7 @@ namespace SystemEditor.FileService
                 IShellFolder folder = ShellItem.Parent as IShellFolder;
                 // Direct children of My Computer, such as drives, may be browsed and renamed but
                 // not otherwise changed.
-                if (folder.Self.Path == MY_COMPUTER)
+                if (folder != null && folder.Self.Path == MY_COMPUTER)
                 {
                     return AccessRight.List | AccessRight.Modify | AccessRight.Read;
                 }
