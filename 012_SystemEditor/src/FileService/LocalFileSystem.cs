@@ -498,9 +498,8 @@ namespace SystemEditor.FileService
 		}
 
 		/// <summary>
-		/// Keeps trying random names under the temp folder until one can be created. Any failure,
-		/// not only a name clash, leads to another attempt, so a temp folder that cannot be written
-		/// to makes this loop forever.
+		/// Keeps trying random names under the temp folder until one can be created. Only a name
+		/// clash leads to another attempt; any other failure is thrown to the caller.
 		/// </summary>
 		public static string GetTempFolderName()
 		{
@@ -521,6 +520,8 @@ namespace SystemEditor.FileService
 				}
 				catch
 				{
+				    if ( !File.Exists(tpath) && !Directory.Exists(tpath) )
+				        throw;
 				    continue;
 				}
 				
