@@ -237,9 +237,9 @@ namespace SystemEditor.FileService
             public IntPtr hIcon;
             public int iIcon;
             public uint dwAttributes;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public String szDisplayName;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public String szTypeName;
 
             public SHFILEINFO(bool b)
