@@ -198,7 +198,7 @@ namespace ModesBLL
             ReportDocument theReport = null;
             // Returns null when no report is available; callers that export dereference the
             // result, so they rely on reporting being available.
-            if (ReportingAvailable)
+            if (ReportingAvailable && ReportDocument != null)
             {
                 theReport = ReportDocument;
                 DataSet ds = GetReportDataset(blackAndWhite);
@@ -316,7 +316,8 @@ namespace ModesBLL
                 default:
                     // Every other format is rendered through the filled colour report.
                     ReportDocument theDoc = GetFilledReport(false);
-                    rValue = theDoc.ExportToStream(ToCrystalExportFomat(format));
+                    if (theDoc != null)
+                        rValue = theDoc.ExportToStream(ToCrystalExportFomat(format));
                     break;
             }
             return rValue;
@@ -345,7 +346,8 @@ namespace ModesBLL
                 case ExportFormat.BmpAll: break;
                 default:
                     ReportDocument theDoc = GetFilledReport(false);
-                    theDoc.ExportToDisk(ToCrystalExportFomat(format), fileName);
+                    if (theDoc != null)
+                        theDoc.ExportToDisk(ToCrystalExportFomat(format), fileName);
                     break;
             }
         }
@@ -357,8 +359,8 @@ namespace ModesBLL
         protected virtual void CopyToClipboard()
         {
             DataObject clipData = new DataObject();
-            // The RTF copy of the report is taken from the report export; with no report this path
-            // would fail before reaching the null check.
+            // The RTF copy of the report is taken from the report export; with no report it returns
+            // null and the RTF copy is skipped.
             Stream rtfStream = ExportToStream(ExportFormat.RichText);
             if (rtfStream != null)
             {
@@ -418,12 +420,12 @@ namespace ModesBLL
                 ReportDocument report = (ReportDocument)reportSource;
                 //--
                 PageMargins marg = report.PrintOptions.PageMargins;
-                // Margins are copied from the printer's default page settings in the same units
-                // that PrinterSettings reports them.
-                marg.bottomMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Bottom;
-                marg.leftMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Left;
-                marg.rightMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Right;
-                marg.topMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Top;
+                // Margins are copied from the printer's default page settings, converted from
+                // hundredths of an inch to twips.
+                marg.bottomMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Bottom * 1440 / 100;
+                marg.leftMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Left * 1440 / 100;
+                marg.rightMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Right * 1440 / 100;
+                marg.topMargin = mGlobalPrinterSettings.DefaultPageSettings.Margins.Top * 1440 / 100;
                 report.PrintOptions.ApplyPageMargins(marg);
                 //--
                 report.PrintOptions.PrinterName = mGlobalPrinterSettings.PrinterName;
