@@ -320,7 +320,7 @@ namespace Ralroro.NetFxLib.Drawing
 		}
 
 		/// <summary>
-		/// Preferred size along the stacking axis takes the largest child preference. The other
+		/// Preferred size along the stacking axis is the sum of the child preferences. The other
 		/// axis keeps the container's current size.
 		/// </summary>
 		public override SizeF GetPreferredSize()
@@ -329,7 +329,7 @@ namespace Ralroro.NetFxLib.Drawing
 			{
 				float maxw = 0;
 				foreach (var elem in Elements)
-					maxw = Math.Max(maxw, elem.PreferredSize.Width);
+					maxw += elem.PreferredSize.Width;
 
 				return new SizeF(maxw, this.Height);
 			}
@@ -337,7 +337,7 @@ namespace Ralroro.NetFxLib.Drawing
 			{
 				float maxh = 0;
 				foreach (var elem in Elements)
-					maxh = Math.Max(maxh, elem.PreferredSize.Height);
+					maxh += elem.PreferredSize.Height;
 
 				return new SizeF(this.Width, maxh);
 			}
