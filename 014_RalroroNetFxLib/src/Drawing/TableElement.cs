@@ -96,6 +96,8 @@ namespace Ralroro.NetFxLib.Drawing
 
 			Rows.RemoveAt(index);
 			row.Table = null;
+
+			Update();
 		}
 
 
@@ -373,6 +375,8 @@ namespace Ralroro.NetFxLib.Drawing
 				row.Cells[columnIndex].Update();
 				row.Update();
 			}
+
+			Update();
 		}
 	}
 
