@@ -22,7 +22,7 @@ namespace SystemEditor.Dalbevik {
             RalroRo.Dalbevik.SearchOptions.TestResult result = new RalroRo.Dalbevik.SearchOptions.TestResult();
             result.WorkOrder = this.WorkOrderBox.Text;
             result.DeviceType = this.DeviceTypeBox.Text;
-            result.CalibrationSite = this.UserNameBox.Text;
+            result.CalibrationSite = string.Empty;
             result.SiteName = this.SiteBox.Text;
             result.Location = this.LocationBox.Text;
             result.SerialNumber = this.SerialNumberBox.Text;
