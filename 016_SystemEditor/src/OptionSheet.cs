@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace SystemEditor
@@ -10,6 +11,8 @@ namespace SystemEditor
     public class OptionSheet : Controls.PropertySheet
     {
         private static OptionPages OptionPages;
+
+        private readonly HashSet<object> invalidPages = new HashSet<object>();
 
         /// <summary>
         /// Runs once before the first sheet is created, so the generic page is always first in the
@@ -71,7 +74,15 @@ namespace SystemEditor
 
         void OnDataValidChanged(object sender, ValidityEventArgs e)
         {
-            SetDataValid(e.Valid);
+            if (e.Valid)
+            {
+                invalidPages.Remove(sender);
+            }
+            else
+            {
+                invalidPages.Add(sender);
+            }
+            SetDataValid(invalidPages.Count == 0);
         }
 
         void OnPageModified(object sender, EventArgs e)
@@ -103,6 +114,14 @@ namespace SystemEditor
 
     protected override void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            foreach (IOptionPage p in OptionPages)
+            {
+                p.Modified -= new EventHandler(OnPageModified);
+                p.ValidityChanged -= new ValidityEventHandler(OnDataValidChanged);
+            }
+        }
         if (disposing && components != null)
         {
             components.Dispose();
