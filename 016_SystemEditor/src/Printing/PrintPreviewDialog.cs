@@ -358,6 +358,9 @@ namespace SystemEditor.Printing {
 
 		#region Disposing
 		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				Application.Idle -= Application_Idle;
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}
