@@ -92,9 +92,8 @@ namespace SystemEditor
                 return Entries[rkey].value;
             }
 
-            // Opened for writing, so Get can fail where the key exists but write access to
-            // LocalMachine is denied; a missing key yields an empty string.
-            RegistryKey regKey = Registry.LocalMachine.OpenSubKey("Software\\BrasaTor\\SystemEditor", true);
+            // Opened read-only; a missing key yields an empty string.
+            RegistryKey regKey = Registry.LocalMachine.OpenSubKey("Software\\BrasaTor\\SystemEditor", false);
             if(regKey == null)
             {
                 return string.Empty;
