@@ -158,6 +158,7 @@ namespace SystemEditor.Sidebar
 				CurrentFolder.Tag = null;
 				CurrentFolder.Service.ItemCreated -= CreateFileItemHandler;
 				CurrentFolder.Service.ItemRemoved -= RemoveFileItemHandler;
+				CurrentFolder.Service.ItemChanged -= FileItemChangedHandler;
 			}
 
 			// set up new current folder
@@ -196,7 +197,10 @@ namespace SystemEditor.Sidebar
 			{
 				// Moves only the index and current folder without going through Navigate, so the
 				// history list is kept intact.
+				if (CurrentFolder != null)
+					CurrentFolder.Tag = null;
 				CurrentFolder = History[--HistoryIndex] as IFolderItem;
+				CurrentFolder.Tag = this;
 				Refresh();
 				OnFolderChanged();
 			}
@@ -206,7 +210,10 @@ namespace SystemEditor.Sidebar
 		{
 			if (CanForward)
 			{
+				if (CurrentFolder != null)
+					CurrentFolder.Tag = null;
 				CurrentFolder = History[++HistoryIndex] as IFolderItem;
+				CurrentFolder.Tag = this;
 				Refresh();
 				OnFolderChanged();
 			}
