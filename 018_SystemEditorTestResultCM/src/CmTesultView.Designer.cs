@@ -17,10 +17,10 @@ namespace SystemEditor.TestResult.CM
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
             // The converted copy goes with the control too (the public Dispose() only hides this).
             if (disposing)
                 Dispose();
-            base.Dispose(disposing);
         }
 
         #region Component Designer generated code

@@ -119,6 +119,8 @@ namespace SystemEditor.TestResult.CM
                     //Ignore if cannot delete
                 }
             }
+            if (!IsDisposed)
+                base.Dispose();
         }
 
         #region private method
