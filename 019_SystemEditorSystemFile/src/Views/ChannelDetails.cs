@@ -689,7 +689,8 @@ namespace SystemEditor.SystemFile.Views {
                 }
             }
 
-            // Throws NullReferenceException when no modulation field was found.
+            // An empty list is returned when no modulation field was found.
+            if (modulationField == null) return new List<EnumItem>();
             return modulationField.Constraint.Values;
         }
 
