@@ -128,7 +128,8 @@ namespace SystemEditor.Tests
 		}
 
 		// The edit dialog with several channels leaves the number empty; OK gives each channel the
-		// dialog's values and lets it keep its own number and name.
+		// dialog's values and lets it keep its own number and name. A deleted channel leaves the
+		// plan's channel count in step.
 		[Fact]
 		public void SeveralChannelsAreEditedTogether()
 		{
@@ -143,6 +144,12 @@ namespace SystemEditor.Tests
 			Assert.Equal(DialogResult.OK, dialog.DialogResult);
 			Assert.All(channels, c => Assert.True(c.MiniScan));
 			Assert.Equal(names, channels.Select(c => c.Number + c.Name));
+
+			DataGridView grid = Field<DataGridView>(table, "_DataGridView");
+			grid.ClearSelection();
+			grid.Rows[0].Selected = true;
+			table.DeleteChannel();
+			Assert.Equal(doc.Channels.Count, doc.ChannelPlan.NumChannels);
 			doc.View.Close();
 		}
 

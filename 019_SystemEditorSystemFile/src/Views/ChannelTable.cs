@@ -1445,9 +1445,9 @@ namespace SystemEditor.SystemFile.Views
 						{//frequency
 							double value = double.Parse(cell.Value.ToString());
 							// This is the reverse of the display scaling. The typed value is
-							// multiplied by the rate and then truncated, not rounded. For example,
-							// 474.0005 × 1000 gives 474000.
-							uint frequency = (uint)(value * GetRate(column));
+							// multiplied by the rate and then rounded, like the other fields. For
+							// example, 473.9999999 × 1000 gives 474000.
+							uint frequency = (uint)Math.Round(value * GetRate(column));
 							channel.Frequency = frequency.ToString();
 							cell.Value = ToString(value, 3);
 						}
@@ -1768,6 +1768,7 @@ namespace SystemEditor.SystemFile.Views
 				}
 				_DataGridView.Rows.Remove(row);
 			}
+			this._ChannelPlanHeader.NumChannels = (ushort)(this._Channels.Count);
 			//do not forget to update max channel id when a channel has been removed.
 			_MaxChannelID = 0;
 			//it shows no rows in DataGridView.
