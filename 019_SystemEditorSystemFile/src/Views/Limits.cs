@@ -615,6 +615,7 @@ namespace SystemEditor.SystemFile.Views
         public override void BeforeSave( ref bool cancel )
         {
             SystemTests tests = this.SystemTests;
+            if (tests == null) return;
 
             float value;
 
