@@ -107,7 +107,7 @@ namespace SystemEditor.SystemFile.Views
 				{
 					// The displayed text is scaled back up by Rate into the stored integer string.
 					// Text that does not parse gives an empty string rather than an exception.
-					return string.Format("{0}", (int)(double.Parse(TextCtrl.Text) * Rate));
+					return string.Format("{0}", (int)Math.Round(double.Parse(TextCtrl.Text) * Rate));
 				}
 				catch (System.Exception /*ex*/)
 				{
@@ -152,15 +152,15 @@ namespace SystemEditor.SystemFile.Views
 				TextCtrl.Text = "0";
 			}
 
-			int newValue;
+			double newValue;
 			double tempData;
 
 			try
 			{
-				// Only whole numbers parse here, because the key filter allows digits and a
-				// leading "-" only. The text is then reformatted to Precision decimals.
-				newValue = int.Parse(TextCtrl.Text);
-				TextCtrl.Text = ToString<int>(newValue);
+				// The key filter allows digits and a leading "-" only, but the text may carry
+				// Precision decimals. The text is then reformatted to Precision decimals.
+				newValue = double.Parse(TextCtrl.Text);
+				TextCtrl.Text = ToString<double>(newValue);
 				tempData = newValue * Rate;
 			}
 			catch(OverflowException)
