@@ -82,7 +82,7 @@ namespace SystemEditor.SystemFile.Views {
 
       // Text without exactly three colon-separated parts falls back to 00:00:00. Parts that fail
       // to parse each become 0.
-      string[] s = data.Split(':');
+      string[] s = (data ?? string.Empty).Split(':');
 
       if ( s.Length == 3) {
         int.TryParse(s[0],out hour);
@@ -90,8 +90,12 @@ namespace SystemEditor.SystemFile.Views {
         int.TryParse(s[2],out sec);
       }
 
-      // Out-of-range parts such as "25:00:00" make the DateTime constructor throw
-      // ArgumentOutOfRangeException.
+      // Out-of-range parts such as "25:00:00" fall back to 00:00:00.
+      if ( hour < 0 || hour > 23 || min < 0 || min > 59 || sec < 0 || sec > 59 ) {
+        hour = DEF_HOUR;
+        min = DEF_MINUTE;
+        sec = DEF_SECOND;
+      }
       DateTime date = new DateTime(DEF_YEAR, DEF_MONTH, DEF_DAY, hour, min, sec);
 
       // return a new date.
