@@ -170,7 +170,7 @@ namespace RalroRo.Dalbevik
 														  "rack_space",      option.RackSpace);
 									outData.AddTextFields("manufaturer_id",  option.ManufactureId,
 														  "device_id",       option.DeviceId);
-									outData.AddTextFields("device_type",     option.DeviceId,
+									outData.AddTextFields("device_type",     option.DeviceType,
 														  "signal_source_site",  option.SignalSrcSite);
 									outData.AddTextFields("power_supply",    option.PowerSupply,
 														  "safety_notes",    option.SaftyNotes);
@@ -256,7 +256,7 @@ namespace RalroRo.Dalbevik
 											   "planid",      planid.ToString());
 							data.AddTextFields("overwrite",   overwrite ? "1" : "");
 
-				return BeginUpload(null, url, data, state, false);
+				return BeginUpload(null, url, data, state, queued);
 			}
 
 
@@ -270,7 +270,7 @@ namespace RalroRo.Dalbevik
 											   "filename",    rename, 
 											   "overwrite",   overwrite ? "1" : "");
 
-				return BeginUpload(null, url, data, state, false);
+				return BeginUpload(null, url, data, state, queued);
 			}
 		#endregion
 		#region BeginUploadFirmware
@@ -288,7 +288,7 @@ namespace RalroRo.Dalbevik
 											   "type",      type,
 											   "version",   version);
 
-				return BeginUpload(null, url, data, state, false);
+				return BeginUpload(null, url, data, state, queued);
 			}
 		#endregion
 		#region BeginUploadTestResult
@@ -306,7 +306,7 @@ namespace RalroRo.Dalbevik
 							data.AddTextFields("session",      this.Session,
 											   "filename",     rename);
 
-				return BeginUpload(null, url, data, state, false);
+				return BeginUpload(null, url, data, state, queued);
 			}
 
 			public InvokeHandle BeginUploadLegacyTestResult(string filename, string rename, object state, bool queued)
@@ -317,7 +317,7 @@ namespace RalroRo.Dalbevik
 				 		    data.AddTextFields("session",      this.Session,
 											   "filename",     rename);
 
-				return BeginUpload(null, url, data, state, false);
+				return BeginUpload(null, url, data, state, queued);
 			}
 		#endregion
 		#region BeginUploadSiteFile
@@ -620,7 +620,7 @@ namespace RalroRo.Dalbevik
 				SearchOptions.SystemFile cond = SearchOptions.SystemFile.Empty;
 										 cond.FileName = filename;
 										 cond.Comment  = comment;
-				return BeginSearch(cond, state);
+				return BeginSearch(cond, state, queued);
 			}
 
 
@@ -630,7 +630,7 @@ namespace RalroRo.Dalbevik
 				SearchOptions.Firmware cond = SearchOptions.Firmware.Empty;
 									   cond.Type    = type;
 									   cond.Version = version;
-				return BeginSearch(cond, state);
+				return BeginSearch(cond, state, queued);
 			}
 
 
@@ -638,7 +638,7 @@ namespace RalroRo.Dalbevik
 				object state, bool queued)
 			{
 				SearchOptions.TestResult cond = new SearchOptions.TestResult(info);
-				return BeginSearch(cond, state);
+				return BeginSearch(cond, state, queued);
 			}
 
 
@@ -647,7 +647,7 @@ namespace RalroRo.Dalbevik
 			{
 				SearchOptions.SiteFile cond = SearchOptions.SiteFile.Empty;
 									   cond.SiteIdent = siteIdent;
-				return BeginSearch(cond, state);
+				return BeginSearch(cond, state, queued);
 			}
 		#endregion
 

@@ -80,6 +80,7 @@ namespace RalroRo.Dalbevik.SearchOptions
 		public string RackSpace;
 		public string ManufactureId;
 		public string DeviceId;
+		public string DeviceType;
 		public string SignalSrcSite;
 		public string PowerSupply;
 		public string SaftyNotes;
