@@ -21,8 +21,11 @@ namespace RalroRo.Dalbevik
 			lock(this)
 			{
 				_Tasks.Enqueue(task);
+				if (!_Close)
+				{
+					_Event.Set();
+				}
 			}
-			_Event.Set();
 		}
 
 		public void Start()
@@ -38,9 +41,12 @@ namespace RalroRo.Dalbevik
 		{
 			lock(this)
 			{
-				_Close = true;
+				if (!_Close)
+				{
+					_Close = true;
+					_Event.Set();
+				}
 			}
-			_Event.Set();
 		}
 
 		/// <summary>
