@@ -327,19 +327,19 @@ namespace Ralroro.NetFxLib.Drawing
 		{
 			if (Layout == ElementLayout.Horizontal)
 			{
-				float maxw = 0;
+				float sumw = 0;
 				foreach (var elem in Elements)
-					maxw += elem.PreferredSize.Width;
+					sumw += elem.PreferredSize.Width;
 
-				return new SizeF(maxw, this.Height);
+				return new SizeF(sumw, this.Height);
 			}
 			else if (Layout == ElementLayout.Vertical)
 			{
-				float maxh = 0;
+				float sumh = 0;
 				foreach (var elem in Elements)
-					maxh += elem.PreferredSize.Height;
+					sumh += elem.PreferredSize.Height;
 
-				return new SizeF(this.Width, maxh);
+				return new SizeF(this.Width, sumh);
 			}
 			else
 				return base.GetPreferredSize();
