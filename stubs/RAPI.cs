@@ -1,5 +1,5 @@
 // Stand-in for the RAPI wrapper library (ActiveSync's remote API to a Windows CE device), which
-// cannot be had here; compiled into SystemEditor.ActiveSync with only the members 002 calls. The
+// cannot be had here; compiled into SystemEditor.ActiveSync with only the members it calls. The
 // "device" is the local folder named by the environment value SYSTEMEDITOR_CE_DEVICE: present
 // while that folder exists. Device paths are rooted at the folder ("/Test Results/r1.xml").
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the Windows Shell (the Shell.Application COM object), which Mono does not have.
-// A small managed replacement over System.IO with only the members 012 calls; compiled into
+// A small managed replacement over System.IO with only the members SystemEditor.FileService calls; compiled into
 // SystemEditor.FileService. The desktop is the root, "Computer" lists the file system roots.
 using System;
 using System.Collections;

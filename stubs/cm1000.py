@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in for the CM1000 instrument (a device, not rebuilt): plays the device's side of 008's
+# Stand-in for the CM1000 instrument (a device, not rebuilt): plays the device's side of SystemEditor.CM1000Communicator's
 # RS-232 exchange on a pseudo-terminal. The host side is linked at --link; point the setting
 # CM1000Com.SerialPort at it. Test results are the files NAME.CODE in --results (e.g. R0001.041);
 # system files it receives are stored in --received.

@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in for the Dalbevik file server (a server, not rebuilt): the HTTP protocol 020 speaks,
+# Stand-in for the Dalbevik file server (a server, not rebuilt): the HTTP protocol RalroRo.Dalbevik speaks,
 # on 127.0.0.1. Users log in with the MD5 of their password and get a session that expires;
 # uploaded system files, firmware and test results are kept in --folder with an index that the
 # searches filter by the given fields and operators.

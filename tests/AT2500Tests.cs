@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// The AT2500 explorer's file system (003) over the analyzer protocol, against the analyzer
+	// The AT2500 explorer's file system (SystemEditor.AT2500) over the analyzer protocol, against the analyzer
 	// stand-in (stubs/at2500.py) serving a folder on 127.0.0.1.
 	public class AT2500Tests : IDisposable
 	{

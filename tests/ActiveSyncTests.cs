@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// The Windows CE device (002) as the ActiveSync file service, over the RAPI stand-in whose
+	// The Windows CE device (SystemEditor.ActiveSync) as the ActiveSync file service, over the RAPI stand-in whose
 	// device is a local folder (SYSTEMEDITOR_CE_DEVICE).
 	public class ActiveSyncTests : IDisposable
 	{

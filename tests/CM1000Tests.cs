@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// The CM1000 communicator (008): its tasks run by the TaskManager over the serial port, against
+	// The CM1000 communicator (SystemEditor.CM1000Communicator): its tasks run by the TaskManager over the serial port, against
 	// the device stand-in (stubs/cm1000.py) on a pseudo-terminal. Mono needs stubs/ptymodem.c
 	// preloaded to open a pty as a serial port (.ci/run does it).
 	public class CM1000Tests : IDisposable

@@ -11,7 +11,7 @@ using SearchOptions = RalroRo.Dalbevik.SearchOptions;
 
 namespace SystemEditor.Tests
 {
-	// The server explorer's client (020) as 015 drives it, against the file server stand-in
+	// The server explorer's client (RalroRo.Dalbevik) as SystemEditor.Dalbevik drives it, against the file server stand-in
 	// (stubs/dalbevik.py) on 127.0.0.1.
 	public class DalbevikTests : IDisposable
 	{

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// The file sidebar's jobs on the local file service (012) as the tree and list call it.
+	// The file sidebar's jobs on the local file service (SystemEditor.FileService) as the tree and list call it.
 	public class FileTests : IDisposable
 	{
 		// Answers every question with Yes, as a user confirming an overwrite does.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// 014's table layout, which 019's printing splits across pages, and 005's XML helpers, which
+	// Ralroro.NetFxLib's table layout, which SystemEditor.SystemFile's printing splits across pages, and ObroTo's XML helpers, which
 	// the trace and settings loading rest on.
 	public class LibraryTests
 	{

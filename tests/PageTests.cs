@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// The pages of the system-file window (019 Views) on a document built from the shipped
+	// The pages of the system-file window (SystemEditor.SystemFile Views) on a document built from the shipped
 	// configuration, opened as the window opens them: by selecting their section in the tree.
 	public class PageTests
 	{

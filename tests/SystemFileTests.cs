@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// System files (019) as the plug-in registers them: the shipped configuration, SystemDocument's
+	// System files (SystemEditor.SystemFile) as the plug-in registers them: the shipped configuration, SystemDocument's
 	// load and save, templates, and the file handler.
 	public class SystemFileTests
 	{

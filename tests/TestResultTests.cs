@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// Opened test results (017, 018): the document type that hands a file to the AT or the CM
+	// Opened test results (SystemEditor.TestResult.AT, SystemEditor.TestResult.CM): the document type that hands a file to the AT or the CM
 	// viewer.
 	public class TestResultTests : IDisposable
 	{

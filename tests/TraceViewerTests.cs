@@ -13,7 +13,7 @@ using Xunit;
 
 namespace SystemEditor.Tests
 {
-	// TraceViewer's parts (004, 007, 013) as TraceViewerForm joins them: a video result loaded
+	// TraceViewer's parts (AvDataFormats, QuareLix, ModesBLL) as TraceViewerForm joins them: a video result loaded
 	// into AT2000Trace, the display the factory builds for it, its layout and markers, and CSV.
 	public class TraceViewerTests : IDisposable
 	{

@@ -1,5 +1,5 @@
 // Stand-in for the Crystal Reports runtime, which cannot be had here. It keeps the members the
-// trace viewer (013) calls and renders a report plainly: the title the report file holds, the
+// trace viewer (ModesBLL) calls and renders a report plainly: the title the report file holds, the
 // graph image of the data set, and each shown table of the data set as caption and value lines.
 using System;
 using System.Collections.Generic;
