@@ -236,7 +236,7 @@ namespace ObroTo.Asynchronous
 			{
 				// DynamicInvoke wraps the target's exception in TargetInvocationException, so the
 				// inner one is kept when present.
-				mPendingException = (ex.InnerException != null) ? ex.InnerException : ex;
+				mPendingException = ex.InnerException ?? ex;
 			}
 
 			// The wait handle is set before the completion callback runs, so a waiter may resume
