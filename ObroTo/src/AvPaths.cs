@@ -13,10 +13,7 @@ namespace ObroTo
 	public class AvPaths
 	{
 		[DllImport("KERNEL32.DLL", SetLastError=true, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
-		public static extern int GetModuleFileName(IntPtr hmodule, byte[] path, ref int pathlen);
-
-		[DllImport("KERNEL32.DLL", EntryPoint = "GetModuleFileName", SetLastError=true, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
-		private static extern int GetModuleFileNameByValue(IntPtr hmodule, byte[] path, int pathlen);
+		public static extern int GetModuleFileName(IntPtr hmodule, byte[] path, int pathlen);
 
 
 		public static string GetApplicationPathFromCurrentModule()
@@ -61,7 +58,7 @@ namespace ObroTo
 
 			byte[] path = new byte[1024];
 			int l = path.Length / 2;
-			GetModuleFileNameByValue(IntPtr.Zero, path, l);
+			GetModuleFileName(IntPtr.Zero, path, l);
 			strModule = Encoding.Unicode.GetString(path);
 			strModule = strModule.Substring(0,strModule.LastIndexOfAny(AltDirectorySeparatorChar)+1);
 			return strModule;

@@ -22,14 +22,8 @@ namespace SystemEditor.Controls
 	public struct Nmhdr
 	{
 		public IntPtr HWndFrom;
-		private IntPtr idFrom;
+		public IntPtr IdFrom;
 		public int Code;
-
-		public int IdFrom
-		{
-			get { return unchecked((int)idFrom.ToInt64()); }
-			set { idFrom = new IntPtr(value); }
-		}
 	}
 
 	[StructLayout(LayoutKind.Sequential)]
