@@ -105,13 +105,15 @@ namespace SystemEditor.Tests
 			Assert.False(manager.IsTaskInProgress);
 		}
 
-		// A listing whose bytes do not add up to the device's checksum (here a name outside ASCII,
-		// which the port reads as "?") is refused.
+		// A listing or a result whose bytes do not add up to the device's checksum (here text outside
+		// ASCII, which the port reads as "?") is refused.
 		[Fact]
-		public void ListingThatFailsItsChecksumIsRefused()
+		public void ListingOrResultThatFailsItsChecksumIsRefused()
 		{
 			File.WriteAllText(Path.Combine(folder, "results", "R\u00e90003.059"), "x");
+			File.WriteAllText(Path.Combine(folder, "results", "R0004.059"), "caf\u00e9");
 			Assert.Equal(TaskFinishState.CheckSumError, Run(new ListTestResultTask()).State);
+			Assert.Equal(TaskFinishState.CheckSumError, Run(new DownloadTestResultTask { FileName = "R0004.059" }).State);
 		}
 	}
 }

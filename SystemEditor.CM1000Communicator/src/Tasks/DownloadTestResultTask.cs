@@ -154,6 +154,13 @@ namespace SystemEditor.CM1000Communicator.Tasks
                     // Only the first _fileSize characters become the file. The bytes are rebuilt
                     // with the same encoding that decoded them.
                     byte[] dataBuffer = _dataCommunicator.Encoding.GetBytes(_dataBuffer.Substring(0, _fileSize));
+                    // Bytes that do not add up to the header's checksum are reported as
+                    // CheckSumError, as the listing does.
+                    if (GetCheckSum(dataBuffer) != _checkSum)
+                    {
+                        FireTaskInProgress(TaskFinishState.CheckSumError);
+                        break;
+                    }
                     _dataCommunicator.Send("@");
                     DownloadTestResultArgs argsEnd = new DownloadTestResultArgs(TaskFinishState.Success);
                     argsEnd.FileSize = _fileSize;
