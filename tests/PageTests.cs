@@ -127,8 +127,9 @@ namespace SystemEditor.Tests
 			doc.View.Close();
 		}
 
-		// The edit dialog with several channels leaves the number empty; OK gives each channel the
-		// dialog's values and lets it keep its own number and name. A deleted channel leaves the
+		// The edit dialog with several channels leaves the number empty; OK keeps it open while a box
+		// holds no number, then gives each channel the dialog's values and lets it keep its own
+		// number and name. A deleted channel leaves the
 		// plan's channel count in step.
 		[Fact]
 		public void SeveralChannelsAreEditedTogether()
@@ -140,6 +141,12 @@ namespace SystemEditor.Tests
 
 			EditChannelDialog dialog = new EditChannelDialog(table, Field<Section>(table, "_SectionInfo"), channels);
 			Field<CheckBox>(dialog, "checkBoxMiniScan").Checked = true;
+			TextBox bandwidth = Field<TextBox>(dialog, "textBoxBandwidth");
+			string typed = bandwidth.Text;
+			bandwidth.Text = "wide";
+			Call(dialog, "okButton_Click");
+			Assert.Equal(DialogResult.None, dialog.DialogResult);
+			bandwidth.Text = typed;
 			Call(dialog, "okButton_Click");
 			Assert.Equal(DialogResult.OK, dialog.DialogResult);
 			Assert.All(channels, c => Assert.True(c.MiniScan));

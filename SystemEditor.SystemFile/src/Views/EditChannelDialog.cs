@@ -314,8 +314,16 @@ namespace SystemEditor.SystemFile.Views
             {
                 return;
             }
-            // update channel
-            UpdateToChannel();
+            // update channel; a box that holds no number keeps the dialog open, its error shown
+            // beside it as typed
+            try
+            {
+                UpdateToChannel();
+            }
+            catch (FormatException)
+            {
+                return;
+            }
             // update to other channels
             if (_channels.Count == 1)
             {
@@ -390,6 +398,15 @@ namespace SystemEditor.SystemFile.Views
         private void detailsButton_Click(object sender, EventArgs e)
         {
             if (!CheckChannelID())
+            {
+                return;
+            }
+            // The typed values go into the channel first, so the details start from them.
+            try
+            {
+                UpdateToChannel();
+            }
+            catch (FormatException)
             {
                 return;
             }
