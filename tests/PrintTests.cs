@@ -92,6 +92,14 @@ namespace SystemEditor.Tests
 				Assert.True(image.Width > image.Height);
 				Ralroro.NetFxLib.Drawing.Printing.PrintingPage page = new DocumentBuilder(next.Options).BuildDocument(next.Document)[0];
 				Assert.Equal(page.PageSettings.PaperSize.Height, page.PageBounds.Width);
+
+				// A margin box that holds no number stores nothing.
+				PaperSetupPage setup = new PaperSetupPage(options);
+				Field<TextBox>(setup, "MarginLeft").Text = "5";
+				Field<TextBox>(setup, "MarginTop").Text = "";
+				Assert.False(((IPropertyPage)setup).ApplyChanges());
+				Assert.Equal(10, options.MarginTop);
+				Assert.NotEqual(5, options.MarginLeft);
 			}
 			finally
 			{

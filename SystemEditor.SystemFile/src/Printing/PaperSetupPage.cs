@@ -116,12 +116,15 @@ namespace SystemEditor.SystemFile.Printing
 				
 		public bool ApplyChanges()
 		{
-			// Margins are written first; a non-numeric or empty box throws here before any later
-			// setting is stored.
-			Options.MarginLeft = Convert.ToInt32(MarginLeft.Text);
-			Options.MarginRight = Convert.ToInt32(MarginRight.Text);
-			Options.MarginTop = Convert.ToInt32(MarginTop.Text);
-			Options.MarginBottom = Convert.ToInt32(MarginBottom.Text);
+			// A non-numeric or empty margin box stores nothing and returns false.
+			int left, right, top, bottom;
+			if (!Int32.TryParse(MarginLeft.Text, out left) || !Int32.TryParse(MarginRight.Text, out right)
+				|| !Int32.TryParse(MarginTop.Text, out top) || !Int32.TryParse(MarginBottom.Text, out bottom))
+				return false;
+			Options.MarginLeft = left;
+			Options.MarginRight = right;
+			Options.MarginTop = top;
+			Options.MarginBottom = bottom;
 
 			Options.HeaderIndex = HeaderOptions.SelectedIndex; 
 			Options.FooterIndex = FooterOptions.SelectedIndex;

@@ -67,10 +67,11 @@ namespace SystemEditor.Printing {
 		#region Controls
 		private void OkButton_Click(object sender, EventArgs e) {
 			// Every page applies its changes, including pages never opened, before OK closes the
-			// dialog.
+			// dialog; a page that refuses its input is shown and the dialog stays open.
 			foreach (TabPage page in tabControl.TabPages) {
-				if (page.Tag is IPropertyPage) {
-					((IPropertyPage)page.Tag).ApplyChanges();
+				if (page.Tag is IPropertyPage && !((IPropertyPage)page.Tag).ApplyChanges()) {
+					tabControl.SelectTab(page);
+					return;
 				}
 			}
 			this.DialogResult = DialogResult.OK;
