@@ -62,6 +62,12 @@ namespace SystemEditor.Tests
 			Assert.Equal(6 * 9, doc.Locations[1].ChannelTests.Count);
 			Assert.Equal("CM2000", doc.Setups["5000"].Value);
 			Assert.Equal(3, doc.Setups.ItemCount("5122") + 2);
+
+			// A number field given text that is no number keeps its value.
+			Channel channel = doc.Channels[0];
+			channel.SetField("CH07", "1");
+			channel.SetField("CH07", "on");
+			Assert.True(channel.Active);
 		}
 
 		[Fact]

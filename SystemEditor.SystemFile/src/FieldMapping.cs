@@ -152,13 +152,13 @@ namespace SystemEditor.SystemFile {
 			if (type == typeof(UInt16)) {
 				UInt16 n = 0;
 				try {
-				  // Any text that does not convert, including text out of range, stores 0 instead
-				  // of reporting an error. Example: "70000" into a UInt16 property becomes 0. The
+				  // Text that does not convert, including text out of range, leaves the property
+				  // as it was. Example: "70000" into a UInt16 property stores nothing. The
 				  // branches below work the same way.
 				  n = Convert.ToUInt16(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -170,7 +170,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToUInt32(value);
 				}
 				catch(Exception ex) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -182,7 +182,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToUInt64(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -194,7 +194,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToInt16(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -206,7 +206,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToInt32(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -218,7 +218,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToInt64(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -230,7 +230,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToSingle(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -242,7 +242,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToDouble(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -254,7 +254,7 @@ namespace SystemEditor.SystemFile {
 				  n = Convert.ToByte(value);
 				}
 				catch (Exception e) {
-				  n = 0;
+				  return;
 				}
 				 finally {
 				  val = n;
@@ -264,11 +264,11 @@ namespace SystemEditor.SystemFile {
 				bool n = false;
 				try {
 				  // Convert.ToBoolean accepts only "True" or "False", ignoring case, so "1"
-				  // becomes false.
+				  // leaves the property as it was.
 				  n = Convert.ToBoolean(value);
 				}
 				catch (Exception e) {
-				  n = false;
+				  return;
 				}
 				 finally {
 				  val = n;
