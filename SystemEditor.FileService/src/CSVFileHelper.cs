@@ -48,11 +48,16 @@ namespace SystemEditor
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     data = "";
-                    // Values are joined with bare commas and no quoting, so each line has exactly
-                    // Columns.Count - 1 separators.
+                    // Values are joined with commas; one that holds a comma, a quote or a line break
+                    // is quoted, its quotes doubled, so each line still has Columns.Count cells.
                     for (int j = 0; j < dt.Columns.Count; j++)
                     {
-                        data += dt.Rows[i][j].ToString();
+                        string value = dt.Rows[i][j].ToString();
+                        if (value.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) >= 0)
+                        {
+                            value = "\"" + value.Replace("\"", "\"\"") + "\"";
+                        }
+                        data += value;
                         if (j < dt.Columns.Count - 1)
                         {
                             data += ",";
