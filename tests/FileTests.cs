@@ -141,6 +141,32 @@ namespace SystemEditor.Tests
 				typeof(SystemEditor.FileService.ImportFromUsb.ExtendMenu).GetField("_DestPath", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(import));
 		}
 
+		// The import dialog lists the folders and only the files its Filter names.
+		[Fact]
+		public void ImportListsOnlyTheFilesItsFilterNames()
+		{
+			File.WriteAllText(Path.Combine(root, "R0001.T41"), "result");
+			File.WriteAllText(Path.Combine(root, "notes.txt"), "notes");
+			ImportFileDialog dialog = new ImportFileDialog { RootFolder = LocalFileSystem.GetFolder(root), Filter = "*.T41;*.T44" };
+
+			typeof(ImportFileDialog).GetMethod("DisplayFolder", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog.RootFolder });
+
+			ListView list = (ListView)typeof(ImportFileDialog).GetField("FileListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+			Assert.Equal(new[] { "R0001.T41", "a", "b" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.Ordinal));
+		}
+
+		// The channel plan's CSV export: a label holding a comma or quotes stays one cell.
+		[Fact]
+		public void ChannelTableExportQuotesALabelHoldingACommaOrQuotes()
+		{
+			string path = Path.Combine(root, "plan.csv");
+			VesionDataTable table = new VesionDataTable(path, 1);
+			table.SetRow(new VesionRow { isActive = true, channelNumber = "5", channelName = "News, \"HD\"" }, 0);
+			table.SaveTable();
+
+			Assert.Equal("True,5,\"News, \"\"HD\"\"\",,,,,No,,,No,,No,No,No,No,", File.ReadAllLines(path)[1]);
+		}
+
 		[Fact]
 		public void ASubFolderMadeInAnEmptyFolderShowsAfterAFileChange()
 		{

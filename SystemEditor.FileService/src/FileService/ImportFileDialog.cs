@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using SystemEditor.Controls;
 
@@ -133,6 +134,12 @@ namespace SystemEditor.FileService {
             FileItems items = folder.EnumItems();
 
             foreach (IFileItem file in items) {
+                // With a Filter pattern such as "*.T41;*.T44", files whose names match none of its
+                // parts are left out; folders stay listed.
+                if (!String.IsNullOrEmpty(_Filter) && !file.IsFolder && !Regex.IsMatch(file.Name,
+                    "^(" + Regex.Escape(_Filter).Replace(@"\*", ".*").Replace(@"\?", ".").Replace(";", "|") + ")$", RegexOptions.IgnoreCase)) {
+                    continue;
+                }
                 ListViewItem listitem = NewListViewItem(file);
                 FileListView.Items.Add(listitem);
             }
