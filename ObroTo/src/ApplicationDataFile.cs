@@ -50,11 +50,11 @@ namespace ObroTo
 
 		/// <summary>
 		/// Saves the previous document first, to the old path, because mFilePath is changed only
-		/// after this.
+		/// after this; a reload of the same path reads the file as it is on disk.
 		/// </summary>
 		public void Load(string filePath)
 		{
-			if (mXmlDocument != null)
+			if (mXmlDocument != null && filePath != FilePath)
 				Save();
 
 			mXmlDocument = new XmlDocument();
