@@ -416,11 +416,10 @@ namespace ObroTo.Xml
 			{
 				XmlNode xn = SelectSingleNode(Parent, PropName);
 				// Accepts "true", "yes", "on" in any case, and exactly "1" or "-1"; any other
-				// text, or a missing node, gives false. Default is returned only when an exception
-				// occurs.
+				// text gives false. A missing node, or an exception, gives Default.
 				if ((xn != null) && ((string)xn.InnerText.ToLower() == "true" || (string)xn.InnerText.ToLower()=="yes" || (string)xn.InnerText == "1" || (string)xn.InnerText == "-1" || (string)xn.InnerText.ToLower() == "on"))	
 					bRet = true;
-				else
+				else if (xn != null)
 					bRet = false;
 			}
 			catch {}
