@@ -41,6 +41,40 @@ namespace SystemEditor.Tests
 		}
 
 		[Fact]
+		public void AColumnAddedAfterTheRowsGivesEachRowACellOfItsWidth()
+		{
+			using (Bitmap bmp = new Bitmap(10, 10))
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				TableElement table = Table(g, 2);
+				table.AddColumn(new TableTextColumn("Label", 60, g));
+
+				Assert.All(table.Rows, row => Assert.Equal(60, row.Cells[1].Width));
+				Assert.NotSame(table.Rows[0].Cells[1], table.Rows[1].Cells[1]);
+			}
+		}
+
+		[Fact]
+		public void ReloadingASettingsFileReadsWhatChangedOnDisk()
+		{
+			string path = System.IO.Path.GetTempFileName();
+			try
+			{
+				System.IO.File.WriteAllText(path, "<Settings><Theme>Light</Theme></Settings>");
+				ObroTo.ApplicationDataFile file = new ObroTo.ApplicationDataFile(path);
+				System.IO.File.WriteAllText(path, "<Settings><Theme>Dark</Theme></Settings>");
+
+				file.Load(path);
+
+				Assert.Equal("Dark", file.GetPropertyString("Theme", ""));
+			}
+			finally
+			{
+				System.IO.File.Delete(path);
+			}
+		}
+
+		[Fact]
 		public void XmlPropertiesRoundTripAndFallBackToTheDefault()
 		{
 			XmlDocument doc = new XmlDocument();
@@ -53,6 +87,7 @@ namespace SystemEditor.Tests
 			Assert.Equal(42, ElneZo.GetNodePropertyInt(root, "Count", 0));
 			Assert.Equal("Light", ElneZo.GetNodePropertyString(root, "Missing", "Light"));
 			Assert.Equal(7, ElneZo.GetNodePropertyInt(root, "Theme", 7));
+			Assert.True(ElneZo.GetNodePropertyBool(root, "Missing", true));
 		}
 	}
 }

@@ -112,8 +112,8 @@ namespace Ralroro.NetFxLib.Drawing
 				Columns.Insert(index, column);
 				column.Table = this;
 
-				// The column's HeaderCell object itself goes into the header row, and the same
-				// CellTemplate instance is inserted into every existing row.
+				// The column's HeaderCell object itself goes into the header row, and each existing
+				// row gets a cell read from CellTemplate, bound to its row and column.
 				_HeaderRow.Cells.Insert(index, column.HeaderCell);
 				column.HeaderCell.Row = _HeaderRow;
 				column.HeaderCell.Column = column;
@@ -121,7 +121,10 @@ namespace Ralroro.NetFxLib.Drawing
 
 				foreach (TableRow row in this.Rows)
 				{
-					row.Cells.Insert(index, column.CellTemplate);
+					TableCell cell = column.CellTemplate;
+					row.Cells.Insert(index, cell);
+					cell.Row = row;
+					cell.Column = column;
 				}
 
 				Update();

@@ -33,6 +33,7 @@ namespace Ralroro.NetFxLib.Drawing
 			set
 			{
 				_measureGraphics = value;
+				_HeaderCell.MeasureGraphics = value;
 			}
 		}
 		public string HeaderText
