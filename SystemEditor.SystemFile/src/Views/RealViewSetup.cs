@@ -254,7 +254,8 @@ namespace SystemEditor.SystemFile.Views
             }
             
 
-            {/* Update Others */
+            // A grid left without columns (a width list that did not match) has no rows to store.
+            if (Grid.ColumnCount > 0) {/* Update Others */
 
                 string realIndex = Grid.Columns[0].Tag as string;
                 setups.ItemCount(realIndex);
@@ -318,9 +319,9 @@ namespace SystemEditor.SystemFile.Views
                 }
             }
 
-            {/* Update others */
+            if (Grid.ColumnCount > 0) {/* Update others */
                 // The row count comes from the first column's key. Every column is then read at
-                // that same index.
+                // that same index; a grid left without columns shows no rows.
                 string realIndex = Grid.Columns[0].Tag as string;
                 
                 for (int r = 0,rows = setups.ItemCount(realIndex) ; r < rows; r++)
