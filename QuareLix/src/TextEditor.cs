@@ -34,9 +34,11 @@ namespace QuareLix
 			}
 			editorDlg.ShowDialog();
 
-			// Whatever text the dialog holds is returned once it closes, so for a value that is
-			// not a string the message itself becomes the returned value.
-			retValue = editorDlg.EditedText;
+			// Only an edited string is returned; a value that is not a string stays as it was.
+			if (editorDlg.AllowEdition)
+			{
+				retValue = editorDlg.EditedText;
+			}
 
 			return retValue;
 		}
