@@ -416,9 +416,9 @@ namespace QuareLix
         {
             PolarCoordinates polarSource =
 					PolarCoordinates.FromCartesianCoordinates(source.X, source.Y);
-            // PolarSystem is dereferenced without a check, so converting a location with no polar
-            // system set throws.
-            polarSource = GetConvertedCoordinates(polarSource, PolarSystem.Radius);
+            // With no polar system set the radius is the source one and the origin (0,0), as in
+            // the methods above.
+            polarSource = GetConvertedCoordinates(polarSource, PolarSystem != null ? PolarSystem.Radius : SourceRadius);
             // The input is read as polar relative to (0,0), but the output is placed relative to
             // the polar system origin.
             return GetCartesianCoordinates(polarSource);
