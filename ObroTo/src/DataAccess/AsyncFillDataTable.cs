@@ -12,6 +12,7 @@ namespace ObroTo.DataAccess
 	{
 		private IDataReader miReader = null;
 		private Thread mThread = null;
+		private SynchronizationContext mContext = null;
 
 
 		public AsyncFillDataTable( IDataReader iReader, int iInitialRecordCount)
@@ -22,6 +23,7 @@ namespace ObroTo.DataAccess
 			// read means the reader ran out.
 			if (this.Rows.Count == iInitialRecordCount)
 			{
+				mContext = SynchronizationContext.Current;
 				mThread	= new Thread( new ThreadStart( FillingProcess));
 				mThread.Start();
 			}			
@@ -105,7 +107,16 @@ namespace ObroTo.DataAccess
 					}
 					if ( (obs = GetNextRow()) != null)
 					{
-						Rows.Add(obs);
+						// A DataTable is not thread-safe: the rows are added on the thread that made
+						// the table (the one that binds and reads it) where it has a message loop.
+						if (mContext != null)
+						{
+							mContext.Post(delegate(object row) { Rows.Add((object[]) row); }, obs);
+						}
+						else
+						{
+							Rows.Add(obs);
+						}
 						iCount++;
 					}
 				}while( obs != null);
